@@ -150,10 +150,6 @@ public partial class TextMaster : MonoBehaviour {
         SaveData,
     };
 
-    public TextAsset textAsset;
-
-	private string[] couponTexts;
-	
 	/// <summary>
 	/// Returns true only when code exactly matches one stored line: case-sensitive and untrimmed on
 	/// the caller's side.

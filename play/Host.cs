@@ -1,0 +1,130 @@
+// The engine host's part: starts the game at its first scene and runs the commands of a tester,
+// one a line: wait, click, show, prefs, quit.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Play
+{
+    public class Host
+    {
+        private int errorsShown;
+
+        public bool Finished { get; private set; }
+
+        public void Start()
+        {
+            Engine.Reset();
+            Scenes.Register();
+            Engine.LoadFirstScene(Scenes.First);
+        }
+
+        // Runs one command and returns what it prints.
+        public string Execute(string line)
+        {
+            StringBuilder output = new StringBuilder();
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#"))
+                return string.Empty;
+            try
+            {
+                Run(words, output);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException)
+            {
+                output.AppendLine("? " + e.Message);
+            }
+            for (; errorsShown < Engine.Errors.Count; errorsShown++)
+                output.AppendLine("error: " + Engine.Errors[errorsShown]);
+            if (Engine.HasQuit)
+                Finished = true;
+            return output.ToString();
+        }
+
+        private void Run(string[] words, StringBuilder output)
+        {
+            switch (words[0])
+            {
+                case "wait":
+                    Engine.Run(ParseFloat(words[1]));
+                    break;
+                case "click":
+                    Click(words[1], words.Skip(2).ToArray());
+                    Engine.Step();
+                    break;
+                case "show":
+                    Show(output);
+                    break;
+                case "prefs":
+                    foreach (KeyValuePair<string, object> pair in PlayerPrefs.All.OrderBy(p => p.Key, StringComparer.Ordinal))
+                        output.AppendLine(pair.Key + " = " + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
+                    break;
+                case "quit":
+                    Finished = true;
+                    break;
+                default:
+                    throw new ArgumentException("unknown command " + words[0]);
+            }
+        }
+
+        private static float ParseFloat(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        // Calls a public method of the active component, as a button does.
+        private static void Click(string target, string[] args)
+        {
+            int dot = target.LastIndexOf('.');
+            if (dot < 0)
+                throw new ArgumentException("click needs Component.Method");
+            string typeName = target.Substring(0, dot);
+            string methodName = target.Substring(dot + 1);
+            MonoBehaviour component = Engine.FindAll<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName);
+            if (component == null)
+                throw new ArgumentException("no active " + typeName);
+            MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
+            if (method == null)
+                throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
+            ParameterInfo[] parameters = method.GetParameters();
+            object[] values = new object[parameters.Length];
+            for (int i = 0; i < parameters.Length; i++)
+                values[i] = i < args.Length ? Convert.ChangeType(args[i], parameters[i].ParameterType, CultureInfo.InvariantCulture) : parameters[i].DefaultValue;
+            try
+            {
+                method.Invoke(component, values);
+            }
+            catch (TargetInvocationException e)
+            {
+                Engine.ReportException(e.InnerException, target);
+            }
+        }
+
+        // What the screen shows: the scene, each open popup or frame, each active text.
+        private static void Show(StringBuilder output)
+        {
+            output.AppendLine("scene: " + Engine.ActiveScene);
+            foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy))
+            {
+                if (go.name.Contains("Popup") || go.name.Contains("Frame"))
+                    output.AppendLine("popup: " + Engine.PathOf(go));
+            }
+            foreach (Text text in Engine.FindAll<Text>())
+            {
+                if (text.enabled && !string.IsNullOrEmpty(text.text))
+                    output.AppendLine("text: " + Engine.PathOf(text.gameObject) + " = " + text.text.Replace("\n", "\\n"));
+            }
+            foreach (Image image in Engine.FindAll<Image>())
+            {
+                if (image.enabled && image.fillAmount < 1f)
+                    output.AppendLine("bar: " + Engine.PathOf(image.gameObject) + " = " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+            }
+        }
+    }
+}
