@@ -1,0 +1,8 @@
+// Stand-in for Google Play Games' Gravity: the screen edge where its popups appear.
+namespace GooglePlayGames.BasicApi
+{
+    public enum Gravity
+    {
+        BOTTOM
+    }
+}
