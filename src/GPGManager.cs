@@ -17,6 +17,9 @@ public class GPGManager : MonoBehaviour
     public delegate void MySaveEventHandler(string day, string time, bool isSuccess, bool isAutoSave);
     public delegate void MyWaitEventHandler();
 
+    // Values 1 to 16 are the achievement1..achievement16 IDs that OnUnlockAchievement switches on.
+    public enum GPGAchievement { Stage_10 = 1, Stage_50, Stage_100, Stage_200, Stage_300, Stage_700, Stage_1000, Stage_1300, Stage_1500, Stage_1700, Stage_2000, RescueStar_100, RescueStar_500, RescueStar_1000, RescueStar_5000, RescueStar_10000 }
+
     private static GPGManager instance;
 
     [SerializeField]
@@ -360,12 +363,12 @@ public class GPGManager : MonoBehaviour
     /// <summary>
     ///  업적 달성
     /// </summary>
-    public void OnUnlockAchievement(int num)
+    public void OnUnlockAchievement(GPGAchievement achievement)
     {
         // Each achievement is reported at 100 percent, unlocking it outright; numbers outside 1 to
         // 16 do nothing.
         if(Authenticated && !isAuthenticating)
-            switch(num)
+            switch((int)achievement)
             {
                 case 1:
                     Social.ReportProgress(achievement1, 100.0, success => { });

@@ -722,7 +722,7 @@ public partial class GameMaster : MonoBehaviour
             if (count == 4 && i == 2)
             {
                 ufoHpMax = 4;
-                ufoBallTemp = CreateUFOBall();
+                ufoBallTemp = CreateUFOBall(0);
                 ufoBallTemp.transform.localPosition = new Vector2(posX, 4.0f);
 
                 posX += .7f;
@@ -739,7 +739,7 @@ public partial class GameMaster : MonoBehaviour
         if (count == 3)
         {
             ufoHpMax = 3;
-            ufoBallTemp = CreateUFOBall();
+            ufoBallTemp = CreateUFOBall(0);
             ufoBallTemp.transform.localPosition = new Vector2(posX, 4.0f);
         }
 

@@ -697,8 +697,8 @@ public partial class GameMaster : MonoBehaviour
 					if (markedIndices.Count > pick)
 					{
 						// The pick indexes 0 to 4 map onto the first five BallType values in the
-						// same order as the switch below (A=Red, B=Green, C=Blue, D=Yellow,
-						// E=Purple), so the cast must keep that enum order.
+						// same order as the switch below (A=Yellow, B=Green, C=Blue, D=Puple,
+						// E=White), so the cast must keep that enum order.
 						matchType = (BallType)markedIndices[pick];
 					}
 				}
@@ -711,7 +711,7 @@ public partial class GameMaster : MonoBehaviour
 				{
 					switch (matchType)
 					{
-					case BallType.Red:
+					case BallType.Yellow:
 						this.spriteJailBallA[ball.jailIndex].gameObject.SetActive(false);
 						break;
 					case BallType.Green:
@@ -720,10 +720,10 @@ public partial class GameMaster : MonoBehaviour
 					case BallType.Blue:
 						this.spriteJailBallC[ball.jailIndex].gameObject.SetActive(false);
 						break;
-					case BallType.Yellow:
+					case BallType.Puple:
 						this.spriteJailBallD[ball.jailIndex].gameObject.SetActive(false);
 						break;
-					case BallType.Purple:
+					case BallType.White:
 						this.spriteJailBallE[ball.jailIndex].gameObject.SetActive(false);
 						break;
 					}

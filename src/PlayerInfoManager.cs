@@ -2415,7 +2415,7 @@ public class PlayerInfoManager : MonoBehaviour
             return;
         }
         HideRewardStepPopup();
-        AdManager.getInstance.SetAdRequestType(DataMaster.AdRequestType.HeartCharge);
+        AdManager.getInstance.SetAdRequestType(DataMaster.AdRequestType.ReceiveGold);
         AdManager.getInstance.LoadRewardAD();
     }
     public void OnClickedRewardToBonusGoldButton()
@@ -2428,7 +2428,7 @@ public class PlayerInfoManager : MonoBehaviour
             return;
         }
         HideRewardStepPopup();
-        AdManager.getInstance.SetAdRequestType(DataMaster.AdRequestType.HeartCharge);
+        AdManager.getInstance.SetAdRequestType(DataMaster.AdRequestType.ReceiveGold);
         AdManager.getInstance.LoadRewardAD();
     }
     public void OnClickedRewardToContinueButton()
