@@ -19,6 +19,7 @@ namespace Play
 
         public void Start()
         {
+            SceneBuilder.PopupObjects.Clear();
             Engine.Reset();
             Scenes.Register();
             Engine.LoadFirstScene(Scenes.First);
@@ -57,8 +58,27 @@ namespace Play
                     Click(words[1], words.Skip(2).ToArray());
                     Engine.Step();
                     break;
+                case "touch":
+                case "drag":
+                    Engine.Touch(new Vector2(ParseFloat(words[1]), ParseFloat(words[2])));
+                    Engine.Run(InputSeconds);
+                    break;
+                case "release":
+                    Engine.Release();
+                    Engine.Run(InputSeconds);
+                    break;
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+                    Engine.SetKey(key, true);
+                    Engine.Step();
+                    Engine.SetKey(key, false);
+                    Engine.Step();
+                    break;
                 case "show":
                     Show(output);
+                    break;
+                case "balls":
+                    Balls(output);
                     break;
                 case "prefs":
                     foreach (KeyValuePair<string, object> pair in PlayerPrefs.All.OrderBy(p => p.Key, StringComparer.Ordinal))
@@ -71,6 +91,9 @@ namespace Play
                     throw new ArgumentException("unknown command " + words[0]);
             }
         }
+
+        // A touch, a drag to the next ball or a release holds for a few frames, as a finger does.
+        private const double InputSeconds = 0.1;
 
         private static float ParseFloat(string text)
         {
@@ -106,18 +129,54 @@ namespace Play
             }
         }
 
+        // A stage on the map: its number, a * per star, # while locked, [n] for the ready stage.
+        private static string Slot(SlotStage slot)
+        {
+            string text = slot.StageNum + new string('*', SceneBuilder.Get<GameObject[]>(slot, "objStars").Count(s => s.activeSelf));
+            if (SceneBuilder.Get<GameObject>(slot, "objLock").activeSelf)
+                text += "#";
+            Image background = slot.imageBackground;
+            return background.transform.childCount > 0 && background.transform.GetChild(0).gameObject.activeSelf ? "[" + text + "]" : text;
+        }
+
+        // Each ball on the board: number, position, type and what is on it.
+        private static void Balls(StringBuilder output)
+        {
+            foreach (Ball ball in Engine.FindAll<Ball>())
+            {
+                Vector3 p = ball.transform.position;
+                StringBuilder line = new StringBuilder(string.Format(CultureInfo.InvariantCulture, "ball {0} ({1:0.##}, {2:0.##}) {3}", ball.BallNum, p.x, p.y, ball.BallType));
+                if (ball.BallType == DataMaster.BallType.Bomb)
+                    line.Append(' ').Append(ball.BombType);
+                if (ball.BallType == DataMaster.BallType.UFO)
+                    line.Append(" of ").Append(ball.UFOType);
+                if (ball.Hp != 0)
+                    line.Append(" hp ").Append(ball.Hp);
+                foreach ((bool on, string mark) in new[] { (ball.IsDead, "dead"), (ball.IsMarked, "linked"), (ball.isIceBall, "ice"), (ball.isCoverFrog, "frog"), (ball.isCoverWeb, "web"), (ball.isSnowBall, "snow"), (ball.isBatBox, "bat"), (ball.isGhostBox, "ghost"), (ball.isReaperBall, "reaper"), (ball.lockCount > 0, "locked") })
+                {
+                    if (on)
+                        line.Append(' ').Append(mark);
+                }
+                if (ball.timeCount > 0)
+                    line.Append(" time ").Append(ball.timeCount);
+                output.AppendLine(line.ToString());
+            }
+        }
+
         // What the screen shows: the scene, each open popup or frame, each active text.
         private static void Show(StringBuilder output)
         {
             output.AppendLine("scene: " + Engine.ActiveScene);
-            foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy))
-            {
-                if (go.name.Contains("Popup") || go.name.Contains("Frame"))
-                    output.AppendLine("popup: " + Engine.PathOf(go));
-            }
+            foreach (GameObject go in SceneBuilder.PopupObjects.Where(o => o && o.activeInHierarchy))
+                output.AppendLine("popup: " + Engine.PathOf(go));
+            StringBuilder map = new StringBuilder();
+            foreach (SlotStage slot in Engine.FindAll<SlotStage>())
+                map.Append(' ').Append(Slot(slot));
+            if (map.Length > 0)
+                output.AppendLine("map:" + map);
             foreach (Text text in Engine.FindAll<Text>())
             {
-                if (text.enabled && !string.IsNullOrEmpty(text.text))
+                if (text.enabled && !string.IsNullOrEmpty(text.text) && !text.GetComponentInParent<SlotStage>())
                     output.AppendLine("text: " + Engine.PathOf(text.gameObject) + " = " + text.text.Replace("\n", "\\n"));
             }
             foreach (Image image in Engine.FindAll<Image>())

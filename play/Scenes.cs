@@ -12,7 +12,7 @@ namespace Play
         {
             Engine.RegisterScene(First, BuildHead);
             Engine.RegisterScene("Title", BuildTitle);
-            Engine.RegisterScene("MainScene", BuildMain);
+            Engine.RegisterScene("MainScene", MainScene.Build);
         }
 
         private static void BuildHead()
@@ -39,10 +39,7 @@ namespace Play
             GameObject gdpr = SceneBuilder.Get<GameObject>(title, "objGDPRFrame");
             gdpr.SetActive(false);
             SceneBuilder.Get<GameObject>(title, "objGDPRCheckMark").transform.SetParent(gdpr.transform);
-        }
-
-        private static void BuildMain()
-        {
+            SceneBuilder.Popups(title, "objAgreementFrame objGDPRFrame");
         }
     }
 }

@@ -67,6 +67,12 @@ public partial class DsHttpsObject
         return requestId;
     }
 
+    // A device restart ends the client's process; the server keeps what it stored.
+    internal static void Restart()
+    {
+        instance = null;
+    }
+
     public HttpRequestError getError(int requestId)
     {
         HttpRequestError error;

@@ -33,5 +33,11 @@ namespace Facebook.Unity
             IsInitialized = false;
             ActivateAppCount = 0;
         }
+
+        // A device restart ends the SDK's process: it must be initialised again.
+        internal static void Restart()
+        {
+            IsInitialized = false;
+        }
     }
 }

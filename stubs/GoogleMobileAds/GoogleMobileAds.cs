@@ -110,6 +110,12 @@ namespace GoogleMobileAds.Api
         {
             banners.Clear();
         }
+
+        // A device restart takes the banners of the ended process off the screen.
+        internal static void Restart()
+        {
+            banners.Clear();
+        }
     }
 
     public class InterstitialAd

@@ -64,12 +64,19 @@ namespace GooglePlayGames
         // nothing recorded and an empty cloud.
         public static void Reset()
         {
-            instance = null;
-            Social.Active = null;
+            Restart();
             ReportedScores.Clear();
             ReportedAchievements.Clear();
             ShownUI.Clear();
             SavedGameClient.cloud.Clear();
+        }
+
+        // A device restart ends the game's session with Play Games: no platform activated and
+        // nobody signed in until the game signs in again; the account and its cloud stay.
+        internal static void Restart()
+        {
+            instance = null;
+            Social.Active = null;
         }
 
         // Stand-in only: what the cloud holds in the named saved game of the player PlayerId, or

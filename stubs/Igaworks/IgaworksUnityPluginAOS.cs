@@ -25,6 +25,12 @@ namespace IgaworksUnityAOS
         public static void Reset()
         {
             Events.Clear();
+            Restart();
+        }
+
+        // A device restart ends the plugin's process: it must be initialised again.
+        internal static void Restart()
+        {
             IsInitialized = false;
             IsLiveOpsInitialized = false;
         }

@@ -69,10 +69,16 @@ public class Mintegral
     // these statics.
     public static void Reset()
     {
+        Restart();
+        ShownVideos.Clear();
+    }
+
+    // A device restart ends the SDK's process: not initialised, nothing loaded, no listeners.
+    internal static void Restart()
+    {
         MintegralConfig.initialized = false;
         pluginUnits.Clear();
         loadedUnits.Clear();
-        ShownVideos.Clear();
         MintegralManager.RemoveListeners();
     }
 }

@@ -99,6 +99,16 @@ namespace UnityEngine
             Input.keys.Clear();
             Physics2D.Reset();
             PlayerPrefs.Load();
+            // The outside SDKs' process state goes with the device restart; what they sent to
+            // their services (records, the cloud, the game server) stays.
+            Mintegral.Restart();
+            UnityEngine.Purchasing.IAPButton.IAPButtonStoreManager.Restart();
+            UnityEngine.Monetization.Monetization.Restart();
+            GooglePlayGames.PlayGamesPlatform.Restart();
+            GoogleMobileAds.Api.BannerView.Restart();
+            IgaworksUnityAOS.IgaworksUnityPluginAOS.Restart();
+            Facebook.Unity.FB.Restart();
+            DsHttpsObject.Restart();
         }
 
         // Builds the named scene at once, as the player does with the first scene at launch.
@@ -575,6 +585,17 @@ namespace UnityEngine
         {
             if (obj && !toDestroy.Contains(obj))
                 toDestroy.Add(obj);
+        }
+
+        internal static void DestroyImmediate(Object obj)
+        {
+            if (obj is GameObject go)
+                DestroyNow(go);
+            else if (obj is Component c && obj)
+            {
+                DestroyComponent(c);
+                c.gameObject.components.Remove(c);
+            }
         }
 
         private static void ProcessDestroy()

@@ -163,6 +163,17 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null)
+                    return found;
+            }
+            return default(T);
+        }
     }
 
     public class Behaviour : Component

@@ -59,6 +59,11 @@ namespace UnityEngine
             Engine.Destroy(obj);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            Engine.DestroyImmediate(obj);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -20,9 +20,11 @@ namespace Game.Tests
         public Host Host { get; } = new Host();
 
         // storedBefore sets the PlayerPrefs that an earlier run left on the device.
-        public GameLaunch(string locale = "en-US", Action storedBefore = null)
+        public GameLaunch(string locale = "en-US", Action storedBefore = null, int localHour = -1)
         {
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo(locale);
+            SetLocalHour(localHour);
+            ResetServices();
             Engine.PrefsPath = prefsPath;
             Engine.Reset();
             if (storedBefore != null)
@@ -38,6 +40,64 @@ namespace Game.Tests
         {
             PlayerPrefs.Save();
             Host.Start();
+        }
+
+        // The outside services start empty: no account records, no cloud, no server data.
+        private static void ResetServices()
+        {
+            GooglePlayGames.PlayGamesPlatform.Reset();
+            Facebook.Unity.FB.Reset();
+            IgaworksUnityAOS.IgaworksUnityPluginAOS.Reset();
+            UnityEngine.Purchasing.IAPButton.IAPButtonStoreManager.Reset();
+            UnityEngine.Monetization.Monetization.Reset();
+            GoogleMobileAds.Api.BannerView.Reset();
+            GoogleMobileAds.Api.InterstitialAd.Reset();
+            Mintegral.Reset();
+            DsHttpsObject.Server.Reset();
+        }
+
+        // The device's clock reads the given local hour (its time zone is chosen so), or the
+        // machine's own time for -1.
+        public static void SetLocalHour(int hour)
+        {
+            string zone = null;
+            if (hour >= 0)
+            {
+                int offset = (hour - DateTime.UtcNow.Hour + 24) % 24;
+                if (offset > 14)
+                    offset -= 24;
+                zone = offset == 0 ? "Etc/GMT" : "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset);
+            }
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
+
+        public static int Today
+        {
+            get { return int.Parse(DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture)); }
+        }
+
+        public string Execute(string command)
+        {
+            return Host.Execute(command);
+        }
+
+        // Runs until MenuManager shows the title screen's button.
+        public void RunToTitle()
+        {
+            RunUntilScene("MainScene");
+            GameObject button = Field<GameObject>(Find<MenuManager>(), "objTitleButton");
+            for (int i = 0; i < 600 && !button.activeInHierarchy; i++)
+                Engine.Step();
+            Assert.True(button.activeInHierarchy);
+        }
+
+        // From the title to the stage map, as a tap on the title does.
+        public void EnterMap()
+        {
+            RunToTitle();
+            Execute("click MenuManager.OnClickTitleButton");
+            Run(3);
         }
 
         public void Run(double seconds)
@@ -75,6 +135,7 @@ namespace Game.Tests
         {
             CultureInfo.CurrentCulture = culture;
             CultureInfo.CurrentUICulture = uiCulture;
+            SetLocalHour(-1);
             File.Delete(prefsPath);
         }
     }

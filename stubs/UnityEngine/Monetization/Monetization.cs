@@ -44,8 +44,14 @@ namespace UnityEngine.Monetization
         // device restart (Engine.Reset) does not reach these statics.
         public static void Reset()
         {
-            initialized = false;
+            Restart();
             ShownPlacements.Clear();
+        }
+
+        // A device restart ends the SDK's process: it must be initialised again.
+        internal static void Restart()
+        {
+            initialized = false;
         }
     }
 

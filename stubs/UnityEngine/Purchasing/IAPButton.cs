@@ -166,6 +166,12 @@ namespace UnityEngine.Purchasing
             {
                 AnswerPaid = false;
                 Purchases.Clear();
+                Restart();
+            }
+
+            // A device restart ends the store's process and the products it had fetched.
+            internal static void Restart()
+            {
                 products.Clear();
             }
         }
