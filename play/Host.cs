@@ -142,7 +142,7 @@ namespace Play
         // Each ball on the board: number, position, type and what is on it.
         private static void Balls(StringBuilder output)
         {
-            foreach (Ball ball in Engine.FindAll<Ball>())
+            foreach (Ball ball in Engine.FindAll<Ball>().OrderBy(b => b.BallNum))
             {
                 Vector3 p = ball.transform.position;
                 StringBuilder line = new StringBuilder(string.Format(CultureInfo.InvariantCulture, "ball {0} ({1:0.##}, {2:0.##}) {3}", ball.BallNum, p.x, p.y, ball.BallType));
@@ -152,7 +152,7 @@ namespace Play
                     line.Append(" of ").Append(ball.UFOType);
                 if (ball.Hp != 0)
                     line.Append(" hp ").Append(ball.Hp);
-                foreach ((bool on, string mark) in new[] { (ball.IsDead, "dead"), (ball.IsMarked, "linked"), (ball.isIceBall, "ice"), (ball.isCoverFrog, "frog"), (ball.isCoverWeb, "web"), (ball.isSnowBall, "snow"), (ball.isBatBox, "bat"), (ball.isGhostBox, "ghost"), (ball.isReaperBall, "reaper"), (ball.lockCount > 0, "locked") })
+                foreach ((bool on, string mark) in new[] { (ball.IsDead, "dead"), (ball.IsMarked, "linked"), (ball.isIceBall, "ice"), (ball.isCoverFrog, "frog"), (ball.isCoverWeb, "web"), (ball.isSnowBall, "snow"), (ball.isBatBox, "bat"), (ball.isGhostBox, "ghost"), (ball.isReaperBall, "reaper"), (ball.lockCount > 0, "locked"), (SceneBuilder.Get<SpriteRenderer>(ball, "spriteGlow").gameObject.activeSelf, "glow"), (SceneBuilder.Get<Animator>(ball, "aniFocusBall").enabled, "hint") })
                 {
                     if (on)
                         line.Append(' ').Append(mark);

@@ -9,7 +9,7 @@ using static Play.SceneBuilder;
 
 namespace Play
 {
-    public static class MainScene
+    public static partial class MainScene
     {
         public static void Build()
         {
@@ -38,6 +38,7 @@ namespace Play
             canvas.transform.SetParent(null);
             ReplaceComponent(menu, "canvasScaler", canvas.AddComponent<CanvasScaler>());
             BuildMenu(menu, player, canvas.transform);
+            BuildShop(menu, player);
 
             GameObject mainGame = Get<GameObject>(menu, "objMainGame");
             mainGame.transform.SetParent(null);
@@ -51,6 +52,9 @@ namespace Play
             UIManager ui = Add<UIManager>(Create("UIManager", mainGameUI.transform));
             BuildGameUI(ui, menu, player, game);
         }
+
+        // The shop's product buttons (MainScene.Shop.cs).
+        static partial void BuildShop(MenuManager menu, PlayerInfoManager player);
 
         private static T Add<T>(GameObject go) where T : Component
         {

@@ -77,6 +77,9 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 go.destroyed = true;
             objects.Clear();
+            scripts.Clear();
+            toStart.Clear();
+            Physics2D.colliders.Clear();
             scenes.Clear();
             running.Clear();
             invokes.Clear();
@@ -279,25 +282,16 @@ namespace UnityEngine
             Errors.Add(where + ": " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
 
-        private static IEnumerable<MonoBehaviour> ActiveScripts()
-        {
-            foreach (GameObject go in objects.ToArray())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && !mb.destroyed)
-                        yield return mb;
-                }
-            }
-        }
+        // Every script on an object, in the order they were added; the frame loop walks these.
+        internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+        internal static int scriptCount;
+        private static readonly List<MonoBehaviour> toStart = new List<MonoBehaviour>();
 
         internal static void Broadcast(string message, params object[] args)
         {
-            foreach (MonoBehaviour mb in ActiveScripts())
+            foreach (MonoBehaviour mb in scripts.ToArray())
             {
-                if (mb.enabled && mb.started && mb.gameObject.activeInHierarchy)
+                if (!mb.destroyed && FindMethod(mb.GetType(), message) != null && mb.enabled && mb.started && mb.gameObject.activeInHierarchy)
                     Call(mb, message, args);
             }
         }
@@ -316,10 +310,16 @@ namespace UnityEngine
 
         private static void CallStart()
         {
-            foreach (MonoBehaviour mb in ActiveScripts())
+            if (toStart.Count == 0)
+                return;
+            MonoBehaviour[] waiting = toStart.OrderBy(mb => mb.startOrder).ToArray();
+            foreach (MonoBehaviour mb in waiting)
             {
-                if (mb.awoken && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
+                if (mb.destroyed || mb.started)
+                    toStart.Remove(mb);
+                else if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy)
                 {
+                    toStart.Remove(mb);
                     mb.started = true;
                     if (Call(mb, "Start") is IEnumerator routine)
                         mb.StartCoroutine(routine);
@@ -332,6 +332,7 @@ namespace UnityEngine
             if (!mb.awoken)
             {
                 mb.awoken = true;
+                toStart.Add(mb);
                 Call(mb, "Awake");
             }
             if (mb.enabled && !mb.enableCalled && mb.gameObject.activeInHierarchy)
@@ -634,12 +635,15 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb)
             {
+                scripts.Remove(mb);
                 mb.StopAllCoroutines();
                 if (mb.awoken)
                     Call(mb, "OnDestroy");
                 invokes.RemoveAll(i => i.action == null && i.target == mb);
             }
             c.destroyed = true;
+            if (c is Collider2D col)
+                Physics2D.colliders.Remove(col);
         }
 
         private static void FinishQuit()

@@ -108,6 +108,13 @@ namespace UnityEngine
         {
             c.owner = this;
             components.Add(c);
+            if (c is MonoBehaviour mb)
+            {
+                mb.startOrder = ++Engine.scriptCount;
+                Engine.scripts.Add(mb);
+            }
+            else if (c is Collider2D col)
+                Physics2D.colliders.Add(col);
         }
 
         // UI components sit on a RectTransform, as Unity gives them.

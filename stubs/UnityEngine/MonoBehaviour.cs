@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
         internal bool enableCalled;
+        internal int startOrder;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -117,18 +117,16 @@ namespace UnityEngine
             contacts = new HashSet<(Collider2D, Collider2D)>();
         }
 
+        // Every collider on an object, active or not; the queries take the ones in the world.
+        internal static readonly List<Collider2D> colliders = new List<Collider2D>();
+
         private static List<Collider2D> Colliders(int layerMask)
         {
             List<Collider2D> list = new List<Collider2D>();
-            foreach (GameObject go in Engine.objects)
+            foreach (Collider2D col in colliders)
             {
-                if ((layerMask & (1 << go.layer)) == 0 || !go.activeInHierarchy)
-                    continue;
-                foreach (Component c in go.components)
-                {
-                    if (c is Collider2D col && !col.destroyed && col.enabled)
-                        list.Add(col);
-                }
+                if ((layerMask & (1 << col.gameObject.layer)) != 0 && col.enabled && col.gameObject.activeInHierarchy)
+                    list.Add(col);
             }
             return list;
         }
@@ -165,16 +163,27 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider2D> all = Colliders(~0);
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < all.Count; i++)
+            int n = all.Count;
+            Vector2[] centers = new Vector2[n];
+            float[] radii = new float[n];
+            Rigidbody2D[] bodies = new Rigidbody2D[n];
+            for (int i = 0; i < n; i++)
             {
-                Rigidbody2D bodyA = all[i].attachedRigidbody;
-                for (int j = i + 1; j < all.Count; j++)
+                centers[i] = all[i].Center;
+                radii[i] = all[i].WorldRadius;
+                bodies[i] = all[i].attachedRigidbody;
+            }
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < n; i++)
+            {
+                for (int j = i + 1; j < n; j++)
                 {
-                    Rigidbody2D bodyB = all[j].attachedRigidbody;
-                    if ((!bodyA && !bodyB) || (bodyA && bodyA == bodyB))
+                    if ((!bodies[i] && !bodies[j]) || (bodies[i] && bodies[i] == bodies[j]))
                         continue;
-                    if (Vector2.Distance(all[i].Center, all[j].Center) < all[i].WorldRadius + all[j].WorldRadius)
+                    float reach = radii[i] + radii[j];
+                    float dx = centers[i].x - centers[j].x;
+                    float dy = centers[i].y - centers[j].y;
+                    if (dx * dx + dy * dy < reach * reach)
                         now.Add(Order(all[i], all[j]));
                 }
             }
