@@ -74,6 +74,14 @@ namespace Play
                     Engine.SetKey(key, false);
                     Engine.Step();
                     break;
+                case "type":
+                    // Types into the active input field, as the phone's keyboard does.
+                    InputField field = Engine.FindAll<InputField>().FirstOrDefault();
+                    if (field == null)
+                        throw new InvalidOperationException("no active input field");
+                    field.text = string.Join(" ", words.Skip(1));
+                    Engine.Step();
+                    break;
                 case "show":
                     Show(output);
                     break;

@@ -988,14 +988,14 @@ public class PlayerInfoManager : MonoBehaviour
                                     if (!tempString.Equals(string.Empty))
                                         tempString = string.Format("{0}, ", tempString);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountD);
+                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountD);
                                 }
                                 if (tempCountE > 0)
                                 {
                                     if (!tempString.Equals(string.Empty))
                                         tempString = string.Format("{0}, ", tempString);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountE);
+                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountE);
                                 }
                                 if (tempCountG > 0)
                                 {
@@ -1158,7 +1158,7 @@ public class PlayerInfoManager : MonoBehaviour
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountD);
+                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountD);
                         }
                         if (tempCountE > 0)
                         {
@@ -1167,7 +1167,7 @@ public class PlayerInfoManager : MonoBehaviour
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountE);
+                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountE);
                         }
                         if (tempCountG > 0)
                         {
