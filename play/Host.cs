@@ -187,6 +187,12 @@ namespace Play
                 if (text.enabled && !string.IsNullOrEmpty(text.text) && !text.GetComponentInParent<SlotStage>())
                     output.AppendLine("text: " + Engine.PathOf(text.gameObject) + " = " + text.text.Replace("\n", "\\n"));
             }
+            output.AppendLine("ads: banner " + (GoogleMobileAds.Api.BannerView.Visible ? "shown" : "hidden") + ", interstitials " + GoogleMobileAds.Api.InterstitialAd.Shown.Count
+                + ", rewarded " + (UnityEngine.Monetization.Monetization.ShownPlacements.Count + Mintegral.ShownVideos.Count));
+            foreach (string url in Engine.OpenedUrls)
+                output.AppendLine("opened: " + url);
+            foreach (AndroidJavaObject chooser in AndroidJavaObject.StartedActivities)
+                output.AppendLine("shared: " + ((AndroidJavaObject)chooser.Get("android.intent.extra.INTENT")).Get("android.intent.extra.TEXT").ToString().Replace("\n", "\\n"));
             foreach (Image image in Engine.FindAll<Image>())
             {
                 if (image.enabled && image.fillAmount < 1f)
