@@ -220,10 +220,9 @@ public partial class GameMaster : MonoBehaviour {
 			UIManager.getInstance.SetOverLinkGaugeIconRank();
 		}
 		
-		// Best link record is keyed on the score modes here, so the link modes themselves show 0.
 		switch ( rankGameType ) {
-		case DataMaster.RankGameType.TurnScore:			UIManager.getInstance.SetBestRankLink(PlayerInfoManager.getInstance.RankRecordTurnLink);	break;
-		case DataMaster.RankGameType.TimeScore:			UIManager.getInstance.SetBestRankLink(PlayerInfoManager.getInstance.RankRecordTimeLink);	break;
+		case DataMaster.RankGameType.TurnLink:			UIManager.getInstance.SetBestRankLink(PlayerInfoManager.getInstance.RankRecordTurnLink);	break;
+		case DataMaster.RankGameType.TimeLink:			UIManager.getInstance.SetBestRankLink(PlayerInfoManager.getInstance.RankRecordTimeLink);	break;
 		default:										UIManager.getInstance.SetBestRankLink(0);													break;
 		}
 	}
