@@ -10,7 +10,8 @@
 //   detail -100 (unavailable), a coupon the user has used fails with -302 (already used).
 // - getGooglePayLoad {userId, itemId, price}: issues a new payload {developerPayLoad,
 //   createdTime}; the server keeps none, as it verifies nothing.
-// - verifyGooglePayLoad {purchaseData}: always refuses, {success = false, detail}.
+// - verifyGooglePayLoad {purchaseData}: always refuses, {success = false, detail}; the orders
+//   it was asked about are kept for a test to read (Verifications).
 // The mail and coupon tables start empty; only a test fills them. The store outlives a device
 // restart (Engine.Reset); only Server.Reset() wipes it.
 using System;
@@ -43,6 +44,10 @@ public partial class DsHttpsObject
         private static readonly Dictionary<string, string> coupons = new Dictionary<string, string>();
         private static readonly HashSet<(string, string)> usedCoupons = new HashSet<(string, string)>();
         private static int lastMailId;
+
+        // Stand-in only: each order it was asked to verify (purchaseData as the game sent it), in
+        // order, for a test to read.
+        public static readonly List<JObject> Verifications = new List<JObject>();
 
         private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
         {
@@ -96,6 +101,7 @@ public partial class DsHttpsObject
             coupons.Clear();
             usedCoupons.Clear();
             lastMailId = 0;
+            Verifications.Clear();
         }
 
         // The answer to a request as JSON text, or null with the reason when there is none.
@@ -207,6 +213,7 @@ public partial class DsHttpsObject
         // Receipt verification stays in force: no purchase is ever confirmed.
         private static JObject VerifyGooglePayLoad(JObject request)
         {
+            Verifications.Add((JObject)request["purchaseData"]);
             return new JObject { ["success"] = false, ["detail"] = PurchaseRefused };
         }
     }
