@@ -67,6 +67,19 @@ namespace Play
                     Engine.Release();
                     Engine.Run(InputSeconds);
                     break;
+                case "move":
+                    // Moves a ball, as the physics the stand-in does not simulate would (a drop
+                    // reaching the floor, a ball pushed off another).
+                    Ball ball = Engine.FindAll<Ball>().FirstOrDefault(b => !b.IsDead && b.BallNum == int.Parse(words[1], CultureInfo.InvariantCulture));
+                    if (ball == null)
+                        throw new ArgumentException("no ball " + words[1]);
+                    ball.transform.position = new Vector3(ParseFloat(words[2]), ParseFloat(words[3]), 0f);
+                    Engine.Step();
+                    break;
+                case "settle":
+                    Settle();
+                    Engine.Step();
+                    break;
                 case "key":
                     KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
                     Engine.SetKey(key, true);
@@ -135,6 +148,16 @@ namespace Play
             {
                 Engine.ReportException(e.InnerException, target);
             }
+        }
+
+        // Without a physics simulation nothing falls, so the tester lets the balls fall as gravity
+        // would: they keep their order from the bottom up and close the gaps in the spawn lattice
+        // (7 columns 0.78 apart, each slot 0.08375 higher, GameMaster.SetBallCreatePos).
+        public static void Settle()
+        {
+            List<Ball> balls = Engine.FindAll<Ball>().Where(b => !b.IsDead).OrderBy(b => b.transform.position.y).ThenBy(b => b.transform.position.x).ToList();
+            for (int i = 0; i < balls.Count; i++)
+                balls[i].transform.localPosition = new Vector3(-2.35f + i % 7 * 0.78f, 4f + i * 0.08375f, 0f);
         }
 
         // A stage on the map: its number, a * per star, # while locked, [n] for the ready stage.

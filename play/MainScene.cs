@@ -329,6 +329,8 @@ namespace Play
             Nest(ui, "objBombBornExpect", "imageBombBornExpect");
             Nest(ui, "objHelpMark", "objHelpMarkSigns");
             Get<Image>(ui, "imageShuffleGauge").transform.SetParent(Get<GameObject>(game, "objShuffleGauge").transform);
+            Popups(ui, "objTutoObjects objTutoTypeObjects objTutoSmallObjects objTutoSmallTypeObjects objTutoFocusObjects objTutoHand objTutoFocusHandFrame objTutoMissionInfoHand");
+            Popups(game, "objTutoFrameButton objTutoboxButton");
             Popups(ui, "objTutorialFrame objMissionInfoPopup objContinuePopup objRankContinuePopup objGameOverPopup objClearPopup objRankClearPopup objPausePopup objTipPopup objItemInfoFrame objBlackFrame objAllBlackFrame objStartUI");
         }
 

@@ -653,6 +653,9 @@ public partial class UIManager : MonoBehaviour
     {
         objTutorialFrame.SetActive(true);
 
+        // A hint opens a new step: the last step's hand goes, or a bomb tutorial's hand, left on
+        // when it only switched the frame off, would come back here over the spent bomb.
+        HideTutorialHand();
         HideTutoSmallObjects();
         hint.SetActive(true);
 

@@ -124,14 +124,11 @@ namespace Game.Tests
             Assert.True(IsCleared(master) || GameLaunch.Field<int>(master, "missionStep") > step);
         }
 
-        // Without a physics simulation nothing falls, so the test moves the balls as gravity
-        // would: the balls keep their order from the bottom up and close the gaps in the spawn
-        // lattice (7 columns 0.78 apart, each slot 0.08375 higher, GameMaster.SetBallCreatePos).
+        // Without a physics simulation nothing falls: the tester lets the balls settle as
+        // gravity would (the host's settle command).
         public static void Settle()
         {
-            List<Ball> balls = Balls().OrderBy(b => b.transform.position.y).ThenBy(b => b.transform.position.x).ToList();
-            for (int i = 0; i < balls.Count; i++)
-                balls[i].transform.localPosition = new Vector3(-2.35f + i % 7 * 0.78f, 4f + i * 0.08375f, 0f);
+            Play.Host.Settle();
             Engine.Step();
         }
 

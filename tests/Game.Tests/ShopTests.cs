@@ -286,6 +286,10 @@ namespace Game.Tests
             game.Execute("click GameMaster.OnClickedTutoFrameButton");
             GameMaster master = game.RunUntilPlayable();
             game.PlayToClear(master);
+            // Stage 15 has a second mission.
+            game.RunUntilPlayable();
+            Board.Settle();
+            game.PlayToClear(master);
             RunUntil(game.Find<UIManager>().IsActivedClearPopup, 10);
             game.Execute("click GameMaster.OnClickedNextStageButton");
             game.Run(1);

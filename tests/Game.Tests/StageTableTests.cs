@@ -33,10 +33,10 @@ namespace Game.Tests
             using (new GameLaunch())
             {
                 DBManager db = new GameObject("DBManager").AddComponent<DBManager>();
-                // 151 is not in the table: ((151 - 1) mod 50) + 1 = 1.
-                Assert.Equal(db.GetStepCount(1), db.GetStepCount(151));
-                Assert.Equal(db.GetStarGoalList(1, 1), db.GetStarGoalList(151, 1));
-                Assert.Equal(db.GetLimitValue(1, 0), db.GetLimitValue(151, 0));
+                // 65 is not in the table: ((65 - 1) mod 50) + 1 = 15.
+                Assert.Equal(1, db.GetStepCount(65));
+                Assert.Equal(db.GetStarGoalList(15, 1), db.GetStarGoalList(65, 1));
+                Assert.Equal(db.GetLimitValue(15, 0), db.GetLimitValue(65, 0));
                 // 139 is in the table and reads its own row, not stage 39's.
                 Assert.NotEqual(db.GetGoalType(39, 0), db.GetGoalType(139, 0));
             }
