@@ -70,10 +70,12 @@ namespace Play
                 case "move":
                     // Moves a ball, as the physics the stand-in does not simulate would (a drop
                     // reaching the floor, a ball pushed off another).
-                    Ball ball = Engine.FindAll<Ball>().FirstOrDefault(b => !b.IsDead && b.BallNum == int.Parse(words[1], CultureInfo.InvariantCulture));
+                    Vector2 from = new Vector2(ParseFloat(words[1]), ParseFloat(words[2]));
+                    Ball ball = Engine.FindAll<Ball>().Where(b => !b.IsDead && Vector2.Distance(b.transform.position, from) < 0.4f)
+                        .OrderBy(b => Vector2.Distance(b.transform.position, from)).FirstOrDefault();
                     if (ball == null)
-                        throw new ArgumentException("no ball " + words[1]);
-                    ball.transform.position = new Vector3(ParseFloat(words[2]), ParseFloat(words[3]), 0f);
+                        throw new ArgumentException("no ball at " + words[1] + " " + words[2]);
+                    ball.transform.position = new Vector3(ParseFloat(words[3]), ParseFloat(words[4]), 0f);
                     Engine.Step();
                     break;
                 case "settle":

@@ -6,8 +6,9 @@
 namespace DataMaster
 {
 	// Bomb sorts right after the colours, so the touch test (value 6 or less) reaches bombs, while
-	// Link and UFO sort after Bomb and stay chainable by their own checks.
-	public enum BallType { Yellow, Green, Blue, Puple, White, Bomb, Rock, Drop, Boss, Link, Lock, Reaper, UFO, Over, End }
+	// Link and UFO sort after Bomb and stay chainable by their own checks. Boss sorts after UFO:
+	// a boss spreads frogs and ice onto the types up to UFO around it, itself not among them.
+	public enum BallType { Yellow, Green, Blue, Puple, White, Bomb, Rock, Drop, Link, Lock, Reaper, UFO, Boss, Over, End }
 
 	public enum BombType { BombS, BombM, BombL, BombXL, End }
 

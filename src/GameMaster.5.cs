@@ -89,8 +89,9 @@ public partial class GameMaster : MonoBehaviour {
 
 					for(int j = 0 ; j < cols.Length ; j++) {
 						Ball ball = cols[j].gameObject.GetComponent<Ball>();
-						// A target must be a living, unmarked colour or UFO ball with Hp below 1.
-						if(ball != null && !ball.IsDead && !ball.IsMarked && ball.BallType <= DataMaster.BallType.UFO && ball.Hp < 1) {
+						// A target must be a living, unmarked colour ball with Hp below 1: a frog on a
+						// bomb or on ice could never be linked off, and the goal never met.
+						if(ball != null && !ball.IsDead && !ball.IsMarked && (int)ball.BallType < 5 && ball.Hp < 1) {
 							ball.AddFrog(i, true);
 							// Type 2 frogs start at turn 1, types 1 and 3 at turn 2.
 							ball.SetFrogTurn(i == 2 ? 1 : 2);
@@ -119,7 +120,7 @@ public partial class GameMaster : MonoBehaviour {
 
 						for(int j = 0 ; j < cols.Length ; j++) {
 							Ball ball = cols[j].gameObject.GetComponent<Ball>();
-							if(ball != null && !ball.IsDead && !ball.IsMarked && ball.BallType <= DataMaster.BallType.UFO && ball.Hp < 1) {
+							if(ball != null && !ball.IsDead && !ball.IsMarked && (int)ball.BallType < 5 && ball.Hp < 1) {
 								ball.AddFrog(i, true);
 								ball.SetFrogTurn(i == 2 ? 1 : 2);
 
@@ -148,7 +149,7 @@ public partial class GameMaster : MonoBehaviour {
 
 						for(int j = 0 ; j < cols.Length ; j++) {
 							Ball ball = cols[j].gameObject.GetComponent<Ball>();
-							if(ball != null && !ball.IsDead && !ball.IsMarked && ball.BallType <= DataMaster.BallType.UFO && ball.Hp < 1) {
+							if(ball != null && !ball.IsDead && !ball.IsMarked && (int)ball.BallType < 5 && ball.Hp < 1) {
 								ball.AddFrog(i, true);
 								ball.SetFrogTurn(i == 2 ? 1 : 2);
 
@@ -195,7 +196,9 @@ public partial class GameMaster : MonoBehaviour {
 			for(int i = 0 ; i < cols.Length ; i++) {
 				Ball ball = cols[i].gameObject.GetComponent<Ball>();
 
-				if(ball != null && !ball.IsDead && !ball.IsMarked && ball.BallType <= DataMaster.BallType.UFO && ball.Hp < 1) {
+				// Only a colour ball freezes: ice already frozen (the spreading ball itself among
+				// them) would count twice, and the goal could never reach zero.
+				if(ball != null && !ball.IsDead && !ball.IsMarked && (int)ball.BallType < 5 && ball.Hp < 1) {
 					createBall = ball;
 
 					break;

@@ -827,6 +827,7 @@ public partial class GameMaster : MonoBehaviour
         {
             bossHp = DBManager.getInstance.GetBossHp(PlayerInfoManager.getInstance.StageNum, missionStep);
             ChangeBossHpUI(bossHp);
+            UIManager.getInstance.SetBosssGoalUI(leftBoss, bossHp);
             CreateBossBall();
         }
         else

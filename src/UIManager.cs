@@ -1154,6 +1154,7 @@ public partial class UIManager : MonoBehaviour
     public void InitBossHpSlots(int bossCount, char hpType)
     {
         InitGoalSlot(GoalType.Boss, bossCount);
+        SetGoalCount(GoalType.Boss, bossCount);
 
         int iconIndex = 0;
         switch (hpType)
@@ -1168,9 +1169,12 @@ public partial class UIManager : MonoBehaviour
         imageBossIcon.sprite = ResourceManager.getInstance.goalInfoBossIconSprites[iconIndex];
     }
 
+    /// <summary>
+    /// leftBoss counts the bosses still to come, without the one on the board, so the slot keeps
+    /// the count InitBossHpSlots and SetTargetBossCount (a boss fell) give it.
+    /// </summary>
     public void SetBosssGoalUI(int leftBoss, int bossHp)
     {
-        ChangeGoalCount(GoalType.Boss, leftBoss, false);
         textBossHp.text = Math.Max(0, bossHp).ToString();
     }
 
