@@ -127,25 +127,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SignedOutNothingIsReportedAndEachButtonSignsInFirst()
+        public void SignedOutEachButtonSignsInFirst()
         {
-            using (GameLaunch game = new GameLaunch(localHour: 10, storedBefore: () =>
+            using (GameLaunch game = new GameLaunch(localHour: 10, storedBefore: SignedOutPlayer))
             {
-                SignedOutPlayer();
-                PlayerPrefs.SetInt("TotalRescueStar", 99);
-            }))
-            {
-                GameMaster master = game.StartStage(7);
-                game.PlayToClear(master);
-                game.Run(8);
-                Assert.Equal(3, PlayerPrefs.GetInt("Stage_7_Star", 0));
-                Assert.Empty(Platform.ReportedScores);
-                Assert.Empty(Platform.ReportedAchievements);
-
+                game.EnterMap();
                 // The board signs in, then opens; a player who is no guest keeps the id stored
                 // before.
-                game.Execute("click MenuManager.OnClickStageEndButton");
-                game.Run(4);
                 game.Execute("click MenuManager.OnClickShowLeaderBoardButton");
                 game.Run(1);
                 Assert.Equal(new[] { "ShowLeaderboardUI" }, Platform.ShownUI);

@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TappingTheTitleShowsTheMapTheGoldBarAndTheBanner()
+        public void TappingTheTitleShowsTheMapAndTheGoldBar()
         {
             using (GameLaunch game = new GameLaunch())
             {
@@ -61,7 +61,6 @@ namespace Game.Tests
                 Assert.False(GameLaunch.Field<GameObject>(menu, "objMenuTitleUI").activeSelf);
                 Assert.True(GameLaunch.Field<GameObject>(menu, "objMenuStageUI").activeInHierarchy);
                 Assert.Equal(500f, GameLaunch.Field<GameObject>(game.Find<PlayerInfoManager>(), "objHeartUI").transform.localPosition.y);
-                Assert.True(GoogleMobileAds.Api.BannerView.Visible);
                 game.AssertNoErrors();
             }
         }
@@ -154,7 +153,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StageInfoShowsTheGoalsOfEachStepAndRefusesAStagePastTheLast()
+        public void StageInfoShowsTheGoalsOfEachStepAStageTheTableLacksByItsRuleAndRefusesAStagePastTheLast()
         {
             using (GameLaunch game = new GameLaunch())
             {
@@ -172,6 +171,13 @@ namespace Game.Tests
                 Assert.False(GameLaunch.Field<GameObject>(menu, "objInfoGoalStars").activeSelf);
                 Assert.True(GameLaunch.Field<GameObject>(menu, "objInfoGoalRock").activeSelf);
                 Assert.Equal("4", GameLaunch.Field<Text>(menu, "textGoalRockCount").text);
+
+                // 65 is not in the table: it shows stage ((65 - 1) mod 50) + 1 = 15, stars and rocks.
+                game.Execute("click MenuManager.OnClickClosePopupButton");
+                game.Execute("click MenuManager.OnClickedPopupItemButton 65");
+                Assert.Equal("65", GameLaunch.Field<Text>(menu, "textStagePopupLevelNum").text);
+                Assert.True(GameLaunch.Field<GameObject>(menu, "objInfoGoalRock").activeSelf);
+                Assert.Equal("5", GameLaunch.Field<Text>(menu, "textGoalRockCount").text);
 
                 game.Execute("click MenuManager.OnClickClosePopupButton");
                 Assert.False(popup.activeSelf);

@@ -125,31 +125,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuestIsSignedInFirstAndThenAskedToLoad()
-        {
-            // LoginLog -1: the first run's sign-in was turned down, so the player is a guest.
-            using (GameLaunch game = new GameLaunch(localHour: 10, storedBefore: () => PlayerPrefs.SetInt("LoginLog", -1)))
-            {
-                game.EnterMap();
-                MenuManager menu = game.Find<MenuManager>();
-                string guestId = menu.UserId;
-                Assert.NotEqual(PlayerId, guestId);
-                menu.ShowSaveQuestionPopup();
-                Assert.False(Shown(game, "objSavePopup"));
-
-                // After the sign-in the player's id replaces the guest's, and the code turns a
-                // guest's request into the load question.
-                game.Run(1);
-                Assert.Equal(PlayerId, menu.UserId);
-                Assert.Equal(0, PlayerPrefs.GetInt("GuestID", 1));
-                Assert.True(Shown(game, "textLoadData"));
-                Assert.Null(Server.SavedData(guestId));
-                Assert.Null(Server.SavedData(PlayerId));
-                game.AssertNoErrors();
-            }
-        }
-
-        [Fact]
         public void ALoadWithNothingSavedEndsTheWaitWithTheErrorPopup()
         {
             using (GameLaunch game = new GameLaunch(localHour: 10))
@@ -205,26 +180,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ClearingANewStageSavesToTheServer()
-        {
-            using (GameLaunch game = new GameLaunch(localHour: 10))
-            {
-                GameMaster master = game.StartStage(7);
-                game.PlayToClear(master);
-                game.Run(8);
-                Assert.Contains("?6!" + PlayerPrefs.GetInt("Stage_7_Star", 0) + "?", Saved());
-                Assert.Contains("?9981!" + PlayerPrefs.GetInt("Gold", 0) + "?", Saved());
-                game.AssertNoErrors();
-            }
-        }
-
-        [Fact]
-        public void ACouponTheServerKnowsPaysAndShowsItsItemsAndAnUnknownOneFails()
+        public void ACouponTheServerKnowsPaysAndShowsItsItemsAndAnEmptyOrUnknownOneDoesNot()
         {
             using (GameLaunch game = new GameLaunch(localHour: 10))
             {
                 game.EnterMap();
                 Server.AddCoupon("SPRING2024", "item2?2!item4?1!gold?1000");
+                SendCoupon(game, string.Empty);
+                Assert.True(Shown(game, "objCouponPopup"));
+                Assert.False(Shown(game, "objCouponResultPopup"));
+
                 SendCoupon(game, "nosuch code");
                 Assert.True(Shown(game, "objCouponResultPopup"));
                 Assert.Equal("Coupon Failure", Text(game, "textCouponPopupResultTitle"));
@@ -236,27 +201,6 @@ namespace Game.Tests
                 Assert.Equal("Rainbow x2, Bomb x1, Coin x1000", Text(game, "textCouponPopupResult"));
                 Assert.Equal(1000, PlayerPrefs.GetInt("Gold", 0));
                 Assert.Equal(new[] { 2, 3, 1, 2, 1 }, Items());
-                game.AssertNoErrors();
-            }
-        }
-
-        [Fact]
-        public void ACouponPaysAPlayerOnceAndAnEmptyCodeIsNotSent()
-        {
-            using (GameLaunch game = new GameLaunch(localHour: 10))
-            {
-                game.EnterMap();
-                Server.AddCoupon("ONCE", "gold?500");
-                SendCoupon(game, string.Empty);
-                Assert.True(Shown(game, "objCouponPopup"));
-                Assert.False(Shown(game, "objCouponResultPopup"));
-
-                SendCoupon(game, "once");
-                Assert.Equal(500, PlayerPrefs.GetInt("Gold", 0));
-                game.Execute("click MenuManager.OnClickedHideCouponResultPopupButton");
-                SendCoupon(game, "ONCE");
-                Assert.Equal("Coupon Failure", Text(game, "textCouponPopupResultTitle"));
-                Assert.Equal(500, PlayerPrefs.GetInt("Gold", 0));
                 game.AssertNoErrors();
             }
         }

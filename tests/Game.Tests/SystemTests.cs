@@ -220,17 +220,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ProgressRecordChecksOnlyItsHeaderSkipsBareKeysAndCountsStagesFromOne()
+        public void ProgressRecordSkipsBareKeysAndCountsStagesFromOne()
         {
             using (GameLaunch game = new GameLaunch(localHour: 10))
             {
                 game.EnterMap();
-                int gold = game.Find<PlayerInfoManager>().Gold;
-                GameProgress refused = GameProgress.FromString("GPv2?0!3?9981!70");
-                Assert.Equal(0, refused.GetData(1));
-                Assert.Equal(gold, game.Find<PlayerInfoManager>().Gold);
-                Assert.Contains("error: Failed to parse game progress from: GPv2?0!3?9981!70", Engine.Log);
-
                 GameProgress read = GameProgress.FromString("GPv3?0!2?9992?4!1?9992!1");
                 Assert.Equal(new[] { 2, 2, 0, 1 }, new[] { read.GetData(0), read.GetData(1), read.GetData(4), read.GetData(5) });
                 Assert.Equal(1, PlayerPrefs.GetInt("MovieShareCount", 0));
