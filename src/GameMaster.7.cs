@@ -1021,6 +1021,7 @@ public partial class GameMaster : MonoBehaviour
 
         UIManager.getInstance.HideGameContinueUI();
         UIManager.getInstance.SetActiveAllBlackFrame(false);
+        UIManager.getInstance.SetActiveBlackFrame(false);
 
         AudioManager.getInstance.StopBgm();
 

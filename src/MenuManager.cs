@@ -694,14 +694,14 @@ public class MenuManager : MonoBehaviour
             // pause during the title loading stores nothing.
             if ( PlayerInfoManager.getInstance && adTimerTemp.Year > 1970 )
             {
-                // Round-tripping through the current-culture string keeps the value in the same
-                // format that is written to PlayerPrefs, and drops fractions of a second.
-                adTimerTemp = DateTime.Parse(DateTime.Now.ToString());
+                // Round-tripping through the string that is written to PlayerPrefs drops
+                // fractions of a second.
+                adTimerTemp = DateTime.Parse(DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture);
                 // The remaining ad time and the pause moment are stored together so that
                 // ApplyBackgrundAdTime can deduct the time spent in the background on resume or at
                 // the next launch.
                 PlayerPrefs.SetInt("AdTimerLeft", PlayerInfoManager.getInstance.LeftAdTime);
-                PlayerPrefs.SetString("AdTimerTemp", adTimerTemp.ToString());
+                PlayerPrefs.SetString("AdTimerTemp", adTimerTemp.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
             
@@ -722,7 +722,7 @@ public class MenuManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("AdTimerLeft", PlayerInfoManager.getInstance.LeftAdTime);
         }
-        PlayerPrefs.SetString( "AdTimerTemp", DateTime.Now.ToString() );
+        PlayerPrefs.SetString( "AdTimerTemp", DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture) );
         PlayerPrefs.Save();
 
         // The quit is cancelled and the process is killed one second later. The PlayerPrefs writes
@@ -1025,7 +1025,7 @@ public class MenuManager : MonoBehaviour
 		LoginEventConnect();
         // Restores the last pause or quit moment. If nothing is stored, it defaults to now, which
         // makes the background deduction 0 apart from the 3 second allowance.
-        adTimerTemp = DateTime.Parse(PlayerPrefs.GetString("AdTimerTemp", DateTime.Now.ToString()));
+        adTimerTemp = DateTime.Parse(PlayerPrefs.GetString("AdTimerTemp", DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture)), System.Globalization.CultureInfo.InvariantCulture);
 
 		yield return new WaitForSeconds(0.5f);
 		AnalyticsManager.getInstance.SendAnalyticsEvent(AnalyticsManager.AnalyticsType.login, 0);

@@ -378,7 +378,7 @@ public class PlayerInfoManager : MonoBehaviour
                     if (leftAdTime % 5 == 0)
                     {
                         PlayerPrefs.SetInt("AdTimerLeft", LeftAdTime);
-                        PlayerPrefs.SetString("AdTimerTemp", DateTime.Now.ToString());
+                        PlayerPrefs.SetString("AdTimerTemp", DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
                         PlayerPrefs.Save();
                     }
                 }
@@ -1017,7 +1017,7 @@ public class PlayerInfoManager : MonoBehaviour
                 }
                 else
                 {
-                    MenuManager.getInstance.ShowCouponResultPopup(false, string.Empty);
+                    MenuManager.getInstance.ShowCouponResultPopup(false, tempResult.detail.ToString());
                 }
             }
             else

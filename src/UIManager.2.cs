@@ -435,6 +435,9 @@ public partial class UIManager : MonoBehaviour
         {
             objClearStars[i].SetActive(true);
             objClearNewStars[i].SetActive(i >= stageStarNum);
+            // The star reward counter, lowered by the new stars at the clear, counts each back.
+            if (i >= stageStarNum)
+                PlayerInfoManager.getInstance.ChangeStarRewardTextGame(1);
             yield return starDelay;
         }
         clearRoutine = null;

@@ -359,6 +359,8 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
+                if (c is Collider2D col)
+                    Physics2D.Leave(col);
                 if (c is MonoBehaviour mb)
                 {
                     // Deactivating an object stops its coroutines, as in Unity.
@@ -390,6 +392,8 @@ namespace UnityEngine
 
         internal static void OnEnabledChanged(Behaviour behaviour, bool value)
         {
+            if (!value && behaviour is Collider2D col)
+                Physics2D.Leave(col);
             if (!(behaviour is MonoBehaviour mb) || wakeHold > 0)
                 return;
             if (value)

@@ -2,9 +2,10 @@
 // Queries (a zero-length Raycast is a point test, OverlapCircleAll) are answered from the circle
 // colliders' world positions, radii and layers, and each physics step sends OnTriggerEnter2D/Exit2D
 // and OnCollisionEnter2D/Exit2D when two colliders, one of them with a Rigidbody2D, start or stop
-// overlapping.
+// overlapping, and the exit at once when one is switched off.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -198,6 +199,17 @@ namespace UnityEngine
                     Notify(a, b, "Exit");
             }
             contacts = now;
+        }
+
+        // A collider switched off, or on an object switched off, ends its contacts at once; back
+        // on, it enters again on the next step.
+        internal static void Leave(Collider2D col)
+        {
+            foreach ((Collider2D a, Collider2D b) in contacts.Where(c => c.Item1 == col || c.Item2 == col).ToList())
+            {
+                contacts.Remove((a, b));
+                Notify(a, b, "Exit");
+            }
         }
 
         private static (Collider2D, Collider2D) Order(Collider2D a, Collider2D b)

@@ -114,6 +114,8 @@ namespace Game.Tests
                 Assert.Equal(3, game.Find<GameProgress>().GetData(7));
                 Assert.Equal(gold + 5 + 8, PlayerPrefs.GetInt("Gold", 0));
                 Assert.Equal(0, PlayerPrefs.GetInt("FailCount", -1));
+                // The popup's star box counter counts the new stars back as they light.
+                Assert.Equal("2 /5", GameLaunch.Field<Text>(game.Find<PlayerInfoManager>(), "textstarRewardGame").text);
 
                 // Next: the review popup that stage 7 asks for, then the next stage's goals.
                 game.Execute("click GameMaster.OnClickedNextStageButton");
@@ -149,6 +151,7 @@ namespace Game.Tests
                 Assert.Equal(100, player.Gold);
                 Assert.Equal("5", GameLaunch.Field<Text>(ui, "textLeftTurn").text);
                 Assert.False(ui.IsActivedContinuePopup());
+                Assert.False(GameLaunch.Field<GameObject>(ui, "objBlackFrame").activeSelf);
 
                 // Too little gold for a second continue: the shop opens instead.
                 game.SpendTurns(master);

@@ -2,6 +2,7 @@
 // interstitials. The ad stand-ins play every ad to its end, so rewards flow through the game's
 // own handlers.
 using System;
+using System.Globalization;
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -234,11 +235,25 @@ namespace Game.Tests
                 Assert.Equal(left - 360, player.LeftAdTime);
 
                 // Time away between launches counts the same way.
-                PlayerPrefs.SetString("AdTimerTemp", DateTime.Now.AddSeconds(-60).ToString());
+                PlayerPrefs.SetString("AdTimerTemp", DateTime.Now.AddSeconds(-60).ToString(CultureInfo.InvariantCulture));
                 left = PlayerPrefs.GetInt("AdTimerLeft", 0);
                 game.Relaunch();
                 game.RunToTitle();
                 Assert.InRange(game.Find<PlayerInfoManager>().LeftAdTime, left - 57 - 3, left - 57);
+                game.AssertNoErrors();
+            }
+        }
+
+        [Fact]
+        public void TheAdTimerStoredInOneLanguageIsReadInAnother()
+        {
+            using (GameLaunch game = new GameLaunch("de-DE", () => PlayerPrefs.SetInt("Agreement", 1), 10))
+            {
+                game.EnterMap();
+                Engine.Pause(1);
+                CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+                game.Relaunch();
+                game.RunToTitle();
                 game.AssertNoErrors();
             }
         }

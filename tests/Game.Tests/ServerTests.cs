@@ -193,6 +193,7 @@ namespace Game.Tests
                 SendCoupon(game, "nosuch code");
                 Assert.True(Shown(game, "objCouponResultPopup"));
                 Assert.Equal("Coupon Failure", Text(game, "textCouponPopupResultTitle"));
+                Assert.Equal("Unavailable coupon.", Text(game, "textCouponPopupResult"));
                 Assert.Equal(0, PlayerPrefs.GetInt("Gold", 0));
                 game.Execute("click MenuManager.OnClickedHideCouponResultPopupButton");
 

@@ -39,6 +39,8 @@ namespace Game.Tests
                 game.Link(Enumerable.Range(2, 7).Select(Num).ToArray());
                 RunUntil(() => Shown(ui, "objTutoFocusHandFrame"));
                 game.Run(0.5);
+                Text starsLeft = GameLaunch.Field<Text>(ui, "textAllStarCount");
+                int starsBefore = int.Parse(starsLeft.text);
                 game.Link(Board.Balls().Single(b => b.BallType == BallType.Bomb));
                 RunUntil(() => Board.IsPlayable(master) && !master.IsTutorialMission);
                 Assert.Equal("28", Turns(ui));
@@ -46,6 +48,8 @@ namespace Game.Tests
                 // The link hint comes back, without the bomb's hand.
                 game.Run(1.5);
                 Assert.True(Shown(ui, "objTutoSmallObjects", 0) && !Shown(ui, "objTutoHand"));
+                // The bomb takes the balls around it off the goal.
+                Assert.True(int.Parse(starsLeft.text) < starsBefore, starsBefore + " -> " + starsLeft.text);
 
                 // Free play, up to the clear of the stage's one mission.
                 game.Link(Board.FindChain(3));
