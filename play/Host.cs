@@ -1,5 +1,5 @@
 // The engine host's part: starts the game at its first scene and runs the commands of a tester,
-// one a line: wait, click, show, prefs, quit.
+// one a line: wait, click, show, prefs, quit, and the game server operator's mail and coupon.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +14,8 @@ namespace Play
     public class Host
     {
         private int errorsShown;
+        private int activationsShown;
+        private readonly Dictionary<object, int> recordsShown = new Dictionary<object, int>();
 
         public bool Finished { get; private set; }
 
@@ -36,7 +38,7 @@ namespace Play
             {
                 Run(words, output);
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException || e is InvalidCastException || e is OverflowException)
             {
                 output.AppendLine("? " + e.Message);
             }
@@ -97,8 +99,24 @@ namespace Play
                     field.text = string.Join(" ", words.Skip(1));
                     Engine.Step();
                     break;
+                case "pause":
+                    Engine.Pause(ParseFloat(words[1]));
+                    Engine.Step();
+                    break;
+                case "mail":
+                    // The game server's operator posts a gift mail to the current player, or adds
+                    // a coupon; ITEMS in the game's form, item1?2!gold?300.
+                    MenuManager menu = Engine.Find<MenuManager>();
+                    if (menu == null)
+                        throw new InvalidOperationException("no player yet");
+                    DsHttpsObject.Server.AddMail(menu.UserId, words.Length > 2 ? string.Join(" ", words.Skip(2)) : "Gift", "Operator", words[1]);
+                    break;
+                case "coupon":
+                    DsHttpsObject.Server.AddCoupon(words[1].ToUpper(), words[2]);
+                    break;
                 case "show":
                     Show(output);
+                    Records(output);
                     break;
                 case "balls":
                     Balls(output);
@@ -123,21 +141,28 @@ namespace Play
             return float.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        // Calls a public method of the active component, as a button does.
+        // Calls what a button of the scene calls: a handler of the active game component (OnClick…,
+        // Show…, Hide…) or a member of a UI component, on the object named by its name or path when
+        // the target is OBJECT/Component.Method.
         private static void Click(string target, string[] args)
         {
+            int slash = target.LastIndexOf('/');
             int dot = target.LastIndexOf('.');
-            if (dot < 0)
+            if (dot <= slash)
                 throw new ArgumentException("click needs Component.Method");
-            string typeName = target.Substring(0, dot);
+            string objectName = slash < 0 ? null : "/" + target.Substring(0, slash);
+            string typeName = target.Substring(slash + 1, dot - slash - 1);
             string methodName = target.Substring(dot + 1);
-            MonoBehaviour component = Engine.FindAll<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName);
+            MonoBehaviour component = Engine.FindAll<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName && (objectName == null || ("/" + Engine.PathOf(c.gameObject)).EndsWith(objectName)));
             if (component == null)
-                throw new ArgumentException("no active " + typeName);
+                throw new ArgumentException("no active " + target.Substring(0, dot));
             MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
             if (method == null)
                 throw new ArgumentException("no public " + typeName + "." + methodName + " taking " + args.Length + " argument(s)");
+            string space = method.DeclaringType.Namespace;
+            if (method.DeclaringType.Assembly == typeof(MenuManager).Assembly ? !new[] { "OnClick", "Show", "Hide" }.Any(methodName.StartsWith) : space != "UnityEngine.UI" && space != "UnityEngine.Purchasing")
+                throw new ArgumentException(typeName + "." + methodName + " is not a button's handler");
             ParameterInfo[] parameters = method.GetParameters();
             object[] values = new object[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
@@ -194,6 +219,30 @@ namespace Play
                     line.Append(" time ").Append(ball.timeCount);
                 output.AppendLine(line.ToString());
             }
+        }
+
+        // What the stand-ins recorded since the last show: Play Games, analytics, the store.
+        private void Records(StringBuilder output)
+        {
+            foreach ((string board, long score) in Since(GooglePlayGames.PlayGamesPlatform.ReportedScores))
+                output.AppendLine("play games: score " + score + " to " + board);
+            foreach ((string id, double progress) in Since(GooglePlayGames.PlayGamesPlatform.ReportedAchievements))
+                output.AppendLine("play games: achievement " + id + " at " + progress.ToString(CultureInfo.InvariantCulture));
+            foreach ((string file, int bytes) in Since(GooglePlayGames.PlayGamesPlatform.WrittenSavedGames))
+                output.AppendLine("play games: saved game " + file + " written, " + bytes + " bytes");
+            foreach ((string name, object[] args) in Since(IgaworksUnityAOS.IgaworksUnityPluginAOS.Events))
+                output.AppendLine("analytics: Igaworks " + string.Join(" ", args.Select(a => Convert.ToString(a, CultureInfo.InvariantCulture)).Prepend(name)));
+            for (; activationsShown < Facebook.Unity.FB.ActivateAppCount; activationsShown++)
+                output.AppendLine("analytics: Facebook ActivateApp");
+            foreach (UnityEngine.Purchasing.IAPButton.IAPButtonStoreManager.Purchase purchase in Since(UnityEngine.Purchasing.IAPButton.IAPButtonStoreManager.Purchases))
+                output.AppendLine("store: " + purchase.productId + " asked, answered " + (purchase.paid ? "paid" : "unpaid"));
+        }
+
+        private List<T> Since<T>(List<T> records)
+        {
+            recordsShown.TryGetValue(records, out int shown);
+            recordsShown[records] = records.Count;
+            return records.Skip(shown).ToList();
         }
 
         // What the screen shows: the scene, each open popup or frame, each active text.

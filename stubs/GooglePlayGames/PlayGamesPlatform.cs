@@ -1,7 +1,8 @@
 // Stand-in for Google Play Games' PlayGamesPlatform: the social platform that the game activates
 // for sign-in, leaderboards, achievements and saved games. Sign-in succeeds for the one local
-// player whose id is a setting and answers on a later frame; scores, achievements and the UI the
-// game asks for are recorded for the tests; saved games are kept by SavedGameClient, the cloud.
+// player whose id is a setting and answers on a later frame; scores, achievements, saved games
+// written and the UI the game asks for are recorded for the tests; saved games are kept by
+// SavedGameClient, the cloud.
 // Nothing here goes over a network.
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,7 @@ namespace GooglePlayGames
         public static readonly List<(string board, long score)> ReportedScores = new List<(string board, long score)>();
         public static readonly List<(string id, double progress)> ReportedAchievements = new List<(string id, double progress)>();
         public static readonly List<string> ShownUI = new List<string>();
+        public static readonly List<(string file, int bytes)> WrittenSavedGames = new List<(string file, int bytes)>();
 
         private static PlayGamesPlatform instance;
 
@@ -68,6 +70,7 @@ namespace GooglePlayGames
             ReportedScores.Clear();
             ReportedAchievements.Clear();
             ShownUI.Clear();
+            WrittenSavedGames.Clear();
             SavedGameClient.cloud.Clear();
         }
 

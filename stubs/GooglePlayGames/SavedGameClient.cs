@@ -74,6 +74,7 @@ namespace GooglePlayGames
             if (updateForMetadata.description != null)
                 file.description = updateForMetadata.description;
             file.modified = DateTime.UtcNow;
+            PlayGamesPlatform.WrittenSavedGames.Add((key, file.data.Length));
             SavedGameMetadata written = new SavedGameMetadata(key, file.modified);
             Engine.Defer(() => callback(SavedGameRequestStatus.Success, written));
         }
