@@ -204,7 +204,8 @@ namespace Game.Tests
                 PlayerInfoManager player = game.Find<PlayerInfoManager>();
                 byte[] saved = progress.ToBytes();
 
-                game.Execute("click MenuManager.OnLoadedStringData GPv3?0!1?9981!70 true true");
+                game.Find<MenuManager>().OnLoadedStringData("GPv3?0!1?9981!70", true, true);
+                Engine.Step();
                 Assert.StartsWith("map: 1* [2] 3#", game.Execute("show").Split('\n').Single(l => l.StartsWith("map:")));
                 Assert.Equal(0, PlayerPrefs.GetInt("Stage_2_Star", -1));
                 Assert.Equal(70, player.Gold);
