@@ -19,6 +19,10 @@ namespace Game.Tests
         public static GameMaster StartStage(this GameLaunch game, int stage)
         {
             game.EnterMap();
+            // The board's colours come from GameMaster's own generator: a seed for each start of the
+            // test makes it meet the same boards on every run.
+            GameMaster master = Engine.Objects.Select(o => o.GetComponent<GameMaster>()).First(m => m);
+            Play.SceneBuilder.Set(master, "rand", new System.Random(stage + 1000 * game.StagesStarted++));
             game.Execute("click MenuManager.OnClickedPopupItemButton " + stage);
             game.Execute("click PlayerInfoManager.OnClickedStageStartButton");
             return game.RunUntilPlayable();

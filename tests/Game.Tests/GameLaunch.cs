@@ -19,6 +19,9 @@ namespace Game.Tests
 
         public Host Host { get; } = new Host();
 
+        // The stages started so far, each on a board of its own seed (Board.StartStage).
+        public int StagesStarted { get; set; }
+
         // storedBefore sets the PlayerPrefs that an earlier run left on the device.
         public GameLaunch(string locale = "en-US", Action storedBefore = null, int localHour = -1)
         {

@@ -353,7 +353,7 @@ namespace Game.Tests
         {
             using (GameLaunch game = Launch())
             {
-                // The board is random: the stage is started anew until a link can take the bomb.
+                // Each start deals another board: the stage is started anew until a link can take the bomb.
                 Func<Ball[], int> withBomb = c => c.Any(b => b.timeCount > 0) ? Value(c) : 0;
                 GameMaster master = game.StartStage(35);
                 Ball[] chain = Best(withBomb);
