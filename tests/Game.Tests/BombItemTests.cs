@@ -24,7 +24,7 @@ namespace Game.Tests
             });
         }
 
-        // The board is random: the stage is started anew until it holds a chain of `length`.
+        // Each start deals another board: the stage is started anew until it holds a chain of `length`.
         private static Ball[] Chain(GameLaunch game, ref GameMaster master, int stage, int length)
         {
             Ball[] chain = Board.FindChain(length);

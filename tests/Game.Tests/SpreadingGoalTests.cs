@@ -179,7 +179,7 @@ namespace Game.Tests
         {
             using (GameLaunch game = Launch())
             {
-                // The board is random: the stage is started anew until a link can take one frog.
+                // Each start deals another board: the stage is started anew until a link can take one frog.
                 Func<Ball[], int> oneFrog = c => c.Count(b => b.isCoverFrog) == 1 ? Value(c) : 0;
                 GameMaster master = game.StartStage(44);
                 Ball[] chain = Best(oneFrog);
