@@ -16,6 +16,19 @@ namespace Game.Tests
         // How far a link reaches from one ball to the next (GameMaster.9.cs).
         private const float Reach = 1.25f;
 
+        // A device that had its daily bonus today, outside the hot-time hours, holding `items` of
+        // each item and `gold`.
+        public static GameLaunch Launch(int items = 0, int gold = 0)
+        {
+            return new GameLaunch(localHour: 10, storedBefore: () =>
+            {
+                PlayerPrefs.SetInt("DailyRewardTime", GameLaunch.Today);
+                PlayerPrefs.SetInt("Gold", gold);
+                for (int i = 1; i <= 5; i++)
+                    PlayerPrefs.SetInt("Item" + i, items);
+            });
+        }
+
         public static GameMaster StartStage(this GameLaunch game, int stage)
         {
             game.EnterMap();
@@ -54,6 +67,11 @@ namespace Game.Tests
         public static bool IsPlain(Ball ball)
         {
             return (int)ball.BallType < 5 && ball.Hp == 0 && !ball.isCoverWeb && !ball.isCoverFrog && !ball.isIceBall && ball.lockCount == 0 && !ball.IsDead;
+        }
+
+        public static bool Glows(Ball ball)
+        {
+            return GameLaunch.Field<SpriteRenderer>(ball, "spriteGlow").gameObject.activeSelf;
         }
 
         public static bool Near(Ball a, Ball b)

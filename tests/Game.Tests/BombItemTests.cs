@@ -11,19 +11,6 @@ namespace Game.Tests
 {
     public class BombItemTests
     {
-        // A device that had its daily bonus today, outside the hot-time hours, holding `items`
-        // of each item and `gold`.
-        private static GameLaunch Launch(int items = 0, int gold = 0)
-        {
-            return new GameLaunch(localHour: 10, storedBefore: () =>
-            {
-                PlayerPrefs.SetInt("DailyRewardTime", GameLaunch.Today);
-                PlayerPrefs.SetInt("Gold", gold);
-                for (int i = 1; i <= 5; i++)
-                    PlayerPrefs.SetInt("Item" + i, items);
-            });
-        }
-
         // Each start deals another board: the stage is started anew until it holds a chain of `length`.
         private static Ball[] Chain(GameLaunch game, ref GameMaster master, int stage, int length)
         {
@@ -52,11 +39,6 @@ namespace Game.Tests
             return GameLaunch.Field<GameObject>(master, name).GetComponent<Bomb>();
         }
 
-        private static bool Glows(Ball ball)
-        {
-            return GameLaunch.Field<SpriteRenderer>(ball, "spriteGlow").gameObject.activeSelf;
-        }
-
         // A ball that broke is dead, or its pooled object came back as another ball.
         private static bool Broken(Ball ball, int num)
         {
@@ -71,7 +53,7 @@ namespace Game.Tests
         [Fact]
         public void ALinkOfSixMakesABombWhoseAreaShowsOnTouchAndBreaksOnRelease()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 GameMaster master = game.StartStage(7);
                 Ball bomb = LinkForBomb(game, Chain(game, ref master, 7, 6));
@@ -86,7 +68,7 @@ namespace Game.Tests
                 Ball[] area = Area(master, "bombSAreaPrefab").GetBombAreaBalls().Where(b => b != bomb).ToArray();
                 int[] nums = area.Select(b => b.BallNum).ToArray();
                 Assert.NotEmpty(area);
-                Assert.All(area, b => Assert.True(Glows(b)));
+                Assert.All(area, b => Assert.True(Board.Glows(b)));
                 game.Execute("release");
                 game.Run(1);
 
@@ -103,7 +85,7 @@ namespace Game.Tests
         [Fact]
         public void LongerLinksMakeBiggerBombsAndCountTheBombGoals()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 GameMaster master = game.StartStage(60);
                 // Five is one short of a bomb.
@@ -123,7 +105,7 @@ namespace Game.Tests
         [Fact]
         public void ABombHitsTheBossAndTouchingAnotherBallFirstDropsIt()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 GameMaster master = game.StartStage(48);
                 Ball bomb = LinkForBomb(game, Chain(game, ref master, 48, 6));
@@ -152,7 +134,7 @@ namespace Game.Tests
         [Fact]
         public void BombsLeftAtTheEndOfAStageFireByThemselves()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 GameMaster master = game.StartStage(7);
                 Assert.NotNull(LinkForBomb(game, Chain(game, ref master, 7, 6)));
@@ -198,7 +180,7 @@ namespace Game.Tests
         [Fact]
         public void EachItemActsOnTheTouchedBallAndOneIsSpentAndSaved()
         {
-            using (GameLaunch game = Launch(items: 2))
+            using (GameLaunch game = Board.Launch(items: 2))
             {
                 GameMaster master = game.StartStage(7);
                 UIManager ui = game.Find<UIManager>();
@@ -245,7 +227,7 @@ namespace Game.Tests
         [Fact]
         public void AnItemWithNoneLeftIsBoughtWithGoldOrTheShopOpens()
         {
-            using (GameLaunch game = Launch(gold: 1500))
+            using (GameLaunch game = Board.Launch(gold: 1500))
             {
                 GameMaster master = game.StartStage(7);
                 PlayerInfoManager player = game.Find<PlayerInfoManager>();
@@ -273,7 +255,7 @@ namespace Game.Tests
         [Fact]
         public void TheForceButtonShakesTheBallsForATurnButNotDuringALinkOrAPause()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 GameMaster master = game.StartStage(7);
                 UIManager ui = game.Find<UIManager>();

@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -89,10 +90,8 @@ namespace Game.Tests
         public void RunToTitle()
         {
             RunUntilScene("MainScene");
-            GameObject button = Field<GameObject>(Find<MenuManager>(), "objTitleButton");
-            for (int i = 0; i < 600 && !button.activeInHierarchy; i++)
-                Engine.Step();
-            Assert.True(button.activeInHierarchy);
+            GameObject button = Popup("objTitleButton");
+            RunUntil(() => button.activeInHierarchy);
         }
 
         // From the title to the stage map, as a tap on the title does.
@@ -106,6 +105,14 @@ namespace Game.Tests
         public void Run(double seconds)
         {
             Engine.Run(seconds);
+        }
+
+        // Runs frames until `done`, for `seconds` at most.
+        public static void RunUntil(Func<bool> done, double seconds = 10)
+        {
+            for (double t = 0; t < seconds && !done(); t += Engine.FrameStep)
+                Engine.Step();
+            Assert.True(done());
         }
 
         public void RunUntilScene(string scene, double maxSeconds = 5)
@@ -127,6 +134,30 @@ namespace Game.Tests
         public static T Field<T>(object target, string name)
         {
             return SceneBuilder.Get<T>(target, name);
+        }
+
+        // An object that MenuManager holds in a field (a popup, a frame).
+        public GameObject Popup(string field)
+        {
+            return Field<GameObject>(Find<MenuManager>(), field);
+        }
+
+        // Whether MenuManager's popup or text in a field is on screen.
+        public bool Shown(string field)
+        {
+            object value = Field<object>(Find<MenuManager>(), field);
+            return (value is Component c ? c.gameObject : (GameObject)value).activeInHierarchy;
+        }
+
+        public string Text(string field)
+        {
+            return Field<UnityEngine.UI.Text>(Find<MenuManager>(), field).text;
+        }
+
+        // The player's items, Item1 to Item5.
+        public static int[] Items()
+        {
+            return Enumerable.Range(1, 5).Select(i => PlayerPrefs.GetInt("Item" + i, 0)).ToArray();
         }
 
         public void AssertNoErrors()

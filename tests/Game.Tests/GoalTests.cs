@@ -14,18 +14,6 @@ namespace Game.Tests
 {
     public class GoalTests
     {
-        // A device that had its daily bonus today, outside the hot-time hours, holding `items` of
-        // each item.
-        private static GameLaunch Launch(int items = 0)
-        {
-            return new GameLaunch(localHour: 10, storedBefore: () =>
-            {
-                PlayerPrefs.SetInt("DailyRewardTime", GameLaunch.Today);
-                for (int i = 1; i <= 5; i++)
-                    PlayerPrefs.SetInt("Item" + i, items);
-            });
-        }
-
         private static UIManager UI
         {
             get { return Engine.Find<UIManager>(); }
@@ -144,7 +132,7 @@ namespace Game.Tests
         [Fact]
         public void BombsOfTheAskedSizeCountDownTheSpecialGoalAndTheLastClearsTheStage()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 // Stage 53 plays stage 3's rows without its tutorial: two small bombs.
                 GameMaster master = game.StartStage(53);
@@ -169,7 +157,7 @@ namespace Game.Tests
         [Fact]
         public void AShieldedBossTakesOnlyItsBombThenLosesHpToLinksBesideItAndItsFallClearsTheStage()
         {
-            using (GameLaunch game = Launch(items: 2))
+            using (GameLaunch game = Board.Launch(items: 2))
             {
                 game.EnterMap();
                 game.Execute("click MenuManager.OnClickedPopupItemButton 81");
@@ -210,7 +198,7 @@ namespace Game.Tests
         [Fact]
         public void WaterAndIceBossesSpreadFrogsAndIceBesideThemAndTheNextBossComesWhenOneFalls()
         {
-            using (GameLaunch game = Launch(items: 2))
+            using (GameLaunch game = Board.Launch(items: 2))
             {
                 // Stage 62 plays stage 12's plain boss A (hp 20): it spreads nothing.
                 GameMaster master = game.StartStage(62);
@@ -281,7 +269,7 @@ namespace Game.Tests
         [Fact]
         public void RocksAndBoxesBreakOnTheThirdHitFromLinksBesideThemOrBombsAndCountForTheirOwnGoal()
         {
-            using (GameLaunch game = Launch(items: 1))
+            using (GameLaunch game = Board.Launch(items: 1))
             {
                 // Five bat boxes in the bottom three rows, five ghost boxes in the three above
                 // them (the masks 000000111 and 000111000), each whole.
@@ -325,7 +313,7 @@ namespace Game.Tests
         [Fact]
         public void JellyComesOffABallLinkedThroughItOrHammeredButNotOffOneBesideALink()
         {
-            using (GameLaunch game = Launch(items: 1))
+            using (GameLaunch game = Board.Launch(items: 1))
             {
                 // Stage 74 plays stage 24's eight jellies, anywhere on the board.
                 GameMaster master = game.StartStage(74);
@@ -351,7 +339,7 @@ namespace Game.Tests
         [Fact]
         public void ADropThatReachesTheFloorCountsAndTheNextOneComes()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 // Stage 71 plays stage 21's three drops, one on the board at a time; by its drop
                 // types (010) the second is big.
@@ -391,7 +379,7 @@ namespace Game.Tests
         [Fact]
         public void AUfoTakesTheLengthOfALinkOfItsColourAndTheNextComesUntilAllAreDown()
         {
-            using (GameLaunch game = Launch(items: 1))
+            using (GameLaunch game = Board.Launch(items: 1))
             {
                 // Stage 58 plays stage 8's rows without its tutorial: three yellow UFOs of 3 hp.
                 GameMaster master = game.StartStage(58);
@@ -421,7 +409,7 @@ namespace Game.Tests
         [Fact]
         public void LinksAsLongAsTheLineCountForTheOverGoalAndItsGaugeFollowsTheFinger()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 // Stage 64 plays stage 14's rows without its tutorial: three links of 6 or more.
                 GameMaster master = game.StartStage(64);
@@ -448,7 +436,7 @@ namespace Game.Tests
         [Fact]
         public void LinksInQuickSuccessionRaiseTheComboToItsGoalAndAPauseStartsItAgain()
         {
-            using (GameLaunch game = Launch())
+            using (GameLaunch game = Board.Launch())
             {
                 // Stage 80 plays stage 30's rows: a combo of 8 within 60 seconds.
                 GameMaster master = game.StartStage(80);

@@ -16,17 +16,6 @@ namespace Game.Tests
             return game.Find<GPGManager>().Authenticated;
         }
 
-        private static bool Shown(GameLaunch game, string field)
-        {
-            object value = GameLaunch.Field<object>(game.Find<MenuManager>(), field);
-            return (value is Component c ? c.gameObject : (GameObject)value).activeInHierarchy;
-        }
-
-        private static string Text(GameLaunch game, string field)
-        {
-            return GameLaunch.Field<Text>(game.Find<MenuManager>(), field).text;
-        }
-
         // A device where an earlier run left a player, not a guest, who is signed out: the
         // automatic sign-in was used up (LoginLog -1).
         private static void SignedOutPlayer()
@@ -49,15 +38,15 @@ namespace Game.Tests
                 Assert.Equal(0, PlayerPrefs.GetInt("GuestID", 1));
                 Assert.Equal(1, PlayerPrefs.GetInt("LoginLog", 0));
                 // Its follow-up is the silent server restore: no question is asked.
-                Assert.False(Shown(game, "objSavePopup"));
+                Assert.False(game.Shown("objSavePopup"));
 
                 game.Execute("click MenuManager.OnClickTitleButton");
                 game.Execute("click MenuManager.OnClickedOptionButton");
-                Assert.Equal("Logout", Text(game, "textOptionLogin"));
-                Assert.Contains(Platform.PlayerId, Text(game, "textPlayerNum"));
+                Assert.Equal("Logout", game.Text("textOptionLogin"));
+                Assert.Contains(Platform.PlayerId, game.Text("textPlayerNum"));
                 game.Execute("click MenuManager.OnClickedLoginButton");
                 Assert.False(SignedIn(game));
-                Assert.Equal("Login", Text(game, "textOptionLogin"));
+                Assert.Equal("Login", game.Text("textOptionLogin"));
                 Assert.Equal(-1, PlayerPrefs.GetInt("LoginLog", 0));
 
                 // Signed out, the next launch does not sign in on its own; the button does, and
@@ -69,9 +58,9 @@ namespace Game.Tests
                 game.Execute("click MenuManager.OnClickedLoginButton");
                 game.Run(1);
                 Assert.True(SignedIn(game));
-                Assert.Equal("Logout", Text(game, "textOptionLogin"));
+                Assert.Equal("Logout", game.Text("textOptionLogin"));
                 Assert.Equal(1, PlayerPrefs.GetInt("LoginLog", 0));
-                Assert.False(Shown(game, "objSavePopup"));
+                Assert.False(game.Shown("objSavePopup"));
                 game.AssertNoErrors();
             }
         }
@@ -91,8 +80,8 @@ namespace Game.Tests
                 Assert.Equal(Platform.PlayerId, PlayerPrefs.GetString("LastUserId", ""));
                 Assert.False(game.Find<PlayerInfoManager>().IsGuestID);
                 Assert.Empty(Platform.ShownUI);
-                Assert.True(Shown(game, "objSavePopup"));
-                Assert.True(Shown(game, "objOptionLoadOkCancelButtons"));
+                Assert.True(game.Shown("objSavePopup"));
+                Assert.True(game.Shown("objOptionLoadOkCancelButtons"));
                 game.AssertNoErrors();
             }
         }
@@ -150,7 +139,7 @@ namespace Game.Tests
                 game.Run(1);
                 Assert.True(SignedIn(game));
                 Assert.Null(Platform.CloudData("autosave"));
-                Assert.False(Shown(game, "objTouchBlockBlack") || Shown(game, "objSavePopup"));
+                Assert.False(game.Shown("objTouchBlockBlack") || game.Shown("objSavePopup"));
                 game.AssertNoErrors();
             }
         }
@@ -170,12 +159,12 @@ namespace Game.Tests
                 PlayerInfoManager player = game.Find<PlayerInfoManager>();
                 game.Execute("click MenuManager.OnClickedOptionButton");
                 game.Execute("click MenuManager.OnClickedCloudSaveGameButton");
-                Assert.True(Shown(game, "objTouchBlockBlack"));
+                Assert.True(game.Shown("objTouchBlockBlack"));
                 game.Run(1);
-                Assert.False(Shown(game, "objTouchBlockBlack"));
-                Assert.True(Shown(game, "textSaveSuccess"));
+                Assert.False(game.Shown("objTouchBlockBlack"));
+                Assert.True(game.Shown("textSaveSuccess"));
                 Assert.StartsWith("GPv3?0!3?1!2?2!0", Encoding.UTF8.GetString(Platform.CloudData("autosave")));
-                Assert.Equal(Text(game, "textLastSaveDay"), PlayerPrefs.GetString("LastSaveDay", ""));
+                Assert.Equal(game.Text("textLastSaveDay"), PlayerPrefs.GetString("LastSaveDay", ""));
 
                 // Play goes on: stars, gold, items and a record change.
                 game.Find<GameProgress>().InputData(2, 3);
@@ -186,10 +175,10 @@ namespace Game.Tests
 
                 game.Execute("click MenuManager.OnClickedCloseSavePopup");
                 game.Execute("click MenuManager.OnClickedCloudLoadGameButton");
-                Assert.True(Shown(game, "objTouchBlockBlack"));
+                Assert.True(game.Shown("objTouchBlockBlack"));
                 game.Run(1);
-                Assert.False(Shown(game, "objTouchBlockBlack"));
-                Assert.True(Shown(game, "textLoadSuccess"));
+                Assert.False(game.Shown("objTouchBlockBlack"));
+                Assert.True(game.Shown("textLoadSuccess"));
                 Assert.Equal(new[] { 3, 2, 0 }, new[] { 1, 2, 3 }.Select(s => PlayerPrefs.GetInt("Stage_" + s + "_Star", -1)));
                 Assert.Equal(700, player.Gold);
                 Assert.Equal(2, player.Item1Count);

@@ -10,11 +10,6 @@ namespace Game.Tests
 {
     public class OptionsTests
     {
-        private static GameObject Popup(GameLaunch game, string name)
-        {
-            return GameLaunch.Field<GameObject>(game.Find<MenuManager>(), name);
-        }
-
         private static bool LastPushSetting()
         {
             return (bool)IgaworksUnityPluginAOS.Events.Last(e => e.name == "LiveOps.enableService").args[0];
@@ -34,9 +29,9 @@ namespace Game.Tests
                 ResourceManager sprites = game.Find<ResourceManager>();
                 AudioManager audio = game.Find<AudioManager>();
                 AudioSource music = GameLaunch.Field<AudioSource>(audio, "bgmSource");
-                Assert.True(Popup(game, "objOptionPopup").activeSelf);
+                Assert.True(game.Popup("objOptionPopup").activeSelf);
                 Assert.Same(sprites.bgmOnSprite, GameLaunch.Field<Image>(menu, "ImageOptionMusic").sprite);
-                Assert.True(Popup(game, "objOptionPushMark").activeSelf);
+                Assert.True(game.Popup("objOptionPushMark").activeSelf);
 
                 game.Execute("click MenuManager.OnClickedOptionMusicButton");
                 game.Execute("click MenuManager.OnClickedOptionSEButton");
@@ -45,7 +40,7 @@ namespace Game.Tests
                 Assert.Equal(0f, GameLaunch.Field<float>(audio, "volumeSE"));
                 Assert.Same(sprites.bgmOffSprite, GameLaunch.Field<Image>(menu, "ImageOptionMusic").sprite);
                 Assert.Same(sprites.SEOffSprite, GameLaunch.Field<Image>(menu, "ImageOptionSE").sprite);
-                Assert.False(Popup(game, "objOptionPushMark").activeSelf);
+                Assert.False(game.Popup("objOptionPushMark").activeSelf);
                 Assert.False(LastPushSetting());
                 Assert.Equal(new[] { 0f, 0f }, new[] { PlayerPrefs.GetFloat("MusicOn", -1), PlayerPrefs.GetFloat("SEOn", -1) });
                 Assert.Equal(0, PlayerPrefs.GetInt("EnablePush", -1));
@@ -63,7 +58,7 @@ namespace Game.Tests
                 game.Execute("click MenuManager.OnClickedOptionButton");
                 sprites = game.Find<ResourceManager>();
                 Assert.Same(sprites.SEOffSprite, GameLaunch.Field<Image>(game.Find<MenuManager>(), "ImageOptionSE").sprite);
-                Assert.False(Popup(game, "objOptionPushMark").activeSelf);
+                Assert.False(game.Popup("objOptionPushMark").activeSelf);
 
                 game.Execute("click MenuManager.OnClickedOptionMusicButton");
                 game.Execute("click MenuManager.OnClickedOptionPushButton");
@@ -121,7 +116,7 @@ namespace Game.Tests
 
         private static void AssertStageInfo(GameLaunch game, int stage)
         {
-            Assert.True(Popup(game, "objInfoPopup").activeSelf);
+            Assert.True(game.Popup("objInfoPopup").activeSelf);
             Assert.Equal(stage.ToString(), GameLaunch.Field<Text>(game.Find<MenuManager>(), "textStagePopupLevelNum").text);
         }
 
@@ -132,8 +127,8 @@ namespace Game.Tests
             {
                 game.EnterMap();
                 ClearAndNext(game, PlayFromMap(game, 6, tutorial: true));
-                Assert.True(Popup(game, "objEventPopup").activeSelf);
-                Assert.False(Popup(game, "objInfoPopup").activeSelf);
+                Assert.True(game.Popup("objEventPopup").activeSelf);
+                Assert.False(game.Popup("objInfoPopup").activeSelf);
                 Assert.Equal(1, PlayerPrefs.GetInt("ReviewCounter", 0));
 
                 game.Execute("click MenuManager.OnClickedReviewOKButton");
@@ -141,14 +136,14 @@ namespace Game.Tests
                 Assert.Equal(1, PlayerPrefs.GetInt("ReviewCheckTotal", 0));
                 // Later goes on to the next stage's goals.
                 game.Execute("click MenuManager.OnClickedCloseReviewPopup");
-                Assert.False(Popup(game, "objEventPopup").activeSelf);
+                Assert.False(game.Popup("objEventPopup").activeSelf);
                 AssertStageInfo(game, 7);
 
                 // Rated: even the tenth Next opens the goals at once.
                 PlayerPrefs.SetInt("ReviewCounter", 10);
                 game.Relaunch();
                 ClearAndNext(game, game.StartStage(7));
-                Assert.False(Popup(game, "objEventPopup").activeSelf);
+                Assert.False(game.Popup("objEventPopup").activeSelf);
                 AssertStageInfo(game, 8);
                 Assert.Equal(1, PlayerPrefs.GetInt("ReviewCounter", 0));
                 game.AssertNoErrors();
@@ -161,14 +156,14 @@ namespace Game.Tests
             using (GameLaunch game = new GameLaunch(storedBefore: () => PlayerPrefs.SetInt("ReviewCounter", 9)))
             {
                 ClearAndNext(game, game.StartStage(7));
-                Assert.False(Popup(game, "objEventPopup").activeSelf);
+                Assert.False(game.Popup("objEventPopup").activeSelf);
                 AssertStageInfo(game, 8);
                 Assert.Equal(10, PlayerPrefs.GetInt("ReviewCounter", 0));
 
                 game.Execute("click MenuManager.OnClickStageEndButton");
                 game.Run(4);
                 ClearAndNext(game, PlayFromMap(game, 7));
-                Assert.True(Popup(game, "objEventPopup").activeSelf);
+                Assert.True(game.Popup("objEventPopup").activeSelf);
                 Assert.Equal(1, PlayerPrefs.GetInt("ReviewCounter", 0));
                 game.AssertNoErrors();
             }
@@ -219,14 +214,14 @@ namespace Game.Tests
             {
                 game.EnterMap();
                 int gold = PlayerPrefs.GetInt("Gold", 0);
-                Assert.True(Popup(game, "objMovieShareButton").activeSelf);
+                Assert.True(game.Popup("objMovieShareButton").activeSelf);
                 game.Execute("click MenuManager.OnClickedShowMovieShareButton");
                 Assert.True(GameLaunch.Field<GameObject>(game.Find<PlayerInfoManager>(), "objFacebookSharePopup").activeSelf);
                 game.Execute("click MenuManager.OnClickedMovieShareButton");
                 string english = Engine.OpenedUrls.Single();
                 Assert.StartsWith("https://www.facebook.com/sharer/sharer.php?u=https://www.facebook.com/", english);
                 Assert.False(GameLaunch.Field<GameObject>(game.Find<PlayerInfoManager>(), "objFacebookSharePopup").activeSelf);
-                Assert.False(Popup(game, "objMovieShareButton").activeSelf);
+                Assert.False(game.Popup("objMovieShareButton").activeSelf);
                 Assert.Equal(gold, PlayerPrefs.GetInt("Gold", 0));
 
                 game.Run(2.5);
@@ -236,7 +231,7 @@ namespace Game.Tests
 
                 game.Relaunch();
                 game.EnterMap();
-                Assert.False(Popup(game, "objMovieShareButton").activeSelf);
+                Assert.False(game.Popup("objMovieShareButton").activeSelf);
 
                 // A Japanese player who has not shared yet is sent to the Japanese video.
                 PlayerPrefs.SetInt("MovieShareCount", 0);

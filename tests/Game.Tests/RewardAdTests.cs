@@ -104,7 +104,7 @@ namespace Game.Tests
 
         private static int[] Holdings()
         {
-            return Enumerable.Range(1, 5).Select(i => PlayerPrefs.GetInt("Item" + i, 0)).Append(PlayerPrefs.GetInt("Gold", 0)).ToArray();
+            return GameLaunch.Items().Append(PlayerPrefs.GetInt("Gold", 0)).ToArray();
         }
 
         [Fact]

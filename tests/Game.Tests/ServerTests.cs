@@ -24,19 +24,6 @@ namespace Game.Tests
             return data == null ? null : Encoding.UTF8.GetString(Convert.FromBase64String(data));
         }
 
-        // Whether MenuManager's (or PlayerInfoManager's error) popup or text is on screen.
-        private static bool Shown(GameLaunch game, string field)
-        {
-            Component owner = field == "objErrorPopup" ? (Component)game.Find<PlayerInfoManager>() : game.Find<MenuManager>();
-            object value = GameLaunch.Field<object>(owner, field);
-            return (value is Component c ? c.gameObject : (GameObject)value).activeInHierarchy;
-        }
-
-        private static string Text(GameLaunch game, string field)
-        {
-            return GameLaunch.Field<Text>(game.Find<MenuManager>(), field).text;
-        }
-
         private static void Save(GameLaunch game)
         {
             game.Execute("click MenuManager.ShowSaveQuestionPopup");
@@ -59,11 +46,6 @@ namespace Game.Tests
             game.Run(0.5);
         }
 
-        private static int[] Items()
-        {
-            return Enumerable.Range(1, 5).Select(i => PlayerPrefs.GetInt("Item" + i, 0)).ToArray();
-        }
-
         [Fact]
         public void SavingSendsTheProgressUpAndLoadingBringsItBack()
         {
@@ -84,21 +66,21 @@ namespace Game.Tests
                 Save(game);
                 Assert.Equal(game.Find<GameProgress>().ToStrings(), Saved());
                 Assert.StartsWith("GPv3?0!3?1!2?", Saved());
-                Assert.True(Shown(game, "textSaveSuccess"));
-                Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Text(game, "textLastSaveDay"));
-                Assert.True(Shown(game, "textLastSaveTime"));
-                Assert.Equal(PlayerPrefs.GetString("LastSaveTime"), Text(game, "textLastSaveTime"));
+                Assert.True(game.Shown("textSaveSuccess"));
+                Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), game.Text("textLastSaveDay"));
+                Assert.True(game.Shown("textLastSaveTime"));
+                Assert.Equal(PlayerPrefs.GetString("LastSaveTime"), game.Text("textLastSaveTime"));
 
                 foreach (string key in new[] { "Stage_1_Star", "Stage_2_Star", "Gold", "Item3", "HasPackage2", "RankRecordCombo" })
                     PlayerPrefs.SetInt(key, 0);
                 game.Relaunch();
                 game.EnterMap();
                 Load(game);
-                Assert.True(Shown(game, "textLoadSuccess"));
+                Assert.True(game.Shown("textLoadSuccess"));
                 Assert.StartsWith("map: 1*** 2** [3]", game.Execute("show").Split('\n').Single(l => l.StartsWith("map:")));
                 Assert.Equal(1500, PlayerPrefs.GetInt("Gold", 0));
                 Assert.Equal("1500", GameLaunch.Field<Text>(game.Find<PlayerInfoManager>(), "textGoldCount").text);
-                Assert.Equal(new[] { 0, 0, 4, 0, 0 }, Items());
+                Assert.Equal(new[] { 0, 0, 4, 0, 0 }, GameLaunch.Items());
                 Assert.Equal(1, PlayerPrefs.GetInt("HasPackage2", 0));
                 Assert.Equal(42, PlayerPrefs.GetInt("RankRecordCombo", 0));
                 game.AssertNoErrors();
@@ -117,9 +99,9 @@ namespace Game.Tests
                 game.RunToTitle();
                 game.Run(1);
                 Assert.Equal(2, PlayerPrefs.GetInt("Stage_1_Star", 0));
-                Assert.Equal(new[] { 2, 1, 1, 1, 1 }, Items());
+                Assert.Equal(new[] { 2, 1, 1, 1, 1 }, GameLaunch.Items());
                 // The automatic load shows no popup.
-                Assert.False(Shown(game, "objSavePopup"));
+                Assert.False(game.Shown("objSavePopup"));
                 game.AssertNoErrors();
             }
         }
@@ -131,14 +113,14 @@ namespace Game.Tests
             {
                 game.EnterMap();
                 // The first run's automatic load found nothing too, and said nothing.
-                Assert.False(Shown(game, "objErrorPopup"));
+                Assert.False(GameLaunch.Field<GameObject>(game.Find<PlayerInfoManager>(), "objErrorPopup").activeInHierarchy);
                 MenuManager menu = game.Find<MenuManager>();
                 menu.OnClickedLoadGameButton();
                 Assert.True(menu.IsActiveFrameBlack());
                 game.Run(0.1);
                 Assert.False(menu.IsActiveFrameBlack());
-                Assert.True(Shown(game, "objErrorPopup"));
-                Assert.Equal(new[] { 2, 1, 1, 1, 1 }, Items());
+                Assert.True(GameLaunch.Field<GameObject>(game.Find<PlayerInfoManager>(), "objErrorPopup").activeInHierarchy);
+                Assert.Equal(new[] { 2, 1, 1, 1, 1 }, GameLaunch.Items());
                 game.AssertNoErrors();
             }
         }
@@ -155,8 +137,8 @@ namespace Game.Tests
                 Load(game);
                 Assert.Contains(Engine.Log, l => l.StartsWith("error: Failed to parse game progress from: GPv2"));
                 Assert.Equal(700, PlayerPrefs.GetInt("Gold", 0));
-                Assert.Equal(new[] { 2, 1, 1, 1, 1 }, Items());
-                Assert.True(Shown(game, "textLoadSuccess"));
+                Assert.Equal(new[] { 2, 1, 1, 1, 1 }, GameLaunch.Items());
+                Assert.True(game.Shown("textLoadSuccess"));
                 game.AssertNoErrors();
             }
         }
@@ -173,8 +155,8 @@ namespace Game.Tests
                 Assert.Contains("?9990!0?9991!1?", Saved());
                 Assert.Equal(game.Find<GameProgress>().ToStrings(), Saved());
                 // An automatic save shows no popup, only the save time.
-                Assert.False(Shown(game, "objSavePopup"));
-                Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Text(game, "textLastSaveDay"));
+                Assert.False(game.Shown("objSavePopup"));
+                Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), game.Text("textLastSaveDay"));
                 game.AssertNoErrors();
             }
         }
@@ -187,21 +169,21 @@ namespace Game.Tests
                 game.EnterMap();
                 Server.AddCoupon("SPRING2024", "item2?2!item4?1!gold?1000");
                 SendCoupon(game, string.Empty);
-                Assert.True(Shown(game, "objCouponPopup"));
-                Assert.False(Shown(game, "objCouponResultPopup"));
+                Assert.True(game.Shown("objCouponPopup"));
+                Assert.False(game.Shown("objCouponResultPopup"));
 
                 SendCoupon(game, "nosuch code");
-                Assert.True(Shown(game, "objCouponResultPopup"));
-                Assert.Equal("Coupon Failure", Text(game, "textCouponPopupResultTitle"));
-                Assert.Equal("Unavailable coupon.", Text(game, "textCouponPopupResult"));
+                Assert.True(game.Shown("objCouponResultPopup"));
+                Assert.Equal("Coupon Failure", game.Text("textCouponPopupResultTitle"));
+                Assert.Equal("Unavailable coupon.", game.Text("textCouponPopupResult"));
                 Assert.Equal(0, PlayerPrefs.GetInt("Gold", 0));
                 game.Execute("click MenuManager.OnClickedHideCouponResultPopupButton");
 
                 SendCoupon(game, "spring 2024");
-                Assert.Equal("Coupon reward", Text(game, "textCouponPopupResultTitle"));
-                Assert.Equal("Rainbow x2, Bomb x1, Coin x1000", Text(game, "textCouponPopupResult"));
+                Assert.Equal("Coupon reward", game.Text("textCouponPopupResultTitle"));
+                Assert.Equal("Rainbow x2, Bomb x1, Coin x1000", game.Text("textCouponPopupResult"));
                 Assert.Equal(1000, PlayerPrefs.GetInt("Gold", 0));
-                Assert.Equal(new[] { 2, 3, 1, 2, 1 }, Items());
+                Assert.Equal(new[] { 2, 3, 1, 2, 1 }, GameLaunch.Items());
                 game.AssertNoErrors();
             }
         }
@@ -219,16 +201,16 @@ namespace Game.Tests
                 game.Execute("click MenuManager.OnClickTitleButton");
                 game.Run(3);
                 Assert.Equal(300, PlayerPrefs.GetInt("Gold", 0));
-                Assert.Equal(new[] { 3, 1, 2, 3, 1 }, Items());
-                Assert.Equal("Gift-mail", Text(game, "textCouponPopupResultTitle"));
-                Assert.Equal("Thanks for playing, Event gift\n\nHammer x1, Color Lightning x1, Bomb x2, Coin x300", Text(game, "textCouponPopupResult"));
+                Assert.Equal(new[] { 3, 1, 2, 3, 1 }, GameLaunch.Items());
+                Assert.Equal("Gift-mail", game.Text("textCouponPopupResultTitle"));
+                Assert.Equal("Thanks for playing, Event gift\n\nHammer x1, Color Lightning x1, Bomb x2, Coin x300", game.Text("textCouponPopupResult"));
                 Assert.Equal(0, Server.MailCount(PlayerId));
                 Assert.Equal(1, Server.MailCount("another-player"));
 
                 game.Relaunch();
                 game.EnterMap();
                 Assert.Equal(300, PlayerPrefs.GetInt("Gold", 0));
-                Assert.False(Shown(game, "objCouponResultPopup"));
+                Assert.False(game.Shown("objCouponResultPopup"));
                 game.AssertNoErrors();
             }
         }

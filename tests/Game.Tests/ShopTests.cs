@@ -282,7 +282,7 @@ namespace Game.Tests
             game.EnterMap();
             game.Execute("click MenuManager.OnClickedPopupItemButton 15");
             game.Execute("click PlayerInfoManager.OnClickedStageStartButton");
-            RunUntil(() => Engine.Find<GameMaster>() && GameLaunch.Field<GameObject>(Engine.Find<GameMaster>(), "objTutoFrameButton").activeInHierarchy, 10);
+            GameLaunch.RunUntil(() => Engine.Find<GameMaster>() && GameLaunch.Field<GameObject>(Engine.Find<GameMaster>(), "objTutoFrameButton").activeInHierarchy, 10);
             game.Execute("click GameMaster.OnClickedTutoFrameButton");
             GameMaster master = game.RunUntilPlayable();
             game.PlayToClear(master);
@@ -290,16 +290,10 @@ namespace Game.Tests
             game.RunUntilPlayable();
             Board.Settle();
             game.PlayToClear(master);
-            RunUntil(game.Find<UIManager>().IsActivedClearPopup, 10);
+            GameLaunch.RunUntil(game.Find<UIManager>().IsActivedClearPopup, 10);
             game.Execute("click GameMaster.OnClickedNextStageButton");
             game.Run(1);
         }
 
-        private static void RunUntil(Func<bool> done, double maxSeconds)
-        {
-            for (double t = 0; !done() && t < maxSeconds; t += Engine.FrameStep)
-                Engine.Step();
-            Assert.True(done());
-        }
     }
 }

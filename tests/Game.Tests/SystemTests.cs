@@ -18,11 +18,6 @@ namespace Game.Tests
             return sent;
         }
 
-        private static GameObject Popup(GameLaunch game, string name)
-        {
-            return GameLaunch.Field<GameObject>(game.Find<MenuManager>(), name);
-        }
-
         [Fact]
         public void BackKeyClosesTheTopPopupThenAsksToQuitAndQuittingStoresTheAdTimer()
         {
@@ -38,7 +33,7 @@ namespace Game.Tests
             {
                 // On the title the key asks to quit, and again closes the question.
                 game.RunToTitle();
-                GameObject exit = Popup(game, "objExitGamePopup");
+                GameObject exit = game.Popup("objExitGamePopup");
                 game.Execute("key Escape");
                 Assert.True(exit.activeSelf);
                 game.Run(0.5);
@@ -46,7 +41,7 @@ namespace Game.Tests
                 Assert.False(exit.activeSelf);
 
                 game.EnterMap();
-                GameObject daily = Popup(game, "objDailyRewardResultPopup");
+                GameObject daily = game.Popup("objDailyRewardResultPopup");
                 Assert.True(daily.activeSelf);
                 game.Execute("key Escape");
                 Assert.False(daily.activeSelf);
@@ -82,7 +77,7 @@ namespace Game.Tests
                 game.Execute("click PlayerInfoManager.OnClickedStageStartButton");
                 // The key is blocked while the map gives way to the stage: no popup closes.
                 game.Execute("key Escape");
-                Assert.True(Popup(game, "objInfoPopup").activeSelf && Popup(game, "objDailyRewardResultPopup").activeSelf);
+                Assert.True(game.Popup("objInfoPopup").activeSelf && game.Popup("objDailyRewardResultPopup").activeSelf);
                 GameMaster master = game.RunUntilPlayable();
                 UIManager ui = game.Find<UIManager>();
 
@@ -102,7 +97,7 @@ namespace Game.Tests
                 game.Execute("key Escape");
                 game.Run(4);
                 Assert.False(game.Find<PlayerInfoManager>().IsGaming);
-                Assert.True(Popup(game, "objMenuStageUI").activeInHierarchy);
+                Assert.True(game.Popup("objMenuStageUI").activeInHierarchy);
                 game.AssertNoErrors();
             }
         }

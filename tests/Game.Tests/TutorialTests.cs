@@ -19,30 +19,30 @@ namespace Game.Tests
                 GameMaster master = Open(game, 1);
                 UIManager ui = game.Find<UIManager>();
                 GameObject frameButton = GameLaunch.Field<GameObject>(master, "objTutoFrameButton");
-                RunUntil(() => frameButton.activeInHierarchy);
+                GameLaunch.RunUntil(() => frameButton.activeInHierarchy);
                 Assert.True(Shown(ui, "objTutoObjects", 0) && Shown(ui, "objTutoHand"));
                 // Behind the page the board takes no link.
                 game.Link(Num(9), Num(10), Num(11));
                 Assert.Equal("30", Turns(ui));
 
                 game.Execute("click GameMaster.OnClickedTutoFrameButton");
-                RunUntil(() => Board.IsPlayable(master));
+                GameLaunch.RunUntil(() => Board.IsPlayable(master));
                 Assert.Equal("Try to match 3 or more Fruits of the same color.", GameLaunch.Field<Text>(ui, "textTutorialDesc").text);
-                Assert.True(Glows(Num(9)) && Glows(Num(11)) && !Glows(Num(2)));
+                Assert.True(Board.Glows(Num(9)) && Board.Glows(Num(11)) && !Board.Glows(Num(2)));
                 // Only the lit balls take a link.
                 game.Link(Num(2), Num(3), Num(4));
                 game.Link(Num(9), Num(10), Num(11));
-                RunUntil(() => Board.IsPlayable(master) && Glows(Num(2)));
+                GameLaunch.RunUntil(() => Board.IsPlayable(master) && Board.Glows(Num(2)));
                 Assert.Equal("29", Turns(ui));
                 // Then the bottom row, whose seven make a bomb; its tutorial waits, from half a
                 // second after the hand shows, for a touch on the bomb.
                 game.Link(Enumerable.Range(2, 7).Select(Num).ToArray());
-                RunUntil(() => Shown(ui, "objTutoFocusHandFrame"));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoFocusHandFrame"));
                 game.Run(0.5);
                 Text starsLeft = GameLaunch.Field<Text>(ui, "textAllStarCount");
                 int starsBefore = int.Parse(starsLeft.text);
                 game.Link(Board.Balls().Single(b => b.BallType == BallType.Bomb));
-                RunUntil(() => Board.IsPlayable(master) && !master.IsTutorialMission);
+                GameLaunch.RunUntil(() => Board.IsPlayable(master) && !master.IsTutorialMission);
                 Assert.Equal("28", Turns(ui));
                 Assert.Equal(1, PlayerPrefs.GetInt("TutoBombS", 0));
                 // The link hint comes back, without the bomb's hand.
@@ -57,7 +57,7 @@ namespace Game.Tests
                 Assert.Equal("27", Turns(ui));
                 Board.Settle();
                 game.PlayToClear(master);
-                RunUntil(() => ui.IsActivedClearPopup(), 20);
+                GameLaunch.RunUntil(() => ui.IsActivedClearPopup(), 20);
                 game.AssertNoErrors();
             }
         }
@@ -69,7 +69,7 @@ namespace Game.Tests
             {
                 GameMaster master = Open(game, 15);
                 UIManager ui = game.Find<UIManager>();
-                RunUntil(() => GameLaunch.Field<GameObject>(master, "objTutoFrameButton").activeInHierarchy);
+                GameLaunch.RunUntil(() => GameLaunch.Field<GameObject>(master, "objTutoFrameButton").activeInHierarchy);
                 Assert.True(Shown(ui, "objTutoMissionInfoHand") && Shown(ui, "objMissionStepUI"));
                 Assert.Equal("1/2", GameLaunch.Field<Text>(ui, "textMissionInfoStep").text);
                 Assert.Equal("There will be another mission after the first one", GameLaunch.Field<Text>(ui, "textMissionInfoDesc").text);
@@ -92,7 +92,7 @@ namespace Game.Tests
             {
                 GameMaster master = Open(game, 8);
                 UIManager ui = game.Find<UIManager>();
-                RunUntil(() => Shown(ui, "objTutoObjects", 15));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoObjects", 15));
                 Assert.Equal(3, Board.Count(BallType.Yellow));
                 Ball ufo = Board.Balls().Single(b => b.BallType == BallType.UFO);
                 Assert.Equal(3, ufo.Hp);
@@ -103,16 +103,16 @@ namespace Game.Tests
                 Assert.All(yellows, b => Assert.False(b.IsDead));
                 game.Link(yellows.Reverse().Prepend(ufo).ToArray());
 
-                RunUntil(() => Shown(ui, "objTutoObjects", 16));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoObjects", 16));
                 ufo = Board.Balls().Single(b => b.BallType == BallType.UFO);
                 Assert.Equal(4, ufo.Hp);
                 game.Link(Board.Balls().Where(b => b.BallType == BallType.Yellow || b == ufo).OrderBy(b => b.transform.position.x).ToArray());
 
-                RunUntil(() => Shown(ui, "objTutoObjects", 17));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoObjects", 17));
                 Assert.Equal(9, Board.Balls().Single(b => b.BallType == BallType.UFO).Hp);
                 Assert.Equal(3, Board.Count(BallType.Bomb));
                 TouchBombsUntil(game, master, 46);
-                RunUntil(() => ui.IsActivedClearPopup(), 15);
+                GameLaunch.RunUntil(() => ui.IsActivedClearPopup(), 15);
                 Assert.True(game.Find<PlayerInfoManager>().Score >= 3000);
                 game.AssertNoErrors();
             }
@@ -125,7 +125,7 @@ namespace Game.Tests
             {
                 GameMaster master = Open(game, 12);
                 UIManager ui = game.Find<UIManager>();
-                RunUntil(() => Shown(ui, "objTutoObjects", 8));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoObjects", 8));
                 Assert.Equal(7, Board.Count(BallType.Yellow));
                 Assert.Equal(30, GameLaunch.Field<int>(master, "bossHp"));
                 // Without a physics solver the boss and the row's middle ball stand on one spot;
@@ -133,10 +133,10 @@ namespace Game.Tests
                 Board.Balls().Single(b => b.BallType == BallType.Boss).transform.localPosition = new Vector3(0f, 5f, 0f);
                 game.Link(Board.Balls().Where(b => b.BallType == BallType.Yellow).OrderBy(b => b.transform.position.x).ToArray());
 
-                RunUntil(() => Shown(ui, "objTutoObjects", 9));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoObjects", 9));
                 Assert.Equal(3, Board.Count(BallType.Bomb));
                 TouchBombsUntil(game, master, 58);
-                RunUntil(() => ui.IsActivedClearPopup(), 15);
+                GameLaunch.RunUntil(() => ui.IsActivedClearPopup(), 15);
                 game.AssertNoErrors();
             }
         }
@@ -157,7 +157,7 @@ namespace Game.Tests
 
                 game.SpendTurns(master);
                 game.Execute("click GameMaster.OnClickedGiveUpButton");
-                RunUntil(() => ui.IsActivedGameOverPopup());
+                GameLaunch.RunUntil(() => ui.IsActivedGameOverPopup());
                 game.Execute("click GameMaster.OnClickedRetryButton");
                 game.RunUntilPlayable();
                 Assert.False(Shown(ui, "objTutoSmallObjects", 8));
@@ -175,7 +175,7 @@ namespace Game.Tests
                 GameMaster master = game.StartStage(13);
                 UIManager ui = game.Find<UIManager>();
                 game.Link(Board.FindChain(6));
-                RunUntil(() => Shown(ui, "objTutoFocusHandFrame"));
+                GameLaunch.RunUntil(() => Shown(ui, "objTutoFocusHandFrame"));
                 Assert.False(Board.IsPlayable(master));
                 Assert.Equal(1, PlayerPrefs.GetInt("TutoBombS", 0));
                 // Half a second after the hand shows, the step waits for a touch on its bomb.
@@ -203,7 +203,7 @@ namespace Game.Tests
             game.EnterMap();
             game.Execute("click MenuManager.OnClickedPopupItemButton " + stage);
             game.Execute("click PlayerInfoManager.OnClickedStageStartButton");
-            RunUntil(() => Engine.Find<GameMaster>());
+            GameLaunch.RunUntil(() => Engine.Find<GameMaster>());
             return Engine.Find<GameMaster>();
         }
 
@@ -218,21 +218,9 @@ namespace Game.Tests
             Assert.Equal(step, GameLaunch.Field<int>(master, "tutorialStep"));
         }
 
-        private static void RunUntil(Func<bool> done, double seconds = 10)
-        {
-            for (double t = 0; t < seconds && !done(); t += Engine.FrameStep)
-                Engine.Step();
-            Assert.True(done());
-        }
-
         private static Ball Num(int number)
         {
             return Board.Balls().First(b => b.BallNum == number && (int)b.BallType < 5);
-        }
-
-        private static bool Glows(Ball ball)
-        {
-            return GameLaunch.Field<SpriteRenderer>(ball, "spriteGlow").gameObject.activeSelf;
         }
 
         private static bool Shown(UIManager ui, string field, int index = -1)
