@@ -174,6 +174,12 @@ public class AdManager : MonoBehaviour
             interstitial.Destroy();
         }
 
+        if (interstitialTitle != null) {
+            interstitialTitle.OnAdClosed -= OnCloseInterstitialTitleAD;
+            interstitialTitle.OnAdLeavingApplication -= OnCloseInterstitialTitleAD;
+            interstitialTitle.Destroy();
+        }
+
         MintegralManager.onRewardedVideoLoadedEvent -= OnRewardedVideoLoadedEvent;
         MintegralManager.onRewardedVideoFailedEvent -= OnRewardedVideoFailedEvent;
         MintegralManager.onRewardedVideoShownFailedEvent -= OnRewardedVideoShownFailedEvent;

@@ -545,6 +545,8 @@ public class GPGManager : MonoBehaviour
             SavedGameMetadataUpdate updatedMetadata = builder.Build();
             PlayGamesPlatform.Instance.SavedGame.CommitUpdate(game, updatedMetadata, saveData, SavedGameWritten);
         }
+        else
+            save(string.Empty, string.Empty, false, false);
     }
 
     /// <summary>
@@ -595,6 +597,8 @@ public class GPGManager : MonoBehaviour
     {
         // Reads the current screen buffer into mScreenImage; it should be called after rendering
         // has finished for the frame.
+        if (mScreenImage != null)
+            Destroy(mScreenImage);
         mScreenImage = new Texture2D(Screen.width, Screen.height);
         mScreenImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         mScreenImage.Apply();

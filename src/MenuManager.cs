@@ -769,7 +769,7 @@ public class MenuManager : MonoBehaviour
         // Uses the ID from the last successful login if one exists; otherwise a new random GUID is
         // used for this session.
         userId = PlayerPrefs.GetString("LastUserId", GetUniqueIdentifier());
-        IgaworksUnityPluginAOS.Common.setUserId(GetUniqueIdentifier());
+        IgaworksUnityPluginAOS.Common.setUserId(userId);
         IgaworksUnityPluginAOS.LiveOps.initialize();
         Init();
 
@@ -1076,9 +1076,9 @@ public class MenuManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Registers the login callback every time, but only attempts an automatic login when LoginLog
-	/// is 0, which means it has never been tried. The attempt sets the value to -1 first, so a
-	/// failed or cancelled login is not retried automatically.
+	/// Registers the login callback every time, and attempts an automatic login unless LoginLog is
+	/// -1, which a manual logout leaves. The attempt sets the value to -1 first, so a failed or
+	/// cancelled login is not retried automatically; a successful one sets it back to 1.
 	/// </summary>
 	void LoginEventConnect()
 	{
@@ -1087,7 +1087,7 @@ public class MenuManager : MonoBehaviour
 
 		GPGManager.getInstance.LoginEventConnect(new GPGManager.MyLoginEventHandler(LoginSuccess));
 		int tryLogin = PlayerPrefs.GetInt("LoginLog", 0);
-		if (tryLogin == 0)
+		if (tryLogin != -1)
 		{
 			PlayerPrefs.SetInt("LoginLog", -1);
 			PlayerPrefs.Save();

@@ -740,52 +740,55 @@ public class PlayerInfoManager : MonoBehaviour
         RequestItemMailConfirm("confirmMail", tempjson);
     }
 
-    int _dsRequestId;
+    // One id per kind of request, so a reply is dropped only for a newer request of its own kind.
+    int _dsDeveloperPayLoadRequestId, _dsVerifyGooglePayPayLoadRequestId, _dsSaveUserDataRequestId, _dsLoadUserDataRequestId;
+    int _dsConfirmCouponRequestId, _dsItemMailPostRequestId, _dsItemMailConfirmRequestId;
 
     void RequestDeveloperPayLoad(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultDeveloperPayLoad);
+        _dsDeveloperPayLoadRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultDeveloperPayLoad);
     }
 
     void RequestVerifyGooglePayLoad(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultVerifyGooglePayPayLoad);
+        _dsVerifyGooglePayPayLoadRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultVerifyGooglePayPayLoad);
     }
     void RequestSaveUserData(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultSaveUserData);
+        _dsSaveUserDataRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultSaveUserData);
     }
     void RequestLoadUserData(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultLoadUserData);
+        _dsLoadUserDataRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultLoadUserData);
     }
     void RequestConfirmCoupon(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultConfirmCoupon);
+        _dsConfirmCouponRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultConfirmCoupon);
     }
     void RequestItemMailPost(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultItemMailPost);
+        _dsItemMailPostRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultItemMailPost);
     }
     void RequestItemMailConfirm(string ralvarenFuncName, string reqData)
     {
-        _dsRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultItemMailConfirm);
+        _dsItemMailConfirmRequestId = DsHttpsObject.Instance.post(ralvarenFuncName, reqData, DsResultItemMailConfirm);
     }
 
     public void DsResultDeveloperPayLoad(int id, string resJson)
     {
-        if (_dsRequestId != id)
+        if (_dsDeveloperPayLoadRequestId != id)
         {
             return;
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsRequestId);
-            _dsRequestId = -1;
+            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsDeveloperPayLoadRequestId);
+            _dsDeveloperPayLoadRequestId = -1;
+            ShowErrorPopup();
         }
         else
         {
-            _dsRequestId = -1;
+            _dsDeveloperPayLoadRequestId = -1;
             PlayerInfoManager.BuyResponseDeveloperPayLoad tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.BuyResponseDeveloperPayLoad>(resJson);
             if (tempResult != null && null != this.purchasedProduct)
             {
@@ -800,18 +803,18 @@ public class PlayerInfoManager : MonoBehaviour
     public void DsResultVerifyGooglePayPayLoad(int id, string resJson)
     {
         MenuManager.getInstance.SetWaitFrameBlack(false);
-        if (_dsRequestId != id)
+        if (_dsVerifyGooglePayPayLoadRequestId != id)
         {
             return;
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsRequestId);
-            _dsRequestId = -1;
+            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsVerifyGooglePayPayLoadRequestId);
+            _dsVerifyGooglePayPayLoadRequestId = -1;
         }
         else
         {
-            _dsRequestId = -1;
+            _dsVerifyGooglePayPayLoadRequestId = -1;
             PlayerInfoManager.BuyResponseVerifyGooglePayLoad tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.BuyResponseVerifyGooglePayLoad>(resJson);
             if (tempResult != null && tempResult.success && null != this.purchasedProductTemp)
             {
@@ -825,18 +828,19 @@ public class PlayerInfoManager : MonoBehaviour
         this.isBuyCheckDelay = false;
 
         MenuManager.getInstance.SetWaitFrameBlack(false);
-        if (_dsRequestId != id)
+        if (_dsSaveUserDataRequestId != id)
         {
             return;
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsRequestId);
-            _dsRequestId = -1;
+            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsSaveUserDataRequestId);
+            _dsSaveUserDataRequestId = -1;
+            MenuManager.getInstance.OnSavedData(string.Empty, string.Empty, false, this.isAutoSave);
         }
         else
         {
-            _dsRequestId = -1;
+            _dsSaveUserDataRequestId = -1;
             PlayerInfoManager.ResponseUserData tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
             if (tempResult != null)
             {
@@ -854,18 +858,19 @@ public class PlayerInfoManager : MonoBehaviour
     public void DsResultLoadUserData(int id, string resJson)
     {
         MenuManager.getInstance.SetWaitFrameBlack(false);
-        if (_dsRequestId != id)
+        if (_dsLoadUserDataRequestId != id)
         {
             return;
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsRequestId);
-            _dsRequestId = -1;
+            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsLoadUserDataRequestId);
+            _dsLoadUserDataRequestId = -1;
+            MenuManager.getInstance.OnLoadedStringData(null, false, this.isAutoSave);
         }
         else
         {
-            _dsRequestId = -1;
+            _dsLoadUserDataRequestId = -1;
             PlayerInfoManager.ResponseUserData tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
             if (tempResult != null)
             {
@@ -878,18 +883,18 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void DsResultConfirmCoupon(int id, string resJson)
     {
-        if (_dsRequestId != id)
+        if (_dsConfirmCouponRequestId != id)
         {
             return;
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsRequestId);
-            _dsRequestId = -1;
+            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsConfirmCouponRequestId);
+            _dsConfirmCouponRequestId = -1;
         }
         else
         {
-            _dsRequestId = -1;
+            _dsConfirmCouponRequestId = -1;
             PlayerInfoManager.ResponseConfirmCoupon tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseConfirmCoupon>(resJson);
             if (tempResult != null)
             {
@@ -1029,18 +1034,18 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void DsResultItemMailPost(int id, string resJson)
     {
-        if (_dsRequestId != id)
+        if (_dsItemMailPostRequestId != id)
         {
             return;
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsRequestId);
-            _dsRequestId = -1;
+            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsItemMailPostRequestId);
+            _dsItemMailPostRequestId = -1;
         }
         else
         {
-            _dsRequestId = -1;
+            _dsItemMailPostRequestId = -1;
             PlayerInfoManager.ResponseItemMailPost tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseItemMailPost>(resJson);
             if (tempResult != null)
             {
@@ -1193,7 +1198,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void DsResultItemMailConfirm(int id, string resJson)
     {
-        if (_dsRequestId != id)
+        if (_dsItemMailConfirmRequestId != id)
         {
             return;
         }
@@ -2790,6 +2795,7 @@ public class PlayerInfoManager : MonoBehaviour
                 IgaworksUnityPluginAOS.Adbrix.purchase("oid_10", "fruit_event_package_01", "EventPackage01", 2900d, 1, IgaworksUnityPluginAOS.Adbrix.Currency.KR_KRW, "EventPackage");
 
                 PlayerPrefs.SetInt("HasPackage1", 1);
+                this.isPurchasedPackages[0] = true;
                 PlayerPrefs.Save();
 
                 if(this.objPackageBlackSlots.Length > 0)
@@ -2806,6 +2812,7 @@ public class PlayerInfoManager : MonoBehaviour
                 IgaworksUnityPluginAOS.Adbrix.purchase("oid_11", "fruit_event_package_02", "EventPackage02", 11000d, 1, IgaworksUnityPluginAOS.Adbrix.Currency.KR_KRW, "EventPackage");
 
                 PlayerPrefs.SetInt("HasPackage2", 1);
+                this.isPurchasedPackages[1] = true;
                 PlayerPrefs.Save();
 
                 if (this.objPackageBlackSlots.Length > 1)
@@ -2822,6 +2829,7 @@ public class PlayerInfoManager : MonoBehaviour
                 IgaworksUnityPluginAOS.Adbrix.purchase("oid_12", "fruit_event_package_03", "EventPackage03", 33000d, 1, IgaworksUnityPluginAOS.Adbrix.Currency.KR_KRW, "EventPackage");
 
                 PlayerPrefs.SetInt("HasPackage3", 1);
+                this.isPurchasedPackages[2] = true;
                 PlayerPrefs.Save();
 
                 if (this.objPackageBlackSlots.Length > 2)
@@ -2838,6 +2846,7 @@ public class PlayerInfoManager : MonoBehaviour
                 IgaworksUnityPluginAOS.Adbrix.purchase("oid_13", "fruit_event_package_04", "EventPackage04", 99000d, 1, IgaworksUnityPluginAOS.Adbrix.Currency.KR_KRW, "EventPackage");
 
                 PlayerPrefs.SetInt("HasPackage4", 1);
+                this.isPurchasedPackages[3] = true;
                 PlayerPrefs.Save();
 
                 if (this.objPackageBlackSlots.Length > 3)

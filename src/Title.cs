@@ -155,7 +155,7 @@ public class Title : MonoBehaviour {
         // Korea uses the two-checkbox dialog; every other listed country gets the single GDPR
         // confirmation.
         if (isRequireAgreement) {
-            if (languageType == DataMaster.LanguageType.Korean) {
+            if (GetCountryCode() == "KR") {
                 objAgreementFrame.SetActive (true);
                 objAgreementMarks [0].SetActive (false);
                 objAgreementMarks [1].SetActive (false);

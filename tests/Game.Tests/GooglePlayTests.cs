@@ -61,6 +61,12 @@ namespace Game.Tests
                 Assert.Equal("Logout", game.Text("textOptionLogin"));
                 Assert.Equal(1, PlayerPrefs.GetInt("LoginLog", 0));
                 Assert.False(game.Shown("objSavePopup"));
+
+                // Signed in again, the next launch signs in on its own.
+                game.Relaunch();
+                game.RunToTitle();
+                game.Run(1);
+                Assert.True(SignedIn(game));
                 game.AssertNoErrors();
             }
         }

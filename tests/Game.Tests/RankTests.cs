@@ -171,6 +171,7 @@ namespace Game.Tests
                 game.EnterMap();
                 Assert.False(Shown(game.Find<MenuManager>(), "objRankModeButton"));
                 PlayerPrefs.SetInt("Stage_10_Star", 3);
+                PlayerPrefs.SetInt("LoginLog", -1);
                 game.Relaunch();
                 game.EnterMap();
                 GameMaster master = PlayRank(game, 0);
@@ -193,7 +194,7 @@ namespace Game.Tests
                 Assert.Equal("30", Text(ui, "textRankClearRecord"));
                 Assert.Equal(30, PlayerPrefs.GetInt("RankRecordTurnScore", 0));
 
-                // No player signed in on this launch: nothing reached the leaderboard until the
+                // The player signed out before this launch: nothing reached the leaderboard until the
                 // board is asked for, which signs in and sends the record.
                 Assert.Empty(PlayGamesPlatform.ReportedScores);
                 game.Execute("click GameMaster.OnClickedShowMyRankButton");

@@ -179,7 +179,12 @@ namespace Game.Tests
                 Assert.Equal(0, PlayerPrefs.GetInt("Gold", 0));
                 game.Execute("click MenuManager.OnClickedHideCouponResultPopupButton");
 
-                SendCoupon(game, "spring 2024");
+                // An automatic save posted in the same frame does not make the coupon's answer stale.
+                game.Execute("click MenuManager.OnClickedShowCouponPopupButton");
+                game.Execute("type spring 2024");
+                game.Find<MenuManager>().OnClickedSendCouponCodeButton();
+                game.Find<PlayerInfoManager>().CallSaveUserData(GameProgress.getInstance.ToStrings(), true);
+                game.Run(0.5);
                 Assert.Equal("Coupon reward", game.Text("textCouponPopupResultTitle"));
                 Assert.Equal("Rainbow x2, Bomb x1, Coin x1000", game.Text("textCouponPopupResult"));
                 Assert.Equal(1000, PlayerPrefs.GetInt("Gold", 0));
