@@ -44,7 +44,7 @@ public partial class TextMaster : MonoBehaviour{
 		{
 			switch (lang){
 			case LanguageType.English: return "Are you having fun?";
-			case LanguageType.Korean: return "리뷰를 남겨주시면"; 
+			case LanguageType.Korean: return "재미있게 즐기고 계신가요?"; 
 			case LanguageType.ChineseSm: return "玩得开心吗？";
 			case LanguageType.ChineseTr: return "玩得開心嗎？";
 			case LanguageType.Japanese: return "お楽しみいただけましたか？";
@@ -850,8 +850,8 @@ public partial class TextMaster : MonoBehaviour{
 			switch (lang){
 				case LanguageType.English: return "New item now available";
 				case LanguageType.Korean: return "새로운 아이템을 사용할 수 있습니다"; 
-			case LanguageType.ChineseSm: return "无法使用新的道具";
-			case LanguageType.ChineseTr: return "無法使用新的道具";
+			case LanguageType.ChineseSm: return "可以使用新的道具了";
+			case LanguageType.ChineseTr: return "可以使用新的道具了";
 			case LanguageType.Japanese: return "新しいアイテムを使用することができます";
 			case LanguageType.Spanish: return "Nuevo artículo disponible";
 			case LanguageType.Portuguese: return "Um novo item está disponível";
@@ -899,14 +899,14 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.Japanese: return "言語選択";
 			case LanguageType.Spanish: return "Selección de idioma";
 			case LanguageType.Portuguese: return "Seleção de idioma";
-			case LanguageType.Russian: return "Выбор языка соверши покупку в игре.";
-			case LanguageType.Italian: return "Selezione lingua giocare senza interruzioni.";
-			case LanguageType.German: return "Sprache wählen und ohne Unterbrechungen spielen.";
-			case LanguageType.French: return "Choix de la langue jouer sans interruptions.";
-			case LanguageType.Indonesian: return "Pilih bahasa bermain tanpa gangguan.";
-			case LanguageType.Thai: return "เลือกภาษา เล่นได้โดยปราศจากสิ่งรบกวน";
-			case LanguageType.Arabic: return "تحديد اللغة اللعب دون تقطع.";
-			case LanguageType.Vietnamese: return "Chọn ngôn ngữ chơi mà không bị gián đoạn.";
+			case LanguageType.Russian: return "Выбор языка";
+			case LanguageType.Italian: return "Selezione lingua";
+			case LanguageType.German: return "Sprache wählen";
+			case LanguageType.French: return "Choix de la langue";
+			case LanguageType.Indonesian: return "Pilih bahasa";
+			case LanguageType.Thai: return "เลือกภาษา";
+			case LanguageType.Arabic: return "تحديد اللغة";
+			case LanguageType.Vietnamese: return "Chọn ngôn ngữ";
 			default: return "Language select";
 			}
 		}
@@ -1036,7 +1036,7 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.French: return "Si vous en reliez 6 ou 7 de la même couleur, vous pouvez créer une bombe Bleue!";
 			case LanguageType.Indonesian: return "Jika kamu menghubungkan 6 atau 7 warna yang sama, kamu bisa membuat bom Biru!";
 			case LanguageType.Thai: return "หากคุณเชื่อมโยงได้ 6 หรือ 7 ของสีเดียวกัน คุณสามารถสร้างระเบิด น้ำเงิน  ได้!";
-			case LanguageType.Arabic: return "إذا وصلت 6 أو 7 من نفس اللون، يمكنك إنشاء وسوبر قنبلة!";
+			case LanguageType.Arabic: return "إذا وصلت 6 أو 7 من نفس اللون، يمكنك إنشاء أزرق قنبلة!";
 			case LanguageType.Vietnamese: return "Nếu kết nối được 6 hoặc 7 ô cùng màu, bạn có thể tạo một quả bom Xanh!";
 			default: return "If you connect 6~7 of the same color, you can create a Blue Magic Marble!";
 			}
@@ -1057,7 +1057,7 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.French: return "Si vous en reliez 8ou9 de la même couleur, vous pouvez créer une bombe Orange!";
 			case LanguageType.Indonesian: return "Jika kamu menghubungkan 8 atau 9 warna yang sama, kamu bisa membuat bom Jingga!";
 			case LanguageType.Thai: return "หากคุณเชื่อมโยงได้ 8 หรือ 9 ของสีเดียวกัน คุณสามารถสร้างระเบิด ส้ม  ได้!";
-			case LanguageType.Arabic: return "إذا وصلت 8 أو 9 من نفس اللون، يمكنك إنشاء أرجواني قنبلة!";
+			case LanguageType.Arabic: return "إذا وصلت 8 أو 9 من نفس اللون، يمكنك إنشاء برتقالي قنبلة!";
 			case LanguageType.Vietnamese: return "Nếu kết nối được 8 hoặc 9 ô cùng màu, bạn có thể tạo một quả bom Cam!";
 			default: return "If you connect 8~9 of the same color, you can create a Orange Magic Marble!";
 			}
@@ -1078,7 +1078,7 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.French: return "Si vous en reliez 10ou14 de la même couleur, vous pouvez créer une bombe Violette!";
 			case LanguageType.Indonesian: return "Jika kamu menghubungkan 10 atau 14 warna yang sama, kamu bisa membuat bom Ungu!";
 			case LanguageType.Thai: return "หากคุณเชื่อมโยงได้ 10 หรือ 14 ของสีเดียวกัน คุณสามารถสร้างระเบิด ม่วง ได้!";
-			case LanguageType.Arabic: return "إذا وصلت 10 أو 14 من نفس اللون، يمكنك إنشاء  برتقالي قنبلة!";
+			case LanguageType.Arabic: return "إذا وصلت 10 أو 14 من نفس اللون، يمكنك إنشاء  أرجواني قنبلة!";
 			case LanguageType.Vietnamese: return "Nếu kết nối được 10 hoặc 14 ô cùng màu, bạn có thể tạo một quả bom Tím!";
 			default: return "If you connect 10~14 of the same color, you can create a Purple Magic Marble!";
 			}
@@ -1099,7 +1099,7 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.French: return "Si vous en reliez 15+ de la même couleur, vous pouvez créer une bombe Géante!";
 			case LanguageType.Indonesian: return "Jika kamu menghubungkan 15+ warna yang sama, kamu bisa membuat bom Super!";
 			case LanguageType.Thai: return "หากคุณเชื่อมโยงได้ 15+ ของสีเดียวกัน คุณสามารถสร้างระเบิด ซุปเปอร์ ได้!";
-			case LanguageType.Arabic: return "إذا وصلت+15 من نفس اللون، يمكنك إنشاء أزرق قنبلة!";
+			case LanguageType.Arabic: return "إذا وصلت+15 من نفس اللون، يمكنك إنشاء سوبر قنبلة!";
 			case LanguageType.Vietnamese: return "Nếu kết nối được 15+ ô cùng màu, bạn có thể tạo một quả bom Siêu Khủng!";
 			default: return "If you connect more than 15 of the same color, you can create a Super Magic Marble!";
 			}
@@ -1911,7 +1911,7 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.German: return "mischt alle Früchte auf dem Bildschirm!";
 			case LanguageType.French: return "mélanger tous les fruits sur l'écran!";
 			case LanguageType.Indonesian: return "mengocok semua buah-buahan di layar!";
-			case LanguageType.Thai: return "การสับ ثمارผลไม้ ทั้งหมดบนหน้าจอ!";
+			case LanguageType.Thai: return "การสับ ผลไม้ ทั้งหมดบนหน้าจอ!";
 			case LanguageType.Arabic: return "خلط جميع ثمار على الشاشة!";
 			case LanguageType.Vietnamese: return "xáo trộn tất cả ma quái trên màn hình!";
 			default: return "shuffling all fruits on the screen!";
@@ -2340,10 +2340,10 @@ public partial class TextMaster : MonoBehaviour{
 				case LanguageType.English: return "Tips";
 				case LanguageType.Korean: return "팁"; 
 			case LanguageType.Japanese: return "コツ";
-			case LanguageType.ChineseSm: return "小费";
-			case LanguageType.ChineseTr: return "小费";
-			case LanguageType.Russian: return "Чаевые";
-			case LanguageType.Indonesian: return "persén";
+			case LanguageType.ChineseSm: return "小贴士";
+			case LanguageType.ChineseTr: return "小貼士";
+			case LanguageType.Russian: return "Советы";
+			case LanguageType.Indonesian: return "Kiat";
 			case LanguageType.Thai: return "เคล็ดลับ";
 			case LanguageType.Vietnamese: return "Lời khuyên";
 			case LanguageType.French: return "Astuces";
@@ -2666,14 +2666,14 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.Japanese: return "ゲーム内の広告を非表示にする商品を購入すると、より快適に プレイすることができます。";
 			case LanguageType.Spanish: return "Si haces una compra dentro del juego, podrás eliminar los anuncios y jugar sin interrupciones.";
 			case LanguageType.Portuguese: return "Se comprares um artigo do jogo, podes eliminar a publicidade e jogar sem interrupções.";
-			case LanguageType.Russian: return "Чтобы удалить рекламу и играть без ограничений,";
-			case LanguageType.Italian: return "Se acquisti oggetti di gioco, potrai eliminare le pubblicità e";
-			case LanguageType.German: return "Wenn du einen Gegenstand im Spiel kaufst, kannst du die Werbung abschalten";
-			case LanguageType.French: return "Si vous achetez un objet dans le jeu, vous pouvez faire disparaître les pubs et";
-			case LanguageType.Indonesian: return "Jika kamu membeli item dalam permainan, kami bisa menghilangkan iklan dan";
-			case LanguageType.Thai: return "หากคุณซื้อไอเทมในเกม คุณสามารถลบโฆษณาและ";
-			case LanguageType.Arabic: return "إذا اشتريت أي عنصر داخل اللعبة، يمكنك إزالة الإعلانات و";
-			case LanguageType.Vietnamese: return "Nếu bạn mua một vật phẩm trong trò chơi, bạn có thể xóa các quảng cáo và";
+			case LanguageType.Russian: return "Чтобы удалить рекламу и играть без ограничений, соверши покупку в игре.";
+			case LanguageType.Italian: return "Se acquisti oggetti di gioco, potrai eliminare le pubblicità e giocare senza interruzioni.";
+			case LanguageType.German: return "Wenn du einen Gegenstand im Spiel kaufst, kannst du die Werbung abschalten und ohne Unterbrechungen spielen.";
+			case LanguageType.French: return "Si vous achetez un objet dans le jeu, vous pouvez faire disparaître les pubs et jouer sans interruptions.";
+			case LanguageType.Indonesian: return "Jika kamu membeli item dalam permainan, kami bisa menghilangkan iklan dan bermain tanpa gangguan.";
+			case LanguageType.Thai: return "หากคุณซื้อไอเทมในเกม คุณสามารถลบโฆษณาและเล่นได้โดยปราศจากสิ่งรบกวน";
+			case LanguageType.Arabic: return "إذا اشتريت أي عنصر داخل اللعبة، يمكنك إزالة الإعلانات واللعب دون تقطع.";
+			case LanguageType.Vietnamese: return "Nếu bạn mua một vật phẩm trong trò chơi, bạn có thể xóa các quảng cáo và chơi mà không bị gián đoạn.";
 			default: return "If you purchase an in-game item, you can remove the ads and play without interruptions.";
 			}
 		}
@@ -2715,7 +2715,7 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.Indonesian: return "pembelian Sukses";
 			case LanguageType.Thai: return "ซื้อสำเร็จ";
 			case LanguageType.Arabic: return "شراء النجاح";
-			case LanguageType.Vietnamese: return "شراء النجاح";
+			case LanguageType.Vietnamese: return "Mua hàng thành công";
 			default: return "Purchase Success";
 			}
 		}
@@ -2819,8 +2819,8 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.German: return "Fordere verschiedene Etappen heraus!";
 			case LanguageType.French: return "Défi divers stades!";
 			case LanguageType.Indonesian: return "Tantang berbagai tahap! ";
-			case LanguageType.Thai: return "phiếu giảm giá Fail";
-			case LanguageType.Arabic: return "فشل القسيمة";
+			case LanguageType.Thai: return "ท้าทายด่านต่างๆ!";
+			case LanguageType.Arabic: return "تحدي مراحل متنوعة!";
 			case LanguageType.Vietnamese: return "Thách thức giai đoạn khác nhau!";
 			default: return "Challenge various stage!";
 			}
@@ -2866,15 +2866,15 @@ public partial class TextMaster : MonoBehaviour{
 			case LanguageType.ChineseSm: return "您想保存数据吗？";
 			case LanguageType.ChineseTr: return "您想保存数据吗？";
 			case LanguageType.Japanese: return "データをセーブしますか？";
-			case LanguageType.Spanish: return "Asegúrate de guardar tus datos en el servidor con frecuencia.";
-			case LanguageType.Portuguese: return "Certifique-se que guarda os seus dados no servidor regularmente.";
+			case LanguageType.Spanish: return "¿Quieres guardar los datos?";
+			case LanguageType.Portuguese: return "Deseja guardar os dados?";
 			case LanguageType.Russian: return "Вы хотите сохранить данные?";
-			case LanguageType.Italian: return "Assicurati di salvare i tuoi dati sul server regolarmente.";
-			case LanguageType.German: return "Vergiss nicht, deine Daten regelmäßig auf dem Server zu speichern.";
-			case LanguageType.French: return "Assurez-vous de sauvegarder votre progression sur le serveur régulièrement.";
+			case LanguageType.Italian: return "Vuoi salvare i dati?";
+			case LanguageType.German: return "Möchtest du die Daten speichern?";
+			case LanguageType.French: return "Voulez-vous sauvegarder les données?";
 			case LanguageType.Indonesian: return "Apakah anda ingin menyimpan data?";
 			case LanguageType.Thai: return "คุณต้องการบันทึกข้อมูลหรือไม่?";
-			case LanguageType.Arabic: return "تحقق من حفظ بياناتك على الخادم بإنتظام.";
+			case LanguageType.Arabic: return "هل تريد حفظ البيانات؟";
 			case LanguageType.Vietnamese: return "Bạn có muốn lưu dữ liệu?";
 			default: return "Do you want to save the data?";
 			}
