@@ -418,7 +418,7 @@ public class Ball : MonoBehaviour
 		this.bombType = bombType;
 		spriteBall.sprite = ResourceManager.getInstance.bombSprites [System.Convert.ToInt32 (bombType)];
 		spriteBallFront.sprite = ResourceManager.getInstance.bombFrontSprites [System.Convert.ToInt32 (bombType)];
-		spriteGlowFocus.sprite = spriteGlow.sprite = ResourceManager.getInstance.ballFrogGlowSprite;
+		spriteGlowFocus.sprite = spriteGlow.sprite = ResourceManager.getInstance.bombGlowSprite;
 
 		isItemBomb = false;
 

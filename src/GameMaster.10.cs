@@ -878,9 +878,8 @@ public partial class GameMaster : MonoBehaviour {
 
 		matchCheckCount = 0;
 
-		// Early stages under 11 use 6, all-star stages 7, the rest 5; note isClearAllStarGoal is
-		// true when the stage has no all-star goal.
-		autoFindTime = autoFindTimeMax = ( PlayerInfoManager.getInstance.StageNum < 11 ) ? 6 : ( isClearAllStarGoal ) ? 7 : 5;
+		// Early stages under 11 use 6, all-star stages 7, the rest 5.
+		autoFindTime = autoFindTimeMax = ( PlayerInfoManager.getInstance.StageNum < 11 ) ? 6 : ( !isClearAllStarGoal ) ? 7 : 5;
 
 		matchSuccessCount = 3;
 

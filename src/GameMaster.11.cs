@@ -718,7 +718,7 @@ public partial class GameMaster : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         Ball[] tutoBall;
-        tutoBall = new Ball[missionStep == 0 ? 3 : 4];
+        tutoBall = new Ball[3];
         // Only balls below the UFO type count. Ball numbers 9, 10 and 11 fill slots 0 to 2, and
         // the hand moves from the first to the third over 1.5 seconds.
         for (int i=0;i< ballList.Count;i++)
@@ -806,26 +806,21 @@ public partial class GameMaster : MonoBehaviour
             if ((int)ballList[i].BallType >= (int)DataMaster.BallType.UFO)
                 continue;
 
-            // The second set, ball numbers 2 to 8, is collected only on the first step.
-            if(missionStep == 0)
-            {
-                if (ballList[i].BallNum == 2)
-                    tutoBall[0] = ballList[i];
-                else if (ballList[i].BallNum == 3)
-                    tutoBall[1] = ballList[i];
-                else if (ballList[i].BallNum == 4)
-                    tutoBall[2] = ballList[i];
-                else if (ballList[i].BallNum == 5)
-                    tutoBall[3] = ballList[i];
-                else if (ballList[i].BallNum == 6)
-                    tutoBall[4] = ballList[i];
-                else if (ballList[i].BallNum == 7)
-                    tutoBall[5] = ballList[i];
-                else if (ballList[i].BallNum == 8)
-                    tutoBall[6] = ballList[i];
-
-            }
-            
+            // The second set, ball numbers 2 to 8, on every step.
+            if (ballList[i].BallNum == 2)
+                tutoBall[0] = ballList[i];
+            else if (ballList[i].BallNum == 3)
+                tutoBall[1] = ballList[i];
+            else if (ballList[i].BallNum == 4)
+                tutoBall[2] = ballList[i];
+            else if (ballList[i].BallNum == 5)
+                tutoBall[3] = ballList[i];
+            else if (ballList[i].BallNum == 6)
+                tutoBall[4] = ballList[i];
+            else if (ballList[i].BallNum == 7)
+                tutoBall[5] = ballList[i];
+            else if (ballList[i].BallNum == 8)
+                tutoBall[6] = ballList[i];
         }
 
         // Both hand points are offset half a unit downward from the ball positions.

@@ -570,6 +570,9 @@ public partial class GameMaster : MonoBehaviour
 					yield break;
 				}
 
+				if (!this.ballList[i])
+					continue;
+
 				if ((int)this.ballList[i].BallType >= (int)DataMaster.BallType.Link)
 					continue;
 
@@ -714,7 +717,7 @@ public partial class GameMaster : MonoBehaviour
 					yield return null;
 				}
 				
-				if (findBallsCount >= this.matchSuccessCount)
+				if (findBallsCount >= 8 && findBallsCount < 10)
 				{
 					this.HideAllGlowBall();
 					for (int c = 0; c < this.recommandList.Count; c++)
@@ -767,7 +770,7 @@ public partial class GameMaster : MonoBehaviour
 					yield return null;
 				}
 				
-				if (findBallsCount >= 6)
+				if (findBallsCount >= 6 && findBallsCount < 8)
 				{
 					this.HideAllGlowBall();
 					for (int c = 0; c < this.recommandList.Count; c++)

@@ -80,6 +80,7 @@ public partial class GameMaster : MonoBehaviour {
 			isFrogGenerateAll = false;
 
 			// 프로그 확인!
+			iterator = ballList.GetEnumerator();
 			while(iterator.MoveNext()) {
 				// First pass only spreads from a living frog of this same type.
 				if(iterator.Current != null && iterator.Current.BallType <= DataMaster.BallType.UFO && iterator.Current.Hp > 0 && iterator.Current.frogType == i) {
@@ -114,6 +115,7 @@ public partial class GameMaster : MonoBehaviour {
 
 			// 생성이 안됨 (우선순위1에서 놓친 것을 찾기 위해서)
 			if(!isFrogGenerateAll) {
+				iterator = ballList.GetEnumerator();
 				while(iterator.MoveNext()) {
 					if(iterator.Current != null && iterator.Current.BallType <= DataMaster.BallType.UFO && iterator.Current.Hp > 0) {
 						Collider2D[] cols = Physics2D.OverlapCircleAll(iterator.Current.transform.position, 0.875f, 256);
@@ -143,6 +145,7 @@ public partial class GameMaster : MonoBehaviour {
 
 			// 생성이 안됨 (블록이 한 개만 남아서 마지막 라인에 블록이 생성되게 하기 위해서)
 			if(!isFrogGenerateAll) {
+				iterator = ballList.GetEnumerator();
 				while(iterator.MoveNext()) {
 					if(iterator.Current != null && iterator.Current.BallType <= DataMaster.BallType.UFO) {
 						Collider2D[] cols = Physics2D.OverlapCircleAll(iterator.Current.transform.position, 0.875f, 256);
@@ -158,6 +161,8 @@ public partial class GameMaster : MonoBehaviour {
 								UIManager.getInstance.ChangeFrogGoalCount(leftFrogCount, true);
 
 								UIManager.getInstance.ShowReleaseEffect(iterator.Current, ball, false, true);
+
+								isFrogGenerateAll = true;
 								break;
 							}
 						}

@@ -309,8 +309,8 @@ public partial class GameMaster : MonoBehaviour
 				this.AddTutorialStep();
 				break;
 			case 91:
-				// Step 91 asks for 3 balls on the first mission step and 4 after that.
-				if (this.matchCheckCount < ((this.missionStep == 0) ? 3 : 4))
+				// Step 91 asks for the 3 balls PlayTutorialFirst lights, 9 to 11, on every mission step.
+				if (this.matchCheckCount < 3)
 				{
 					return;
 				}

@@ -218,6 +218,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachKindOfFrogSpreadsOnItsLinksWhereverItsFrogsLieOnTheBoard()
+        {
+            using (GameLaunch game = Launch())
+            {
+                // Stage 335 deals frogs of both kinds. The links take off only the type 2 frogs
+                // that lie after the first type 1 frog in the board's ball list, so that type 2
+                // frogs come to lie only before it.
+                GameMaster master = game.StartStage(335);
+                List<Ball> balls = GameLaunch.Field<List<Ball>>(master, "ballList");
+                for (int move = 1; move <= 12; move++)
+                {
+                    Board.Settle();
+                    int first = balls.FindIndex(b => b.isCoverFrog && !b.IsDead && b.frogType == 1);
+                    Ball[] chain = Best(c => c.All(b => !b.isCoverFrog || b.frogType == 2 && balls.IndexOf(b) > first) ? Value(c) : 0);
+                    int left = Board.Balls().Count(b => b.isCoverFrog) - chain.Count(b => b.isCoverFrog);
+                    Link(game, master, chain);
+                    // Type 2 frogs spread on every second link, type 1 on every third.
+                    Assert.Equal(left + (move % 2 == 0 ? 1 : 0) + (move % 3 == 0 ? 1 : 0), Board.Balls().Count(b => b.isCoverFrog));
+                }
+                game.AssertNoErrors();
+            }
+        }
+
+        [Fact]
         public void IceBreaksBesideLinksAndSpreadsAndABrokenSnowballTurnsStarsToIce()
         {
             using (GameLaunch game = Launch())
