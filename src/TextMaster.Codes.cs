@@ -158,14 +158,14 @@ public partial class TextMaster : MonoBehaviour {
 	{
 		// The list is filled lazily on the first call, detected by slot 0 still being null; later
 		// calls reuse it without rereading the asset.
-		if (null == couponTexts [0]) {			
+		if (null == couponCodes [0]) {			
 			// Lines are split on the platform newline, and Trim then strips leftover whitespace
 			// such as a trailing carriage return.
 			string[] lines = textAsset.text.Split(new[] {System.Environment.NewLine},System.StringSplitOptions.None);
 			for(int i = 0; i < lines.Length; i++) {				
 				// The array's length caps how many lines are kept, so lines beyond it are ignored.
-				if(i < couponTexts.Length) {
-					couponTexts[i] = lines[i].Trim();
+				if(i < couponCodes.Length) {
+					couponCodes[i] = lines[i].Trim();
 				}
 				else {
 					break;
@@ -173,9 +173,9 @@ public partial class TextMaster : MonoBehaviour {
 			}
 		}
 
-		for(int i = 0; i < couponTexts.Length; i++)
+		for(int i = 0; i < couponCodes.Length; i++)
 		{
-			if (couponTexts[i].Equals (code)) {
+			if (couponCodes[i].Equals (code)) {
 				return true;
 			}
 		}

@@ -4,7 +4,7 @@ public partial class TextMaster : MonoBehaviour {
 	private static TextMaster instance;
 	
 	public TextAsset textAsset;
-	private string[] couponTexts = new string[3000];
+	private string[] couponCodes = new string[3000];
 
 	public static TextMaster getInstance {
 		get {
