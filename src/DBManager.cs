@@ -19,8 +19,9 @@ public class DBManager : MonoBehaviour {
 	// Colour lists hold one entry per colour, Yellow to White.
 	private const int colourCount = (int)BallType.White + 1;
 
-	// Time bomb entries come in three countdown bands of five colours (GameMaster.4.cs), then the
-	// countdown of each band, which the board's first time bomb and the later ones start from.
+	// Time bomb entries come in three countdown bands of five colours
+	// (GameMaster.SectorsAndAttacks.cs), then the countdown of each band, which the board's first
+	// time bomb and the later ones start from.
 	private const int timeBombTypeCount = 18;
 
 	// Frogs and ice come in three kinds each.

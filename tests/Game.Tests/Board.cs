@@ -13,7 +13,7 @@ namespace Game.Tests
 {
     public static class Board
     {
-        // How far a link reaches from one ball to the next (GameMaster.9.cs).
+        // How far a link reaches from one ball to the next (GameMaster.TouchInput.cs).
         private const float Reach = 1.25f;
 
         // A device that had its daily bonus today, outside the hot-time hours, holding `items` of
