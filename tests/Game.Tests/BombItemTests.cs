@@ -1,4 +1,4 @@
-// Bombs, items and the force button: jobs 12, 15, 16 and 17.
+// Bombs, items and the force button.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stage goals (job 13): bombs made, bosses, rocks and boxes, jelly, drops, UFOs, over-links and
+// Stage goals: bombs made, bosses, rocks and boxes, jelly, drops, UFOs, over-links and
 // combos, each on a stage of the table played from the start.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
-// Google Play Games: jobs 31 (sign-in and sign-out), 32 (leaderboards and achievements) and 34
-// (saved games).
+// Google Play Games: sign-in and sign-out, leaderboards and achievements, and saved games.
 using System.Linq;
 using System.Text;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 1 and 2: the launch from the first scene through Title to MainScene, and the consent that
+// The launch from the first scene through Title to MainScene, and the consent that
 // Title asks for by the device's country.
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// MainScene from the title to a started stage: jobs 1, 3, 4, 5, 6, 8, 9 and 10.
+// MainScene from the title to a started stage.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

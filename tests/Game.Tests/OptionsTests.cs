@@ -1,4 +1,4 @@
-// Options, review, share, more games and mail: jobs 30, 36, 37 and 38.
+// Options, review, share, more games and mail.
 using System.Linq;
 using IgaworksUnityAOS;
 using UnityEngine;

@@ -1,4 +1,5 @@
-// Playing a stage: jobs 11, 13 (colour and score goals), 14, 18, 19, 20, 21 and 22.
+// Playing a stage: links, the hint, colour and score goals, mission steps, winning and losing,
+// continues, pause and tips, and leaving the stage.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
-// Rank modes: job 24 (the map's rank button, the five modes played to their end, their best
-// records and the Play Games leaderboards).
+// Rank modes: the map's rank button, the five modes played to their end, their best records and
+// the Play Games leaderboards.
 using System.Linq;
 using GooglePlayGames;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Rewards and ads: jobs 25 (star reward box) and 26 (an ad watched for gold), banners and
+// Rewards and ads: the star reward box, an ad watched for gold, banners and
 // interstitials. The ad stand-ins play every ad to its end, so rewards flow through the game's
 // own handlers.
 using System;

@@ -1,4 +1,4 @@
-// The game server through DsHttpsObject: jobs 33 (save and load), 35 (coupons) and 7 (gift mail).
+// The game server through DsHttpsObject: save and load, coupons and gift mail.
 using System;
 using System.Linq;
 using System.Text;

@@ -1,4 +1,4 @@
-// The shop and purchases: jobs 27, 28 and 29. The store answers unpaid unless a test sets
+// The shop and purchases. The store answers unpaid unless a test sets
 // AnswerPaid, and the server refuses every receipt, so no purchase grants anything.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stage goals, job 13: all-star (clear-star), frog, ice and snow, web, jail, reaper and time bomb
+// Stage goals: all-star (clear-star), frog, ice and snow, web, jail, reaper and time bomb
 // goals, each on a stage of the table played from the start.
 using System;
 using System.Collections.Generic;

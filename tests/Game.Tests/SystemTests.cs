@@ -1,4 +1,4 @@
-// The back key and quitting, analytics, and the progress record: jobs 39, 40 and 41.
+// The back key and quitting, analytics, and the progress record.
 using System;
 using System.Linq;
 using UnityEngine;

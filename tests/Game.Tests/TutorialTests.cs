@@ -1,4 +1,4 @@
-// Tutorials (job 23): the pages, hints and hand that GameMaster shows by stage number, the touch or
+// Tutorials: the pages, hints and hand that GameMaster shows by stage number, the touch or
 // button each step waits for, the one-time bomb tutorials, and play handed back at the end.
 using System;
 using System.Linq;
