@@ -9,7 +9,7 @@ public partial class GameMaster : MonoBehaviour
 {
 	private void SetJailBallTarget(Ball ball, bool[] isMarked)
 	{
-		if ((UnityEngine.Object)ball == (UnityEngine.Object)null)
+		if (ball == null)
 		{
 			return;
 		}
@@ -37,7 +37,7 @@ public partial class GameMaster : MonoBehaviour
 
 	private void SetBossHpTarget(Ball ball)
 	{
-		if ((UnityEngine.Object)ball == (UnityEngine.Object)null)
+		if (ball == null)
 		{
 			return;
 		}
@@ -51,7 +51,7 @@ public partial class GameMaster : MonoBehaviour
 
 	private void CreateBomb(Ball targetBall, BombType bombType)
 	{
-		if ((UnityEngine.Object)targetBall == (UnityEngine.Object)null)
+		if (targetBall == null)
 		{
 			return;
 		}
@@ -61,7 +61,7 @@ public partial class GameMaster : MonoBehaviour
 			return;
 		}
 		Ball ball = ballObj.GetComponent<Ball>();
-		if ((UnityEngine.Object)ball == (UnityEngine.Object)null)
+		if (ball == null)
 		{
 			return;
 		}
@@ -154,7 +154,7 @@ public partial class GameMaster : MonoBehaviour
 			return;
 		}
 		Ball ball = ballObj.GetComponent<Ball>();
-		if ((UnityEngine.Object)ball == (UnityEngine.Object)null)
+		if (ball == null)
 		{
 			return;
 		}
@@ -165,7 +165,7 @@ public partial class GameMaster : MonoBehaviour
 
 	private void SetBallCreatePos(Ball ball)
 	{
-		if ((UnityEngine.Object)ball == (UnityEngine.Object)null)
+		if (ball == null)
 		{
 			return;
 		}
@@ -576,8 +576,7 @@ public partial class GameMaster : MonoBehaviour
 				{
 					if (!this.rockCheckList[i].isSnowBall)
 					{
-						Ball classChangeBall = null;
-						UIManager.getInstance.ShowReleaseEffect(this.rockCheckList[i], classChangeBall, true, false, BombType.End, null, false);
+						UIManager.getInstance.ShowReleaseEffect(this.rockCheckList[i], null, true, false, BombType.End, null, false);
 					}
 					if (this.rockCheckList[i].isSnowBall)
 					{
@@ -751,8 +750,7 @@ public partial class GameMaster : MonoBehaviour
 				if (!this.isTutorialMission)
 				{
 					UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 10, 0);
-					Ball classChangeBall = null;
-					UIManager.getInstance.ShowReleaseEffect(ball, classChangeBall, true, false, BombType.End, null, false);
+					UIManager.getInstance.ShowReleaseEffect(ball, null, true, false, BombType.End, null, false);
 				}
 				this.ShowSparkEffect(ball.transform.position, ball.BallType);
 				this.ChangeReaperGoalCount(1);

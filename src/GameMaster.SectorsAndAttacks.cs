@@ -304,11 +304,10 @@ public partial class GameMaster : MonoBehaviour
 		if (!obj) return null;
 
 		ball = obj.GetComponent<Ball>();
-		int _hp = hp;
 
 		if (ball)
 		{
-			ball.InitRock(_hp);
+			ball.InitRock(hp);
 			rockList.Add(ball);
 			ballList.Add(ball);
 		}
@@ -468,7 +467,7 @@ public partial class GameMaster : MonoBehaviour
 			case 2:
 			case 3:
 			case 4:
-				ball = CreateTBombBall(Convert.ToInt32(timeBombTypeIndex), bombCountDown[0]);
+				ball = CreateTBombBall(timeBombTypeIndex, bombCountDown[0]);
 				if (ball)
 				{
 					tBombList.Add(ball);
@@ -482,7 +481,7 @@ public partial class GameMaster : MonoBehaviour
 			case 7:
 			case 8:
 			case 9:
-				ball = CreateTBombBall(Convert.ToInt32(timeBombTypeIndex), bombCountDown[1]);
+				ball = CreateTBombBall(timeBombTypeIndex, bombCountDown[1]);
 				if (ball)
 				{
 					tBombList.Add(ball);
@@ -494,7 +493,7 @@ public partial class GameMaster : MonoBehaviour
 			case 12:
 			case 13:
 			case 14:
-				ball = CreateTBombBall(Convert.ToInt32(timeBombTypeIndex), bombCountDown[2]);
+				ball = CreateTBombBall(timeBombTypeIndex, bombCountDown[2]);
 				if (ball)
 				{
 					tBombList.Add(ball);

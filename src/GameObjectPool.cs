@@ -22,7 +22,7 @@ public class GameObjectPool : MonoBehaviour
         stackPool = new Stack<GameObject>(count);
         for (int i = 0; i < count; ++i)
         {
-            GameObject tempObj = Instantiate(obj) as GameObject;
+            GameObject tempObj = Instantiate(obj);
             tempObj.transform.SetParent(this.transform);
             // Resizable prefabs get their scale reset to one after reparenting under the pool.
             if (isResizable)
