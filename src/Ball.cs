@@ -673,20 +673,20 @@ public class Ball : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Item bomb: an XL bomb shown with sprite slot 3 and flagged as an item.
+	/// Item bomb: an XL bomb flagged as an item.
 	/// </summary>
 	public void InitBombItem()
 	{
 		InitBomb (DataMaster.BombType.BombXL);
 		isItemBomb = true;
-		spriteBall.sprite = ResourceManager.getInstance.bombSprites [3];
+		spriteBall.sprite = ResourceManager.getInstance.bombSprites [System.Convert.ToInt32 (DataMaster.BombType.BombXL)];
 	}
 
 	public void InitBombMItem()
 	{
 		InitBomb (DataMaster.BombType.BombM);
 		isItemBomb = false;
-		spriteBall.sprite = ResourceManager.getInstance.bombSprites [1];
+		spriteBall.sprite = ResourceManager.getInstance.bombSprites [System.Convert.ToInt32 (DataMaster.BombType.BombM)];
 	}
 
 	/// <summary>
@@ -1355,8 +1355,8 @@ public class Ball : MonoBehaviour
 
 	public void ChangeBallType(DataMaster.BombType type)
 	{
-		// Values of 4 or more are ignored, including End.
-		if ((int)type < 4) {
+		// End and any value past it are ignored.
+		if (type < DataMaster.BombType.End) {
 			InitBomb (type);
 		}
 	}

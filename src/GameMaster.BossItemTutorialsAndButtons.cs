@@ -21,7 +21,7 @@ public partial class GameMaster : MonoBehaviour
 
         UIManager.getInstance.SetActiveForceButton(false);
         // Disables all five item buttons, indices 0 to 4, for this tutorial.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
@@ -348,7 +348,7 @@ public partial class GameMaster : MonoBehaviour
         itemType = DataMaster.ItemType.Bomb;
         isUseItemMode = true;
         SetGamePlayable(true);
-        UIManager.getInstance.SetItemButtonEffect(3, isUseItemMode);
+        UIManager.getInstance.SetItemButtonEffect((int)DataMaster.ItemType.Bomb, isUseItemMode);
 
         UIManager.getInstance.HideTutoFocusObject();
         UIManager.getInstance.ShowTutoObject(32);
@@ -611,8 +611,8 @@ public partial class GameMaster : MonoBehaviour
         isTutorialMission = false;
 
         SetGamePlayable(true);
-        // Opens item 1 once the rainbow explanation has been closed.
-        OnClickedUseItemButton(1);
+        // Opens the rainbow item once its explanation has been closed.
+        OnClickedUseItemButton((int)DataMaster.ItemType.Rainbow);
     }
 
     IEnumerator CreateItemTutorialBalls(int step = 0)
@@ -882,7 +882,7 @@ public partial class GameMaster : MonoBehaviour
         {
             itemType = DataMaster.ItemType.Rainbow;
             isUseItemMode = true;
-            UIManager.getInstance.SetItemButtonEffect(1, isUseItemMode);
+            UIManager.getInstance.SetItemButtonEffect((int)DataMaster.ItemType.Rainbow, isUseItemMode);
             UIManager.getInstance.ShowItemInfoFrame(itemType);
             UIManager.getInstance.HideTutoObject();
             UIManager.getInstance.SetActiveBlackFrame(false);

@@ -19,7 +19,7 @@ public partial class GameMaster : MonoBehaviour
                 // cannot pick another item.
                 isUseItemMode = true;
                 itemType = DataMaster.ItemType.Rainbow;
-                UIManager.getInstance.SetItemButtonEffect(1, isUseItemMode);
+                UIManager.getInstance.SetItemButtonEffect((int)DataMaster.ItemType.Rainbow, isUseItemMode);
             }
             else if (tutorialStep == 21)
             {
@@ -105,7 +105,7 @@ public partial class GameMaster : MonoBehaviour
                 break;
         }
         // Only indices 0 to 4 are items; any other index just cancels item mode.
-        if (index >= 0 && index < 5)
+        if (index >= 0 && index < (int)DataMaster.ItemType.End)
         {
             itemType = (DataMaster.ItemType)index;
             // Always true here, since any prior mode was cancelled above.

@@ -497,9 +497,9 @@ public partial class GameMaster : MonoBehaviour
             }
             else
             {
-                // Item bombs use effect type 4 for the release effect, but the boss damage still
-                // follows the bomb's real type.
-                UIManager.getInstance.ShowReleaseEffect(syncBall, bossBall, false, false, syncBall.IsItemBomb ? (BombType)4 : syncBall.BombType);
+                // Item bombs fly as their own sprite (BombType.End) in the release effect, but the
+                // boss damage still follows the bomb's real type.
+                UIManager.getInstance.ShowReleaseEffect(syncBall, bossBall, false, false, syncBall.IsItemBomb ? BombType.End : syncBall.BombType);
                 StartCoroutine(PlayHitBossBomb(syncBall.BombType));
             }
         }
@@ -587,7 +587,7 @@ public partial class GameMaster : MonoBehaviour
 
             AddScore(addScore);
 
-            UIManager.getInstance.DrawScoreUpExpect(addScore, syncBall.transform.position, 5);
+            UIManager.getInstance.DrawScoreUpExpect(addScore, syncBall.transform.position, Convert.ToInt32(BallType.Bomb));
 
             if (!isStageClear)
             {

@@ -748,7 +748,7 @@ public partial class GameMaster : MonoBehaviour
 
         UIManager.getInstance.SetActiveForceButton(false);
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
             UIManager.getInstance.SetItemButton(i, false);
 
         isTutorialMission = true;

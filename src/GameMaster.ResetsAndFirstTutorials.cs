@@ -662,11 +662,11 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveBlackFrame(false);
-        // With limit type 0, the start UI is given 1 and play waits one more second. Any other
+        // With a turn limit, the start UI is given 1 and play waits one more second. Any other
         // limit type gets 0 and becomes playable at once.
-        UIManager.getInstance.ShowStartUI((int)limitType == 0 ? 1f : 0f);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Turn ? 1f : 0f);
 
-        if ((int)limitType == 0)
+        if (limitType == DataMaster.LimitType.Turn)
             yield return new WaitForSeconds(1f);
 
         SetGamePlayable(true);
