@@ -70,7 +70,7 @@ public class Ball : MonoBehaviour
 	private DataMaster.BallType ballType;
 	private DataMaster.BombType bombType;
 	private float dist;
-	private int depthTemp;
+	private int depthBase;
 	private int focusIndex;
 
 	[SerializeField]
@@ -166,7 +166,7 @@ public class Ball : MonoBehaviour
 	void Init ()
 	{
 		dist = 0;
-		depthTemp = 0;
+		depthBase = 0;
 		focusIndex = 0;
 		hp = 0;
 		timeCount = 0;
@@ -259,7 +259,7 @@ public class Ball : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ballNum also sets draw depth: depthTemp = 203 + ballNum, so ball 7 draws its body at 211.
+	/// ballNum also sets draw depth: depthBase = 203 + ballNum, so ball 7 draws its body at 211.
 	/// </summary>
 	public void InitBall (DataMaster.BallType type, int ballNum)
 	{
@@ -334,36 +334,36 @@ public class Ball : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Frog sprite arrays hold turn frames in blocks of five: j is the rest pose, j + 5 the first
-	/// turn frame and j + 10 the second (type A only). For example Green at index 1 with turn 1
-	/// uses slot 11.
+	/// Frog sprite arrays hold turn frames in blocks of five: index is the rest pose, index + 5 the
+	/// first turn frame and index + 10 the second (type A only). For example Green at index 1 with
+	/// turn 1 uses slot 11.
 	/// </summary>
-	public void SetFrogTurn (int index = 0)
+	public void SetFrogTurn (int turn = 0)
 	{
-		int j = System.Convert.ToInt32 (ballType);
+		int index = System.Convert.ToInt32 (ballType);
 
-		if (j < System.Convert.ToInt32 (DataMaster.BallType.End)) {
+		if (index < System.Convert.ToInt32 (DataMaster.BallType.End)) {
 			switch (frogType) {
 			case 1:
-				if (index == 0) {
-					spriteBall.sprite = ResourceManager.getInstance.ballFrogASprites [j + 5];
-				} else if (index == 1) {
-					spriteBall.sprite = ResourceManager.getInstance.ballFrogASprites [j + 10];
+				if (turn == 0) {
+					spriteBall.sprite = ResourceManager.getInstance.ballFrogASprites [index + 5];
+				} else if (turn == 1) {
+					spriteBall.sprite = ResourceManager.getInstance.ballFrogASprites [index + 10];
 				} else {
-					spriteBall.sprite = ResourceManager.getInstance.ballFrogASprites [j];
+					spriteBall.sprite = ResourceManager.getInstance.ballFrogASprites [index];
 				}
 				break;
 
 			case 2:
-				if (index == 0) {
-					spriteBall.sprite = ResourceManager.getInstance.ballFrogBSprites [j + 5];
+				if (turn == 0) {
+					spriteBall.sprite = ResourceManager.getInstance.ballFrogBSprites [index + 5];
 				} else {
-					spriteBall.sprite = ResourceManager.getInstance.ballFrogBSprites [j];
+					spriteBall.sprite = ResourceManager.getInstance.ballFrogBSprites [index];
 				}
 				break;
 
 			case 3:
-				spriteBall.sprite = ResourceManager.getInstance.ballFrogCSprites [j];
+				spriteBall.sprite = ResourceManager.getInstance.ballFrogCSprites [index];
 				break;
 			}
 		}
@@ -904,18 +904,18 @@ public class Ball : MonoBehaviour
 	/// </summary>
 	void SetSortingOrder (int ballIndex)
 	{
-		depthTemp = 203 + ballIndex;
+		depthBase = 203 + ballIndex;
 		SetSortingOrderDefault ();
 	}
 
 	void SetSortingOrderDefault ()
 	{
-		spriteBall.sortingOrder = depthTemp + 1;
-		spriteBallFront.sortingOrder = depthTemp + 2;
-		spriteGlow.sortingOrder = depthTemp;
-		spriteLine.sortingOrder = depthTemp + 203;
+		spriteBall.sortingOrder = depthBase + 1;
+		spriteBallFront.sortingOrder = depthBase + 2;
+		spriteGlow.sortingOrder = depthBase;
+		spriteLine.sortingOrder = depthBase + 203;
 		spriteMark.sortingOrder = 600;
-		spriteMarkBack.sortingOrder = depthTemp + 102;
+		spriteMarkBack.sortingOrder = depthBase + 102;
 	}
 
 	/// <summary>
@@ -924,12 +924,12 @@ public class Ball : MonoBehaviour
 	/// </summary>
 	void SetSortingOrderFront ()
 	{
-		spriteBall.sortingOrder = 320 + depthTemp + 1;
-		spriteBallFront.sortingOrder = 320 + depthTemp + 2;
-		spriteGlow.sortingOrder = 320 + depthTemp;
-		spriteLine.sortingOrder = 320 + depthTemp + 203;
+		spriteBall.sortingOrder = 320 + depthBase + 1;
+		spriteBallFront.sortingOrder = 320 + depthBase + 2;
+		spriteGlow.sortingOrder = 320 + depthBase;
+		spriteLine.sortingOrder = 320 + depthBase + 203;
 		spriteMark.sortingOrder = 700;
-		spriteMarkBack.sortingOrder = 320 + depthTemp + 102;
+		spriteMarkBack.sortingOrder = 320 + depthBase + 102;
 	}
 
 	/// <summary>

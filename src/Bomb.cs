@@ -117,10 +117,10 @@ public class Bomb : MonoBehaviour
     /// </summary>
     public Ball[] GetBombAreaBalls()
     {
-        Ball[] temp = new Ball[bombAreaBalls.Count];
-        bombAreaBalls.CopyTo(temp);
+        Ball[] balls = new Ball[bombAreaBalls.Count];
+        bombAreaBalls.CopyTo(balls);
 
-        return temp;
+        return balls;
     }
 
     public int GetBombAreaBallsCount()

@@ -708,7 +708,7 @@ public partial class GameMaster : MonoBehaviour
     IEnumerator CreateTutorialUFONBalls(int count)
     {
         Ball ball = null;
-        Ball ufoBallTemp = null;
+        Ball ufoBall = null;
         // Uses count + 1 because the UFO takes one slot in the row. For count 4, trunc(2.5) = 2
         // gives −1.4: yellows at −1.4 and −0.7, the UFO at 0, then yellows at 0.7 and 1.4. For
         // count 3 the yellows sit at −1.4, −0.7 and 0, and the UFO at 0.7.
@@ -722,8 +722,8 @@ public partial class GameMaster : MonoBehaviour
             if (count == 4 && i == 2)
             {
                 ufoHpMax = 4;
-                ufoBallTemp = CreateUFOBall(0);
-                ufoBallTemp.transform.localPosition = new Vector2(posX, 4.0f);
+                ufoBall = CreateUFOBall(0);
+                ufoBall.transform.localPosition = new Vector2(posX, 4.0f);
 
                 posX += .7f;
             }
@@ -739,13 +739,13 @@ public partial class GameMaster : MonoBehaviour
         if (count == 3)
         {
             ufoHpMax = 3;
-            ufoBallTemp = CreateUFOBall(0);
-            ufoBallTemp.transform.localPosition = new Vector2(posX, 4.0f);
+            ufoBall = CreateUFOBall(0);
+            ufoBall.transform.localPosition = new Vector2(posX, 4.0f);
         }
 
         yield return new WaitForSeconds(.5f);
 
-        if (ufoBallTemp)
+        if (ufoBall)
         {
             yield return new WaitForSeconds(1.5f);
             WaitForSeconds delayUFO = new WaitForSeconds(.05f);
@@ -753,7 +753,7 @@ public partial class GameMaster : MonoBehaviour
             // 20 marks at 0.05 s each show the help mark over the UFO for about one second.
             while (markCount < 20)
             {
-                UIManager.getInstance.SetTargetHelpMark(ufoBallTemp.transform.position);
+                UIManager.getInstance.SetTargetHelpMark(ufoBall.transform.position);
 
                 markCount++;
                 yield return delayUFO;

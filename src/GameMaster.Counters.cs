@@ -153,9 +153,9 @@ public partial class GameMaster : MonoBehaviour
 	private IEnumerator ComboCounter()
 	{
 		this.comboCount++;
-		if (this.comboCount > this.comboCountTemp)
+		if (this.comboCount > this.maxComboCount)
 		{
-			this.comboCountTemp = this.comboCount;
+			this.maxComboCount = this.comboCount;
 			if (this.rankGameType == DataMaster.RankGameType.Combo)
 			{
 				UIManager.getInstance.SetTargetRankCombo(this.comboCount);
@@ -191,7 +191,7 @@ public partial class GameMaster : MonoBehaviour
 		}
 		else
 		{
-			this.comboCount = this.comboCountTemp;
+			this.comboCount = this.maxComboCount;
 			if (this.comboCount < 0)
 			{
 				this.comboCount = 0;
@@ -317,13 +317,13 @@ public partial class GameMaster : MonoBehaviour
 	/// Casts each int straight to a BallType, e.g. {0, 5} gives the types whose values are 0 and 5;
 	/// values are not checked.
 	/// </summary>
-	private List<DataMaster.BallType> GetTutorialBallList(int[] list)
+	private List<DataMaster.BallType> GetTutorialBallList(int[] typeValues)
 	{
-		List<DataMaster.BallType> list2 = new List<DataMaster.BallType>();
-		for (int i = 0; i < list.Length; i++)
+		List<DataMaster.BallType> ballTypes = new List<DataMaster.BallType>();
+		for (int i = 0; i < typeValues.Length; i++)
 		{
-			list2.Add((DataMaster.BallType)list[i]);
+			ballTypes.Add((DataMaster.BallType)typeValues[i]);
 		}
-		return list2;
+		return ballTypes;
 	}
 }

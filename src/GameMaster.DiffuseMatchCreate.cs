@@ -738,18 +738,18 @@ public partial class GameMaster : MonoBehaviour {
 		return ball;
 	}
 
-	private void CreateWall(int index) {
-		string t = index.ToString();
+	private void CreateWall(int wallCode) {
+		string digits = wallCode.ToString();
 
 		Vector3 setPos = Vector3.zero;
 
-		// index is read as seven digits. Digits 1 to 3 pick up to three slots on a 3x3 grid (1 top
+		// wallCode is read as seven digits. Digits 1 to 3 pick up to three slots on a 3x3 grid (1 top
 		// left to 9 bottom right, 0 for none), and digits 4 to 6 give the wall type for each slot
 		// in order. Digit 0 is ignored. Example 1159321: slot 1 gets type '3', slot 5 type '2',
 		// slot 9 type '1'. Any other length builds no wall.
-		if(t.Length == 7) {
+		if(digits.Length == 7) {
 			for(int i = 1 ; i < 4 ; i++) {
-				switch(t[i])
+				switch(digits[i])
 				{
 				case '1': setPos = new Vector3(-2.5f, 1.4f, 0); break;
 				case '2': setPos = new Vector3(0, 1.4f, 0); break;
@@ -766,7 +766,7 @@ public partial class GameMaster : MonoBehaviour {
 				Wall wall = Instantiate(objWall);
 
 				if(wall != null) {
-					wall.SetWallType(t[i + 3]);
+					wall.SetWallType(digits[i + 3]);
 
 					wallList.Add(wall.gameObject);
 					wall.transform.SetParent(ballPool.transform);
@@ -782,13 +782,13 @@ public partial class GameMaster : MonoBehaviour {
 		if(go == null)
 			return null;
 
-		// tIndex is 0 for the first drop and steps forward as dropGoalCountAll falls. A '1' at
-		// that position in dropEntry sets isProg; a position past the end leaves it false.
-		int tIndex = dropGoalCountMax - dropGoalCountAll;
-		bool isProg = false;
-		if(dropEntry.Length > tIndex)
+		// dropIndex is 0 for the first drop and steps forward as dropGoalCountAll falls. A '1' at
+		// that position in dropEntry sets isBigSize; a position past the end leaves it false.
+		int dropIndex = dropGoalCountMax - dropGoalCountAll;
+		bool isBigSize = false;
+		if(dropEntry.Length > dropIndex)
 		{
-			isProg = dropEntry[tIndex].Equals('1');
+			isBigSize = dropEntry[dropIndex].Equals('1');
 		}
 		dropGoalCountAll--;
 
@@ -800,12 +800,12 @@ public partial class GameMaster : MonoBehaviour {
 			ball.transform.localPosition = new Vector2(-1.5f + ((dropGoalCountAll % 3) * 2), 4f);
 
 			if(PlayerInfoManager.getInstance.StageNum == 2)
-				ball.InitDrop(3, isProg);
+				ball.InitDrop(3, isBigSize);
 			else
 			{
 				// The upper bound of Next is exclusive, so this draws 0 to 3; stage 2 always uses
 				// 3.
-				ball.InitDrop(rand.Next(0, 4), isProg);
+				ball.InitDrop(rand.Next(0, 4), isBigSize);
 			}
 			seedBallList.Add(ball);
 		}

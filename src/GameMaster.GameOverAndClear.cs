@@ -35,8 +35,8 @@ public partial class GameMaster : MonoBehaviour
             // Time.timeScale, so it also works while the game is paused.
             yield return new WaitForSecondsRealtime(0f);
 
-            if (isComboMode && comboCountTemp > 0)
-                UIManager.getInstance.SetComboEffect(true, comboCountTemp);
+            if (isComboMode && maxComboCount > 0)
+                UIManager.getInstance.SetComboEffect(true, maxComboCount);
 
             UIManager.getInstance.ShowGameContinueUI(limitType, DataMaster.RankGameType.End, 0, 0);
 
@@ -334,7 +334,7 @@ public partial class GameMaster : MonoBehaviour
                 break;
 
             case DataMaster.RankGameType.Combo:
-                score = comboCountTemp;
+                score = maxComboCount;
                 scoreRecord = PlayerInfoManager.getInstance.RankRecordCombo;
 
                 GPGManager.getInstance.AddScoreToLeaderBoardRankCombo(score);
@@ -421,7 +421,7 @@ public partial class GameMaster : MonoBehaviour
                     break;
 
                 case DataMaster.RankGameType.Combo:
-                    UIManager.getInstance.ShowGameContinueUI(limitType, rankGameType, PlayerInfoManager.getInstance.RankRecordCombo, comboCountTemp);
+                    UIManager.getInstance.ShowGameContinueUI(limitType, rankGameType, PlayerInfoManager.getInstance.RankRecordCombo, maxComboCount);
                     break;
 
                 default:

@@ -778,7 +778,7 @@ public partial class GameMaster : MonoBehaviour {
 		getCoin         = 0;
 
 		comboCount      = 0;
-		comboCountTemp  = 0;
+		maxComboCount   = 0;
 		comboTimeCounter = 0;
 
 		frogCounter1     = 0;

@@ -325,7 +325,7 @@ public partial class GameMaster : MonoBehaviour
 
         var syncBall = bomb.GetSyncBall();
 
-        Ball ball2;
+        Ball ball;
 
         Dictionary<BallType, int> deleteBallDictionary = new Dictionary<BallType, int>();
         int deleteBallCount = 0;
@@ -338,9 +338,9 @@ public partial class GameMaster : MonoBehaviour
 
         for (int i = 0; i < aroundArea.Length; i++)
         {
-            ball2 = aroundArea[i];
+            ball = aroundArea[i];
 
-            switch (ball2.BallType)
+            switch (ball.BallType)
             {
                 #region Case
                 case BallType.Bomb:
@@ -349,27 +349,27 @@ public partial class GameMaster : MonoBehaviour
                     break;
                 case BallType.Link:
                     {
-                        if(ball2.isReaperBall)
+                        if(ball.isReaperBall)
                         {
                             // Reaper links above 3 locks lose one lock per blast; at 3 or fewer,
                             // the blast damages the reaper itself.
-                            if(ball2.reaperLockCount > 3)
+                            if(ball.reaperLockCount > 3)
                             {
-                                ball2.reaperLockCount--;
+                                ball.reaperLockCount--;
 
-                                ChangeUFOHpUI(ball2, ball2.reaperLockCount);
-                                UIManager.getInstance.ShowUFODamage(ball2, 1);
+                                ChangeUFOHpUI(ball, ball.reaperLockCount);
+                                UIManager.getInstance.ShowUFODamage(ball, 1);
                             }
                             else
                             {
-                                DamageToReaper(ball2);
+                                DamageToReaper(ball);
                             }
                         }
                     }
                     break;
                 case BallType.Rock:
                     {
-                        AttackRock(ball2);
+                        AttackRock(ball);
                     }
                     break;
                 case BallType.Drop:
@@ -378,12 +378,12 @@ public partial class GameMaster : MonoBehaviour
                     {
                         // UFOs behave the same way: above 3 locks a blast removes one lock,
                         // otherwise every bomb size deals 3 damage.
-                        if (ball2.lockCount > 3)
+                        if (ball.lockCount > 3)
                         {
-                            ball2.DamageLockCount();
+                            ball.DamageLockCount();
 
-                            ChangeUFOHpUI(ball2, ball2.lockCount);
-                            UIManager.getInstance.ShowUFODamage(ball2, 1);
+                            ChangeUFOHpUI(ball, ball.lockCount);
+                            UIManager.getInstance.ShowUFODamage(ball, 1);
                         }
                         else
                         {
@@ -391,22 +391,22 @@ public partial class GameMaster : MonoBehaviour
                             {
                                 case BombType.BombS:
                                     {
-                                        DamageToUFO(ball2, 3);
+                                        DamageToUFO(ball, 3);
                                     }
                                     break;
                                 case BombType.BombM:
                                     {
-                                        DamageToUFO(ball2, 3);
+                                        DamageToUFO(ball, 3);
                                     }
                                     break;
                                 case BombType.BombL:
                                     {
-                                        DamageToUFO(ball2, 3);
+                                        DamageToUFO(ball, 3);
                                     }
                                     break;
                                 case BombType.BombXL:
                                     {
-                                        DamageToUFO(ball2, 3);
+                                        DamageToUFO(ball, 3);
                                     }
                                     break;
                             }
@@ -417,17 +417,17 @@ public partial class GameMaster : MonoBehaviour
                     {
                         // Plain balls with Hp 0 are killed, scored and counted toward goals; balls
                         // with Hp left only take jelly damage and are not counted.
-                        if (ball2.Hp == 0)
+                        if (ball.Hp == 0)
                         {
-                            KillBall(ball2);
+                            KillBall(ball);
 
-                            if(deleteBallDictionary.ContainsKey(ball2.BallType))
+                            if(deleteBallDictionary.ContainsKey(ball.BallType))
                             {
-                                deleteBallDictionary[ball2.BallType]++;
+                                deleteBallDictionary[ball.BallType]++;
                             }
                             else
                             {
-                                deleteBallDictionary.Add(ball2.BallType, 1);
+                                deleteBallDictionary.Add(ball.BallType, 1);
                             }
 
                             if (!isTutorialMission)
@@ -435,30 +435,30 @@ public partial class GameMaster : MonoBehaviour
                                 // After stage clear, score popups and release effects show only
                                 // for balls below local y 3.55, presumably to keep them out of the
                                 // top UI area.
-                                if (!isStageClear || ball2.transform.localPosition.y < 3.55f)
+                                if (!isStageClear || ball.transform.localPosition.y < 3.55f)
                                 {
-                                    UIManager.getInstance.ShowScoreUpUI(ball2.transform.position, 10);
+                                    UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 10);
 
-                                    UIManager.getInstance.ShowReleaseEffect(ball2, null, isMirrorLeft, false, BombType.End, null, isTutoAllClear);
+                                    UIManager.getInstance.ShowReleaseEffect(ball, null, isMirrorLeft, false, BombType.End, null, isTutoAllClear);
                                 }
                             }
 
-                            ShowSparkEffect(ball2.transform.position, ball2.BallType);
+                            ShowSparkEffect(ball.transform.position, ball.BallType);
 
                             if (isEnableRebornBall)
                             {
-                                RebornBall(ball2);
+                                RebornBall(ball);
                             }
                             else
                             {
-                                DestroyBall(ball2);
+                                DestroyBall(ball);
                             }
 
                             deleteBallCount++;
                         }
                         else
                         {
-                            AttackJelly(ball2);
+                            AttackJelly(ball);
                         }
                     }
                     break;
@@ -605,9 +605,9 @@ public partial class GameMaster : MonoBehaviour
             {
                 if (deleteBallDictionary.Count > 0)
                 {
-                    foreach (var dic in deleteBallDictionary)
+                    foreach (var pair in deleteBallDictionary)
                     {
-                        ChangeGoalCount(dic.Key, dic.Value);
+                        ChangeGoalCount(pair.Key, pair.Value);
                     }
                 }
             }
@@ -1064,11 +1064,11 @@ public partial class GameMaster : MonoBehaviour
 
         if(isComboMode)
         {
-            if(comboCountTemp > 0)
+            if(maxComboCount > 0)
             {
                 // The combo resumes one below the saved value because one more gets added during
                 // the grace time.
-                comboCount = comboCountTemp - 1; // 유예 시간동안 한번 더해지기 때문에
+                comboCount = maxComboCount - 1; // 유예 시간동안 한번 더해지기 때문에
 
                 comboTimeCounter = comboTimeMax;
 

@@ -246,7 +246,7 @@ public partial class GameMaster : MonoBehaviour
 		BallType ballType = BallType.End;
 		this.matchCheckCount = 0;
 		this.matchDamageCount = 0;
-		bool isSmallBomb = false;
+		bool isCreateBomb = false;
 		Dictionary<BallType, int> killCounts = new Dictionary<BallType, int>();
 		BallType colorType = BallType.End;
 		for (int i = 0; i < this.checkList.Count; i++)
@@ -437,7 +437,7 @@ public partial class GameMaster : MonoBehaviour
 		BombType bombType = BombType.BombS;
 		// Bombs need a 6+ chain; in tutorial missions only the listed stages may spawn one, so the
 		// other tutorials keep their scripted board.
-		isSmallBomb = (this.matchDamageCount >= 6 && (!this.isTutorialMission || PlayerInfoManager.getInstance.StageNum == 1 || PlayerInfoManager.getInstance.StageNum == 9 || PlayerInfoManager.getInstance.StageNum == 11 || PlayerInfoManager.getInstance.StageNum == 13 || PlayerInfoManager.getInstance.StageNum == 22 || PlayerInfoManager.getInstance.StageNum == 29 || PlayerInfoManager.getInstance.StageNum == 37));
+		isCreateBomb = (this.matchDamageCount >= 6 && (!this.isTutorialMission || PlayerInfoManager.getInstance.StageNum == 1 || PlayerInfoManager.getInstance.StageNum == 9 || PlayerInfoManager.getInstance.StageNum == 11 || PlayerInfoManager.getInstance.StageNum == 13 || PlayerInfoManager.getInstance.StageNum == 22 || PlayerInfoManager.getInstance.StageNum == 29 || PlayerInfoManager.getInstance.StageNum == 37));
 		// The thresholds are checked from the largest down, so 15+ gives BombXL, 10 to 14 BombL, 8
 		// or 9 BombM and 6 or 7 BombS.
 		if (this.matchDamageCount >= 15)
@@ -485,7 +485,7 @@ public partial class GameMaster : MonoBehaviour
 		{
 			ball = this.checkList[this.checkList.Count - 1];
 		}
-		if (isSmallBomb)
+		if (isCreateBomb)
 		{
 			AudioManager.getInstance.PlayBombBornSE();
 			this.CreateBomb(ball, bombType);
@@ -519,7 +519,7 @@ public partial class GameMaster : MonoBehaviour
 		int ballsScore = this.GetBallsScore(this.matchDamageCount);
 		this.AddScore(ballsScore);
 		UIManager.getInstance.DrawScoreUpExpect(ballsScore, ball.transform.position, (int)colorType);
-		base.StartCoroutine(this.DestroyBallPlay(this.deadList, this.isTargetBoss, isSmallBomb));
+		base.StartCoroutine(this.DestroyBallPlay(this.deadList, this.isTargetBoss, isCreateBomb));
 		// Clearing isTargetBoss before HitBoss means a chain that targeted the boss hits it only
 		// once.
 		if (this.bossBall && this.bossHp > 0 && !this.bossBall.IsDead && this.isTargetBoss)
@@ -820,9 +820,9 @@ public partial class GameMaster : MonoBehaviour
 				UIManager.getInstance.ShowReleaseEffect(ball, null, true, false, BombType.End, null, false);
 				if (isLockBall)
 				{
-					Ball ufoBall2 = this.CreateTypeBall(ball.UFOType);
-					ufoBall2.transform.position = ball.transform.position;
-					this.ballList.Add(ufoBall2);
+					Ball ufoBall = this.CreateTypeBall(ball.UFOType);
+					ufoBall.transform.position = ball.transform.position;
+					this.ballList.Add(ufoBall);
 					this.ChangeJailGoalCount(1);
 				}
 				else if (isTimeBomb)

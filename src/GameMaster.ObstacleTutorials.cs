@@ -803,8 +803,8 @@ public partial class GameMaster : MonoBehaviour
         // A 9 HP UFO is placed at the top center. Three bombs, one each of small, medium and
         // large, are placed 0.7 units apart at the same height.
         ufoHpMax = 9;
-        Ball ufoBallTemp = CreateUFOBall(0);
-        ufoBallTemp.transform.localPosition = new Vector2(0.0f, 4.0f);
+        Ball ufoBall = CreateUFOBall(0);
+        ufoBall.transform.localPosition = new Vector2(0.0f, 4.0f);
 
         yield return new WaitForSeconds(0.5f);
 

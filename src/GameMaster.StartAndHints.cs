@@ -489,7 +489,7 @@ public partial class GameMaster : MonoBehaviour
 			yield break;
 
 		int findBallsCount = 0;
-		int findBallsCountTemp = 0;
+		int bestBallsCount = 0;
 		int ballTypeIndex = 0;
 		Ball matchKeyBall = null;
 
@@ -939,13 +939,13 @@ public partial class GameMaster : MonoBehaviour
 				{
 					if (!isFindPrimaryColor && this.starGoalCounts[ballTypeIndex] > 0)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 						isFindPrimaryColor = true;
 					}
-					else if (findBallsCount > findBallsCountTemp)
+					else if (findBallsCount > bestBallsCount)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 					}
 				}
@@ -953,13 +953,13 @@ public partial class GameMaster : MonoBehaviour
 				{
 					if (!isFindJellyMatch && isContainsJelly)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 						isFindJellyMatch = true;
 					}
-					else if (findBallsCount > findBallsCountTemp)
+					else if (findBallsCount > bestBallsCount)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 					}
 				}
@@ -967,13 +967,13 @@ public partial class GameMaster : MonoBehaviour
 				{
 					if (!isFindUFOMatch && isContainsUFO)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 						isFindUFOMatch = true;
 					}
-					else if (findBallsCount > findBallsCountTemp)
+					else if (findBallsCount > bestBallsCount)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 					}
 				}
@@ -982,19 +982,19 @@ public partial class GameMaster : MonoBehaviour
 				{
 					if (!isFindRockMatch && isContainsRock)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 						isFindRockMatch = true;
 					}
-					else if (findBallsCount > findBallsCountTemp)
+					else if (findBallsCount > bestBallsCount)
 					{
-						findBallsCountTemp = findBallsCount;
+						bestBallsCount = findBallsCount;
 						matchKeyBall = this.ballList[i];
 					}
 				}
-				else if (findBallsCount > findBallsCountTemp)
+				else if (findBallsCount > bestBallsCount)
 				{
-					findBallsCountTemp = findBallsCount;
+					bestBallsCount = findBallsCount;
 					matchKeyBall = this.ballList[i];
 				}
 			}

@@ -429,14 +429,14 @@ public partial class GameMaster : MonoBehaviour {
                                                 // happens outside the foreach over ballList; a List
                                                 // changed during foreach throws. The touched ball is
                                                 // included.
-                                                Stack<Ball> sameBallTypes = new Stack<Ball>();
+                                                Stack<Ball> sameTypeBalls = new Stack<Ball>();
                                                 foreach (var ball in ballList) {
                                                     if (ball && ball.BallType == touchBall.BallType) {
-                                                        sameBallTypes.Push(ball);
+                                                        sameTypeBalls.Push(ball);
                                                     }
                                                 }
 
-                                                foreach (var ball in sameBallTypes) {
+                                                foreach (var ball in sameTypeBalls) {
                                                     // Jelly balls take their jelly hits and then go
                                                     // through BreakBall as well.
                                                     if (ball.Hp > 0) {

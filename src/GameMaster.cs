@@ -234,7 +234,7 @@ public partial class GameMaster : MonoBehaviour
     private int getCoin = 0;
 
     private int comboCount = 0;
-    private int comboCountTemp = 0;
+    private int maxComboCount = 0;
     private int comboTimeCounter = 0;
     private int comboTimeMax = 0;
 
@@ -529,7 +529,7 @@ public partial class GameMaster : MonoBehaviour
 
         for (int i = 0; i < ballTypePers.Length; i++)
         {
-            float tempDownPer = 1.0f;
+            float weightBoost = 1.0f;
 
             // Only types weighted above the base 200 are scaled up, and only once the player has
             // failed enough times for this stage range. The bar is 1 fail up to stage 99, 5 fails
@@ -541,26 +541,26 @@ public partial class GameMaster : MonoBehaviour
                 {
                     if (failCount >= 10)
                     {
-                        tempDownPer *= 1.3f;
+                        weightBoost *= 1.3f;
                     }
                 }
                 else if (PlayerInfoManager.getInstance.StageNum >= 100 && PlayerInfoManager.getInstance.StageNum <= 300)
                 {
                     if (failCount >= 5)
                     {
-                        tempDownPer *= 1.3f;
+                        weightBoost *= 1.3f;
                     }
                 }
                 else
                 {
                     if (failCount >= 1)
                     {
-                        tempDownPer *= 1.3f;
+                        weightBoost *= 1.3f;
                     }
                 }
             }
 
-            ballTypePers[i] = Convert.ToInt32(ballTypePers[i] * tempDownPer);
+            ballTypePers[i] = Convert.ToInt32(ballTypePers[i] * weightBoost);
 
             // The expected count uses the type's possibly boosted weight but the divisor from the
             // unboosted 200-per-type sum. For example, 200 × 60 balls × (1/600) gives 20. A

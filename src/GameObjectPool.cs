@@ -22,15 +22,15 @@ public class GameObjectPool : MonoBehaviour
         stackPool = new Stack<GameObject>(count);
         for (int i = 0; i < count; ++i)
         {
-            GameObject tempObj = Instantiate(obj);
-            tempObj.transform.SetParent(this.transform);
+            GameObject pooledObj = Instantiate(obj);
+            pooledObj.transform.SetParent(this.transform);
             // Resizable prefabs get their scale reset to one after reparenting under the pool.
             if (isResizable)
             {
-                tempObj.transform.localScale = Vector3.one;
+                pooledObj.transform.localScale = Vector3.one;
             }
-            tempObj.SetActive(false);
-            stackPool.Push(tempObj);
+            pooledObj.SetActive(false);
+            stackPool.Push(pooledObj);
         }
 	}
 
@@ -41,18 +41,18 @@ public class GameObjectPool : MonoBehaviour
         {
             return null;
         }
-        GameObject tempObj = stackPool.Pop();
-        if (tempObj)
-           tempObj.SetActive(true);
-        return tempObj;
+        GameObject pooledObj = stackPool.Pop();
+        if (pooledObj)
+           pooledObj.SetActive(true);
+        return pooledObj;
     }
 
     /// <summary>
     /// Objects returned here are deactivated and reused; pushing one twice would hand it out twice.
     /// </summary>
-    public void Push(GameObject tempObj)
+    public void Push(GameObject pooledObj)
     {
-        tempObj.SetActive(false);
-        stackPool.Push(tempObj);
+        pooledObj.SetActive(false);
+        stackPool.Push(pooledObj);
     }
 }
