@@ -524,9 +524,9 @@ public class AdManager : MonoBehaviour
         Debug.Log("onRewardedVideoShownEvent");
     }
 
-    void OnRewardedVideoClickedEvent(string errorMsg)
+    void OnRewardedVideoClickedEvent(string adUnitId)
     {
-        Debug.Log("onRewardedVideoClickedEvent: " + errorMsg);
+        Debug.Log("onRewardedVideoClickedEvent: " + adUnitId);
     }
 
     void OnRewardedVideoClosedEvent(MintegralManager.MTGRewardData rewardData)

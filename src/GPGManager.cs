@@ -13,7 +13,7 @@ public class GPGManager : MonoBehaviour
 {
     public delegate void MyLoadEventHandler(byte[] data, bool isSuccess);
     public delegate void MyLoginEventHandler(bool isSuccess, string userId);
-    public delegate void MyReadInfoEventHandler(string day, string time, string num, bool isSuccess);
+    public delegate void MyReadInfoEventHandler(string day, string time, string userId, bool isSuccess);
     public delegate void MySaveEventHandler(string day, string time, bool isSuccess, bool isAutoSave);
     public delegate void MyWaitEventHandler();
 
@@ -566,7 +566,7 @@ public class GPGManager : MonoBehaviour
             DateTime dateTime = game.LastModifiedTimestamp.Add(timeSpan);
 
             string userId = Social.localUser.id;
-            // Results are given as "yyyy-MM-dd" and "HH:mm", with the user id in the num slot.
+            // Results are given as "yyyy-MM-dd" and "HH:mm", with the user id after them.
             readInfo(string.Format("{0:d4}-{1:d2}-{2:d2}", dateTime.Year, dateTime.Month, dateTime.Day), string.Format("{0:d2}:{1:d2}", dateTime.Hour, dateTime.Minute), userId, true);
         }
         else

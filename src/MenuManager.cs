@@ -1094,7 +1094,7 @@ public class MenuManager : MonoBehaviour
 			GPGManager.getInstance.LoginGooglePlayGames(15);
 		}
 	}
-	void LoginSuccess(bool isSuccess, string userIdTemp)
+	void LoginSuccess(bool isSuccess, string loginUserId)
     {
         if (isSuccess)
         {
@@ -1102,11 +1102,11 @@ public class MenuManager : MonoBehaviour
 			// userId.
 			if (PlayerInfoManager.getInstance.IsGuestID && !userId.Equals(string.Empty))
 			{
-				userId = userIdTemp;
-				PlayerPrefs.SetString("LastUserId", userIdTemp);
+				userId = loginUserId;
+				PlayerPrefs.SetString("LastUserId", loginUserId);
                 PlayerPrefs.Save();
 				PlayerInfoManager.getInstance.SetLoginID();
-				textPlayerNum.text = String.Format("ID:{0}", userIdTemp);
+				textPlayerNum.text = String.Format("ID:{0}", loginUserId);
             }
             StartCoroutine(PlayLoginSuccess());
         }
@@ -2531,7 +2531,7 @@ public class MenuManager : MonoBehaviour
             PlayerInfoManager.getInstance.ShowErrorPopup();
 		}
 	}
-    void OnLoadedInfoData( string day, string time, string num, bool isSuccess)
+    void OnLoadedInfoData( string day, string time, string userId, bool isSuccess)
     {
         if (isSuccess == true)
         {
@@ -3257,10 +3257,10 @@ public class MenuManager : MonoBehaviour
         }
         inputCouponNum.text = string.Empty;
     }
-	public void ShowPostResultPopup( string code )
+	public void ShowPostResultPopup( string message )
 	{
 		objCouponResultPopup.SetActive( true );
-		textCouponPopupResult.text = code;
+		textCouponPopupResult.text = message;
 		textCouponPopupResultTitle.text = TextMaster.getInstance.GetText( TextMaster.TextCode.GiftMail, PlayerInfoManager.getInstance.LangType );
 	}
 
