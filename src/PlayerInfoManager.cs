@@ -675,14 +675,14 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["uid"] = MenuManager.getInstance.UserId;
         reqData["data"] = data;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
         if (!isAutoSave)
         {
             StartCoroutine(SaveLoadDelay());
         }
 
-        RequestSaveUserData("userDataBackup", tempjson);
+        RequestSaveUserData("userDataBackup", json);
     }
 
     public void CallLoadUserData(bool isAutoSave = false)
@@ -693,14 +693,14 @@ public class PlayerInfoManager : MonoBehaviour
 
         reqData["uid"] = MenuManager.getInstance.UserId;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
         if (!isAutoSave)
         {
             StartCoroutine(SaveLoadDelay());
         }
 
-        RequestLoadUserData("userDataRestore", tempjson);
+        RequestLoadUserData("userDataRestore", json);
     }
 
     public void CallConfirmCoupon(string couponText)
@@ -710,9 +710,9 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["coupon"] = couponText;
         reqData["userId"] = MenuManager.getInstance.UserId;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
-        RequestConfirmCoupon("confirmCoupon", tempjson);
+        RequestConfirmCoupon("confirmCoupon", json);
     }
 
     public void CallItemMailPost()
@@ -723,9 +723,9 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["listCount"] = 100;
         reqData["page"] = 1;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
-        RequestItemMailPost("getMailList", tempjson);
+        RequestItemMailPost("getMailList", json);
     }
 
     public void CallItemMailConfirm(string[] mailId)
@@ -735,9 +735,9 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["mailId"] = mailId;
         reqData["isDel"] = true;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
-        RequestItemMailConfirm("confirmMail", tempjson);
+        RequestItemMailConfirm("confirmMail", json);
     }
 
     // One id per kind of request, so a reply is dropped only for a newer request of its own kind.
@@ -834,21 +834,21 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsSaveUserDataRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsSaveUserDataRequestId);
             _dsSaveUserDataRequestId = -1;
             MenuManager.getInstance.OnSavedData(string.Empty, string.Empty, false, this.isAutoSave);
         }
         else
         {
             _dsSaveUserDataRequestId = -1;
-            PlayerInfoManager.ResponseUserData tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseUserData response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
+            if (response != null)
             {
-                if (tempResult.success)
+                if (response.success)
                 {
                     MenuManager.getInstance.OnSavedData(System.String.Format("{0:d4}-{1:d2}-{2:d2}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day),
                         System.String.Format("{0:d2}:{1:d2}", DateTime.Now.Hour, DateTime.Now.Minute),
-                        tempResult.success,
+                        response.success,
                         this.isAutoSave);
                 }
             }
@@ -864,19 +864,19 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsLoadUserDataRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsLoadUserDataRequestId);
             _dsLoadUserDataRequestId = -1;
             MenuManager.getInstance.OnLoadedStringData(null, false, this.isAutoSave);
         }
         else
         {
             _dsLoadUserDataRequestId = -1;
-            PlayerInfoManager.ResponseUserData tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseUserData response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
+            if (response != null)
             {
-                string data = Base64Decode(tempResult.detail);
+                string data = Base64Decode(response.detail);
 
-                MenuManager.getInstance.OnLoadedStringData(data, tempResult.success, this.isAutoSave);
+                MenuManager.getInstance.OnLoadedStringData(data, response.success, this.isAutoSave);
             }
         }
     }
@@ -889,75 +889,75 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsConfirmCouponRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsConfirmCouponRequestId);
             _dsConfirmCouponRequestId = -1;
         }
         else
         {
             _dsConfirmCouponRequestId = -1;
-            PlayerInfoManager.ResponseConfirmCoupon tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseConfirmCoupon>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseConfirmCoupon response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseConfirmCoupon>(resJson);
+            if (response != null)
             {
-                string tempItem = tempResult.item;
+                string items = response.item;
 
-                if (tempResult.success)
+                if (response.success)
                 {
-                    if (null == tempItem || tempItem.Length <= 0)
+                    if (null == items || items.Length <= 0)
                     {
                         MenuManager.getInstance.ShowCouponResultPopup(false, string.Empty);
                     }
                     else
                     {
-                        string[] tempItemSplitMain = tempItem.Split('!');
+                        string[] itemEntries = items.Split('!');
 
-                        if (tempItemSplitMain.Length > 0)
+                        if (itemEntries.Length > 0)
                         {
                             bool isGive = false;
-                            string tempString = string.Empty;
-                            int tempCountA = 0;
-                            int tempCountB = 0;
-                            int tempCountC = 0;
-                            int tempCountD = 0;
-                            int tempCountE = 0;
-                            int tempCountG = 0;
+                            string resultText = string.Empty;
+                            int hammerCount = 0;
+                            int rainbowCount = 0;
+                            int palletteCount = 0;
+                            int bombCount = 0;
+                            int bombMCount = 0;
+                            int goldCount = 0;
 
-                            for (int iCount = 0; iCount < tempItemSplitMain.Length; iCount++)
+                            for (int iCount = 0; iCount < itemEntries.Length; iCount++)
                             {
-                                string[] tempItemSplitSub = tempItemSplitMain[iCount].Split('?');
+                                string[] nameAndCount = itemEntries[iCount].Split('?');
 
-                                if (tempItemSplitSub.Length >= 2 && Convert.ToInt32(tempItemSplitSub[1]) > 0)
+                                if (nameAndCount.Length >= 2 && Convert.ToInt32(nameAndCount[1]) > 0)
                                 {
-                                    switch (tempItemSplitSub[0])
+                                    switch (nameAndCount[0])
                                     {
                                         case "item1":
-                                            AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountA += Convert.ToInt32(tempItemSplitSub[1]);
+                                            hammerCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item2":
-                                            AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountB += Convert.ToInt32(tempItemSplitSub[1]);
+                                            rainbowCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item3":
-                                            AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountC += Convert.ToInt32(tempItemSplitSub[1]);
+                                            palletteCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item4":
-                                            AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountD += Convert.ToInt32(tempItemSplitSub[1]);
+                                            bombCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item5":
-                                            AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountE += Convert.ToInt32(tempItemSplitSub[1]);
+                                            bombMCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "gold":
-                                            AddGold(Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddGold(Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountG += Convert.ToInt32(tempItemSplitSub[1]);
+                                            goldCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         default:
                                             break;
@@ -967,51 +967,51 @@ public class PlayerInfoManager : MonoBehaviour
 
                             if (isGive)
                             {
-                                if (tempCountA > 0)
+                                if (hammerCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), tempCountA);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), hammerCount);
                                 }
-                                if (tempCountB > 0)
+                                if (rainbowCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), tempCountB);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), rainbowCount);
                                 }
-                                if (tempCountC > 0)
+                                if (palletteCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), tempCountC);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), palletteCount);
                                 }
-                                if (tempCountD > 0)
+                                if (bombCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountD);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), bombCount);
                                 }
-                                if (tempCountE > 0)
+                                if (bombMCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountE);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), bombMCount);
                                 }
-                                if (tempCountG > 0)
+                                if (goldCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), tempCountG);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), goldCount);
                                 }
                             }
 
-                            MenuManager.getInstance.ShowCouponResultPopup(isGive, tempString);
+                            MenuManager.getInstance.ShowCouponResultPopup(isGive, resultText);
                         }
                         else
                         {
@@ -1022,7 +1022,7 @@ public class PlayerInfoManager : MonoBehaviour
                 }
                 else
                 {
-                    MenuManager.getInstance.ShowCouponResultPopup(false, tempResult.detail.ToString());
+                    MenuManager.getInstance.ShowCouponResultPopup(false, response.detail.ToString());
                 }
             }
             else
@@ -1040,79 +1040,79 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsItemMailPostRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsItemMailPostRequestId);
             _dsItemMailPostRequestId = -1;
         }
         else
         {
             _dsItemMailPostRequestId = -1;
-            PlayerInfoManager.ResponseItemMailPost tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseItemMailPost>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseItemMailPost response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseItemMailPost>(resJson);
+            if (response != null)
             {
-                if (null != tempResult.result && tempResult.result.Count > 0)
+                if (null != response.result && response.result.Count > 0)
                 {
                     bool isGive = false;
-                    List<string> tempMailIdList = new List<string>();
-                    string tempString = string.Empty;
-                    int tempCountA = 0;
-                    int tempCountB = 0;
-                    int tempCountC = 0;
-                    int tempCountD = 0;
-                    int tempCountE = 0;
-                    int tempCountG = 0;
+                    List<string> mailIds = new List<string>();
+                    string resultText = string.Empty;
+                    int hammerCount = 0;
+                    int rainbowCount = 0;
+                    int palletteCount = 0;
+                    int bombCount = 0;
+                    int bombMCount = 0;
+                    int goldCount = 0;
 
-                    for (int iCount = 0; iCount < tempResult.result.Count; iCount++)
+                    for (int iCount = 0; iCount < response.result.Count; iCount++)
                     {
-                        PlayerInfoManager.ResponseMailResult tempMain = tempResult.result[iCount];
+                        PlayerInfoManager.ResponseMailResult mail = response.result[iCount];
 
-                        if (null != tempMain)
+                        if (null != mail)
                         {
-                            if (!tempString.Equals(string.Empty))
-                                tempString = string.Format("{0}, ", tempString);
+                            if (!resultText.Equals(string.Empty))
+                                resultText = string.Format("{0}, ", resultText);
 
-                            tempString = string.Format("{0}{1}", tempString, tempMain.message);
+                            resultText = string.Format("{0}{1}", resultText, mail.message);
 
-                            string[] tempItemSplitMain = tempMain.item.Split('!');
+                            string[] itemEntries = mail.item.Split('!');
 
-                            if (tempItemSplitMain.Length > 0)
+                            if (itemEntries.Length > 0)
                             {
-                                for (int jCount = 0; jCount < tempItemSplitMain.Length; jCount++)
+                                for (int jCount = 0; jCount < itemEntries.Length; jCount++)
                                 {
-                                    string[] tempItemSplitSub = tempItemSplitMain[jCount].Split('?');
+                                    string[] nameAndCount = itemEntries[jCount].Split('?');
 
-                                    if (tempItemSplitSub.Length >= 2 && Convert.ToInt32(tempItemSplitSub[1]) > 0)
+                                    if (nameAndCount.Length >= 2 && Convert.ToInt32(nameAndCount[1]) > 0)
                                     {
-                                        switch (tempItemSplitSub[0])
+                                        switch (nameAndCount[0])
                                         {
                                             case "item1":
-                                                AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountA += Convert.ToInt32(tempItemSplitSub[1]);
+                                                hammerCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item2":
-                                                AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountB += Convert.ToInt32(tempItemSplitSub[1]);
+                                                rainbowCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item3":
-                                                AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountC += Convert.ToInt32(tempItemSplitSub[1]);
+                                                palletteCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item4":
-                                                AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountD += Convert.ToInt32(tempItemSplitSub[1]);
+                                                bombCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item5":
-                                                AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountE += Convert.ToInt32(tempItemSplitSub[1]);
+                                                bombMCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "gold":
-                                                AddGold(Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddGold(Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountG += Convert.ToInt32(tempItemSplitSub[1]);
+                                                goldCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             default:
                                                 break;
@@ -1121,75 +1121,75 @@ public class PlayerInfoManager : MonoBehaviour
                                 }
                             }
 
-                            tempMailIdList.Add(tempMain.mailId);
+                            mailIds.Add(mail.mailId);
                         }
                     }
 
                     bool isFirst = true;
                     if (isGive)
                     {
-                        tempString = string.Format("{0}\n\n", tempString);
-                        if (tempCountA > 0)
+                        resultText = string.Format("{0}\n\n", resultText);
+                        if (hammerCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), tempCountA);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), hammerCount);
                         }
-                        if (tempCountB > 0)
+                        if (rainbowCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), tempCountB);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), rainbowCount);
                         }
-                        if (tempCountC > 0)
+                        if (palletteCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), tempCountC);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), palletteCount);
                         }
-                        if (tempCountD > 0)
+                        if (bombCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountD);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), bombCount);
                         }
-                        if (tempCountE > 0)
+                        if (bombMCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountE);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), bombMCount);
                         }
-                        if (tempCountG > 0)
+                        if (goldCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), tempCountG);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), goldCount);
                         }
 
-                        MenuManager.getInstance.ShowPostResultPopup(tempString);
+                        MenuManager.getInstance.ShowPostResultPopup(resultText);
                     }
 
-                    if (tempMailIdList.Count > 0)
+                    if (mailIds.Count > 0)
                     {
-                        CallItemMailConfirm(tempMailIdList.ToArray());
+                        CallItemMailConfirm(mailIds.ToArray());
                     }
                 }
             }
