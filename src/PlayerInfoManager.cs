@@ -224,63 +224,63 @@ public class PlayerInfoManager : MonoBehaviour
 
     private void Awake()
     {
-        int tempLangType = PlayerPrefs.GetInt("Language", -1);
-        if (tempLangType == -1)
+        int langIndex = PlayerPrefs.GetInt("Language", -1);
+        if (langIndex == -1)
         {
             switch (Application.systemLanguage)
             {
                 case SystemLanguage.English:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.English);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.English);
                     break;
                 case SystemLanguage.Korean:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Korean);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Korean);
                     break;
                 case SystemLanguage.Arabic:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Arabic);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Arabic);
                     break;
                 case SystemLanguage.ChineseSimplified:
                 case SystemLanguage.Chinese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.ChineseSm);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.ChineseSm);
                     break;
                 case SystemLanguage.ChineseTraditional:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.ChineseTr);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.ChineseTr);
                     break;
                 case SystemLanguage.French:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.French);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.French);
                     break;
                 case SystemLanguage.German:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.German);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.German);
                     break;
                 case SystemLanguage.Indonesian:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Indonesian);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Indonesian);
                     break;
                 case SystemLanguage.Italian:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Italian);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Italian);
                     break;
                 case SystemLanguage.Japanese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Japanese);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Japanese);
                     break;
                 case SystemLanguage.Portuguese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Portuguese);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Portuguese);
                     break;
                 case SystemLanguage.Russian:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Russian);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Russian);
                     break;
                 case SystemLanguage.Spanish:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Spanish);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Spanish);
                     break;
                 case SystemLanguage.Thai:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Thai);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Thai);
                     break;
                 case SystemLanguage.Vietnamese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Vietnamese);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Vietnamese);
                     break;
                 default:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.English);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.English);
                     break;
             }
         }
-        SetLanguage(tempLangType);
+        SetLanguage(langIndex);
 
         this.isClickDelay = false;
         this.isGaming = false;
@@ -1967,16 +1967,16 @@ public class PlayerInfoManager : MonoBehaviour
         SetStarReward(this.starRewardCount - needCount);
 
         int[] rewardIndex = new int[2];
-        int tempRand = UnityEngine.Random.Range(0, 3700);
-        if (tempRand < 200)
+        int roll = UnityEngine.Random.Range(0, 3700);
+        if (roll < 200)
         {
             rewardIndex[0] = 0;
         }
-        else if (tempRand >= 200 && tempRand < 700)
+        else if (roll >= 200 && roll < 700)
         {
             rewardIndex[0] = 1;
         }
-        else if (tempRand >= 700 && tempRand < 1700)
+        else if (roll >= 700 && roll < 1700)
         {
             rewardIndex[0] = 2;
         }
@@ -1985,20 +1985,20 @@ public class PlayerInfoManager : MonoBehaviour
             rewardIndex[0] = 3;
         }
 
-        tempRand = UnityEngine.Random.Range(0, 6700);
-        if (tempRand < 200)
+        roll = UnityEngine.Random.Range(0, 6700);
+        if (roll < 200)
         {
             rewardIndex[1] = 0;
         }
-        else if (tempRand >= 200 && tempRand < 700)
+        else if (roll >= 200 && roll < 700)
         {
             rewardIndex[1] = 1;
         }
-        else if (tempRand >= 700 && tempRand < 1700)
+        else if (roll >= 700 && roll < 1700)
         {
             rewardIndex[1] = 2;
         }
-        else if (tempRand >= 1700 && tempRand < 3700)
+        else if (roll >= 1700 && roll < 3700)
         {
             rewardIndex[1] = 3;
         }
@@ -2101,7 +2101,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     }
 
-    IEnumerator PlayOpenStarRewardPopup(int item1 = 3, int item2 = 4)
+    IEnumerator PlayOpenStarRewardPopup(int firstRewardIndex = 3, int secondRewardIndex = 4)
     {
         yield return new WaitForSecondsRealtime(0.7f);
         AudioManager.getInstance.PlayGiftBoxOpenSE();
@@ -2111,8 +2111,8 @@ public class PlayerInfoManager : MonoBehaviour
 
         for (int iCount = 0; iCount < imageStarRewardCards.Length; iCount++)
         {
-            int tempRewardIndex = iCount == 0 ? item1 : item2;
-            switch(tempRewardIndex)
+            int rewardIndex = iCount == 0 ? firstRewardIndex : secondRewardIndex;
+            switch(rewardIndex)
             {
                 case 0:
                     imageStarRewardCards[iCount].sprite = ResourceManager.getInstance.starRewardCardSprites[0];
@@ -2467,22 +2467,22 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void ShowPackageRecommandPopup()
     {
-        int tempNext = 0;
+        int nextPackage = 0;
         for (int iCount = 0; iCount < this.isPurchasedPackages.Length; iCount++)
         {
             if(!this.isPurchasedPackages[iCount])
             {
-                tempNext = iCount + 1;
+                nextPackage = iCount + 1;
                 break;
             }
         }
 
-        if (tempNext == 0)
+        if (nextPackage == 0)
             return;
 
         objPackageRecommandPopup.SetActive(true);
         
-        switch(tempNext)
+        switch(nextPackage)
         {
             case 1:
                 textRecommandPackages[0].text = string.Empty;
@@ -2584,7 +2584,7 @@ public class PlayerInfoManager : MonoBehaviour
         tweenPositionPopupItemAdd.ResetToBeginning();
         tweenPositionPopupItemAdd.PlayForward();
         selectedItem = type;
-        int iCount = (int)type;
+        int itemIndex = (int)type;
 
         switch (type)
         {
@@ -2616,12 +2616,12 @@ public class PlayerInfoManager : MonoBehaviour
 
         for (int jCount = 0; jCount < textItemName.Length; jCount++)
         {
-            textItemName[jCount].gameObject.SetActive(iCount == jCount);
-            textItemText[jCount].gameObject.SetActive(iCount == jCount);
+            textItemName[jCount].gameObject.SetActive(itemIndex == jCount);
+            textItemText[jCount].gameObject.SetActive(itemIndex == jCount);
         }
-        if (iCount < ResourceManager.getInstance.itemIcons.Length)
+        if (itemIndex < ResourceManager.getInstance.itemIcons.Length)
         {
-            imageItemIcon.sprite = ResourceManager.getInstance.itemIcons[iCount];
+            imageItemIcon.sprite = ResourceManager.getInstance.itemIcons[itemIndex];
         }
         imageItemName.SetNativeSize();
         imageItemIcon.SetNativeSize();
