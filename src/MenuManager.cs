@@ -645,7 +645,7 @@ public class MenuManager : MonoBehaviour
     private bool isFirstStart;
     private int lastStage;
     private int scrollIndex;
-    private int scrollIndexTemp;
+    private int prevScrollIndex;
     private int enablePush;
     private DateTime adTimerTemp;
 
@@ -827,7 +827,7 @@ public class MenuManager : MonoBehaviour
         dragThresholdCM = 0.5f;
         lastStage = 1;
 		scrollIndex = 0;
-		scrollIndexTemp = 0;
+		prevScrollIndex = 0;
 
         // Star data must be loaded into GameProgress before any stage slot or lastStage is
         // computed.
@@ -933,7 +933,7 @@ public class MenuManager : MonoBehaviour
 		scrollIndex = (int)((((1.0f - scrollY) * 82885) - 195) * 0.000301f);
 		// The grid is rebuilt only when the page actually changes and the index lies in 0..29.
 		// Otherwise the slots keep whatever they showed last.
-		if (scrollIndex != scrollIndexTemp && scrollIndex >= 0 && scrollIndex < 30)
+		if (scrollIndex != prevScrollIndex && scrollIndex >= 0 && scrollIndex < 30)
 		{
             // Moves the grid so the current page lines up with the viewport. Page 0 sits at 39385
             // and each later page is 3300 units lower, so page 1 sits at 36085.
@@ -962,20 +962,20 @@ public class MenuManager : MonoBehaviour
 			}
 		}
 		// Recorded on every call so the next scroll event can compare against this one.
-		scrollIndexTemp = scrollIndex;
+		prevScrollIndex = scrollIndex;
 	}
 
 	/// <summary>
 	/// Positions the scroll view so the given stage is visible. Stages below 13 pin it to the top,
 	/// and stages above 1988 pin it to the bottom.
 	/// </summary>
-	void InitScrollSlotPos(int index = 1)
+	void InitScrollSlotPos(int stageNum = 1)
 	{
-        if (index < 13)
+        if (stageNum < 13)
 		{
 			scrollRect.verticalNormalizedPosition = 1.0f;
 		}
-        else if (index > 1988)
+        else if (stageNum > 1988)
 		{
 			scrollRect.verticalNormalizedPosition = 0.0f;
 		}
@@ -983,10 +983,10 @@ public class MenuManager : MonoBehaviour
 		{
             // Every 4 stages move the view by 0.002. For stage 101: (int)(100 * 0.25) = 25, and 1
             // - 25 * 0.002 = 0.95.
-            scrollRect.verticalNormalizedPosition = 1.0f - ((int)((index-1) * 0.25f) * 0.002f);
+            scrollRect.verticalNormalizedPosition = 1.0f - ((int)((stageNum-1) * 0.25f) * 0.002f);
 		}
 		// -1 never equals a computed page index, so the call below always rebuilds the slots.
-		scrollIndexTemp = -1;
+		prevScrollIndex = -1;
 		SetScrollSlotPos(scrollRect.verticalNormalizedPosition);
     }
     #endregion
@@ -1638,48 +1638,48 @@ public class MenuManager : MonoBehaviour
 			}
 			if ( goalType.Contains( DataMaster.GoalType.Combo ) )
 			{
-				int countTemp = DBManager.getInstance.GetComboGoalCount( PlayerInfoManager.getInstance.StageNum, missionStep );
+				int comboCount = DBManager.getInstance.GetComboGoalCount( PlayerInfoManager.getInstance.StageNum, missionStep );
 				// Digits are taken from the unclamped count. The clamp to 999 only chooses which
 				// branch runs, so a count above 999 shows its first three digits.
-				string val = countTemp.ToString();
-				if ( countTemp > 999 )
+				string digits = comboCount.ToString();
+				if ( comboCount > 999 )
 				{
-					countTemp = 999;
+					comboCount = 999;
 				}
 
-				if ( countTemp >= 100 )
+				if ( comboCount >= 100 )
 				{
-					int val1 = Convert.ToInt32( val[ 0 ].ToString() );
-					int val2 = Convert.ToInt32( val[ 1 ].ToString() );
-					int val3 = Convert.ToInt32( val[ 2 ].ToString() );
+					int firstDigit = Convert.ToInt32( digits[ 0 ].ToString() );
+					int secondDigit = Convert.ToInt32( digits[ 1 ].ToString() );
+					int thirdDigit = Convert.ToInt32( digits[ 2 ].ToString() );
 					imageGoalComboCountTexts[ 2 ].gameObject.SetActive( true );
 					imageGoalComboCountTexts[ 1 ].gameObject.SetActive(true);
 					imageGoalComboCountTexts[ 0 ].gameObject.SetActive(true);
 
 					// Image 2 holds the leftmost digit. For 125: [2] shows 1, [1] shows 2, [0]
 					// shows 5.
-					imageGoalComboCountTexts[ 2 ].sprite = ResourceManager.getInstance.comboCountSprites[ val1 ];
-					imageGoalComboCountTexts[ 1 ].sprite = ResourceManager.getInstance.comboCountSprites[ val2 ];
-					imageGoalComboCountTexts[ 0 ].sprite = ResourceManager.getInstance.comboCountSprites[ val3 ];
+					imageGoalComboCountTexts[ 2 ].sprite = ResourceManager.getInstance.comboCountSprites[ firstDigit ];
+					imageGoalComboCountTexts[ 1 ].sprite = ResourceManager.getInstance.comboCountSprites[ secondDigit ];
+					imageGoalComboCountTexts[ 0 ].sprite = ResourceManager.getInstance.comboCountSprites[ thirdDigit ];
 				}
-				else if ( countTemp < 100 && countTemp >= 10 )
+				else if ( comboCount < 100 && comboCount >= 10 )
 				{
-					int val1 = Convert.ToInt32( val[ 0 ].ToString() );
-					int val2 = Convert.ToInt32( val[ 1 ].ToString() );
+					int firstDigit = Convert.ToInt32( digits[ 0 ].ToString() );
+					int secondDigit = Convert.ToInt32( digits[ 1 ].ToString() );
 					
 					imageGoalComboCountTexts[ 2 ].gameObject.SetActive(true);
 					imageGoalComboCountTexts[ 1 ].gameObject.SetActive(true);
-					imageGoalComboCountTexts[ 2 ].sprite = ResourceManager.getInstance.comboCountSprites[ val1 ];
-					imageGoalComboCountTexts[ 1 ].sprite = ResourceManager.getInstance.comboCountSprites[ val2 ];
+					imageGoalComboCountTexts[ 2 ].sprite = ResourceManager.getInstance.comboCountSprites[ firstDigit ];
+					imageGoalComboCountTexts[ 1 ].sprite = ResourceManager.getInstance.comboCountSprites[ secondDigit ];
 
 					imageGoalComboCountTexts[ 0 ].gameObject.SetActive(false);
 				}
 				else
 				{
-					int val1 = Convert.ToInt32( val[ 0 ].ToString() );
+					int firstDigit = Convert.ToInt32( digits[ 0 ].ToString() );
 					imageGoalComboCountTexts[ 2 ].gameObject.SetActive( true );
 
-					imageGoalComboCountTexts[ 2 ].sprite = ResourceManager.getInstance.comboCountSprites[ val1 ];
+					imageGoalComboCountTexts[ 2 ].sprite = ResourceManager.getInstance.comboCountSprites[ firstDigit ];
 					imageGoalComboCountTexts[ 1 ].gameObject.SetActive(false);
 					imageGoalComboCountTexts[ 0 ].gameObject.SetActive(false);
 				}
@@ -1703,8 +1703,8 @@ public class MenuManager : MonoBehaviour
                         imageGoalBossIcon.sprite = ResourceManager.getInstance.goalInfoBossIconSprites[2];
                         break;
                     default:
-                        char bossType2 = DBManager.getInstance.GetSpecialBossType(PlayerInfoManager.getInstance.StageNum, missionStep);
-                        switch (bossType2)
+                        char specialBossType = DBManager.getInstance.GetSpecialBossType(PlayerInfoManager.getInstance.StageNum, missionStep);
+                        switch (specialBossType)
                         {
                             case 'A':
                                 imageGoalBossIcon.sprite = ResourceManager.getInstance.goalInfoBossIconSprites[3];
@@ -1784,23 +1784,23 @@ public class MenuManager : MonoBehaviour
 			if (goalType.Contains(DataMaster.GoalType.UFO))
             {
 				int[] ufogoal = DBManager.getInstance.GetUFOGoalList(PlayerInfoManager.getInstance.StageNum, missionStep);
-                int countTemp = 0;
+                int ufoCount = 0;
                 for (int i = 0; i < ufogoal.Length; ++i)
                 {
-                    countTemp += ufogoal[i];
+                    ufoCount += ufogoal[i];
                 }
-				textGoalUFOCount.text = String.Format("{0}", countTemp);
+				textGoalUFOCount.text = String.Format("{0}", ufoCount);
 				++missionNum;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Over))
             {
 				int overCount = DBManager.getInstance.GetOverGoal(PlayerInfoManager.getInstance.StageNum, missionStep);
-				int overSquare = DBManager.getInstance.GetOverCount(PlayerInfoManager.getInstance.StageNum, missionStep);
+				int overLinkLength = DBManager.getInstance.GetOverCount(PlayerInfoManager.getInstance.StageNum, missionStep);
 				int overIconIndex = 0;
 				textGoalOverCount.text = String.Format("{0}", overCount);
 				// Maps the size requirement to a sprite index. Sizes 4..15 map to 0..11, and 20,
 				// 25 and 30 map to 12..14. Any other size keeps index 0.
-				switch (overSquare)
+				switch (overLinkLength)
 				{
 					case 4: overIconIndex = 0; break;
 					case 5: overIconIndex = 1; break;
@@ -1824,34 +1824,34 @@ public class MenuManager : MonoBehaviour
 			}
 			// Horizontal x positions for 1 to 5 goal slots, centred on 0. A count above 5 leaves
 			// every position at 0, and a count of 0 gives an empty array.
-			int[] number = new int[missionNum];
+			int[] slotX = new int[missionNum];
 			int offset = 0;
             switch (missionNum)
             {
                 case 1:
-                    number[0] = 0;
+                    slotX[0] = 0;
                     break;
                 case 2:
-                    number[0] = -75;
-                    number[1] = 75;
+                    slotX[0] = -75;
+                    slotX[1] = 75;
                     break;
                 case 3:
-                    number[0] = -150;
-                    number[1] = 0;
-                    number[2] = 150;
+                    slotX[0] = -150;
+                    slotX[1] = 0;
+                    slotX[2] = 150;
                     break;
                 case 4:
-                    number[0] = -180;
-                    number[1] = -60;
-                    number[2] = 60;
-                    number[3] = 180;
+                    slotX[0] = -180;
+                    slotX[1] = -60;
+                    slotX[2] = 60;
+                    slotX[3] = 180;
                     break;
                 case 5:
-                    number[0] = -180;
-                    number[1] = -90;
-                    number[2] = 0;
-                    number[3] = 90;
-                    number[4] = 180;
+                    slotX[0] = -180;
+                    slotX[1] = -90;
+                    slotX[2] = 0;
+                    slotX[3] = 90;
+                    slotX[4] = 180;
                     break;
 			}
 
@@ -1863,9 +1863,9 @@ public class MenuManager : MonoBehaviour
 			{
 				for (int i = 0; i < transSlotGoalStars.Length; ++i)
 				{
-					if (transSlotGoalStars[i].gameObject.activeSelf && offset < number.Length)
+					if (transSlotGoalStars[i].gameObject.activeSelf && offset < slotX.Length)
 					{
-						transSlotGoalStars[i].localPosition = new Vector3(number[offset], 0, 0);
+						transSlotGoalStars[i].localPosition = new Vector3(slotX[offset], 0, 0);
 						++offset;
 					}
 				}
@@ -1874,9 +1874,9 @@ public class MenuManager : MonoBehaviour
 			{
 				for (int i = 0; i < transSlotGoalSpecials.Length; ++i)
 				{
-					if (transSlotGoalSpecials[i].gameObject.activeSelf && offset < number.Length)
+					if (transSlotGoalSpecials[i].gameObject.activeSelf && offset < slotX.Length)
 					{
-						transSlotGoalSpecials[i].localPosition = new Vector3(number[offset], 0, 0);
+						transSlotGoalSpecials[i].localPosition = new Vector3(slotX[offset], 0, 0);
 						++offset;
 					}
 				}
@@ -1885,73 +1885,73 @@ public class MenuManager : MonoBehaviour
 			// increments above must cover every goal placed here.
 			if (goalType.Contains(DataMaster.GoalType.Boss))
 			{
-                transSlotGoalBoss.localPosition = new Vector3(number[offset], 0, 0);
+                transSlotGoalBoss.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Rock))
 			{
-				transSlotGoalRock.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalRock.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Bat))
 			{
-				transSlotGoalBat.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalBat.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Ghost))
 			{
-				transSlotGoalGhost.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalGhost.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Jelly))
 			{
-				transSlotGoalJelly.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalJelly.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 
 			}
 			if (goalType.Contains(DataMaster.GoalType.Frog))
 			{
-				transSlotGoalFrog.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalFrog.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Ice))
 			{
-				transSlotGoalIce.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalIce.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.SpiderWeb))
 			{
-				transSlotGoalWeb.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalWeb.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Jail))
 			{
-				transSlotGoalJail.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalJail.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Reaper))
 			{
-				transSlotGoalReaper.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalReaper.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.TimeBomb))
 			{
-				transSlotGoalTimeBomb.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalTimeBomb.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Drop))
 			{
-				transSlotGoalDrop.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalDrop.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.UFO))
 			{
-				transSlotGoalUFO.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalUFO.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 			if (goalType.Contains(DataMaster.GoalType.Over))
 			{
-				transSlotGoalOver.localPosition = new Vector3(number[offset], 0, 0);
+				transSlotGoalOver.localPosition = new Vector3(slotX[offset], 0, 0);
 				++offset;
 			}
 		}
@@ -2981,38 +2981,38 @@ public class MenuManager : MonoBehaviour
 		if(modeType < 0 || modeType > 4)
 			return;
 
-		string rankModeDescTemp = String.Empty;
+		string rankModeDesc = String.Empty;
 		int grade = -1;
 		switch (modeType)
 		{
 			case 0:
                 PlayerInfoManager.getInstance.InitStageInfo(9901);
-                textRankModeInfoDesc.text = rankModeDescTemp = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc1, PlayerInfoManager.getInstance.LangType);               
-                textRankModeDesc.text = rankModeDescTemp;
+                textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc1, PlayerInfoManager.getInstance.LangType);               
+                textRankModeDesc.text = rankModeDesc;
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTurnScore.ToString();
 				break;
 			case 1:
                 PlayerInfoManager.getInstance.InitStageInfo(9902);
-				textRankModeInfoDesc.text = rankModeDescTemp = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc2, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDescTemp;
+				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc2, PlayerInfoManager.getInstance.LangType);
+                textRankModeDesc.text = rankModeDesc;
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTurnLink.ToString();
 				break;
 			case 2:
                 PlayerInfoManager.getInstance.InitStageInfo(9903);
-				textRankModeInfoDesc.text = rankModeDescTemp = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc3, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDescTemp;
+				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc3, PlayerInfoManager.getInstance.LangType);
+                textRankModeDesc.text = rankModeDesc;
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTimeScore.ToString();
 				break;
 			case 3:
                 PlayerInfoManager.getInstance.InitStageInfo(9904);
-				textRankModeInfoDesc.text = rankModeDescTemp = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc4, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDescTemp;
+				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc4, PlayerInfoManager.getInstance.LangType);
+                textRankModeDesc.text = rankModeDesc;
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTimeLink.ToString();
 				break;
 			case 4:
                 PlayerInfoManager.getInstance.InitStageInfo(9905);
-				textRankModeInfoDesc.text = rankModeDescTemp = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc5, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDescTemp;
+				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc5, PlayerInfoManager.getInstance.LangType);
+                textRankModeDesc.text = rankModeDesc;
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordCombo.ToString();
 				break;
 		}
