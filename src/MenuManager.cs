@@ -2108,8 +2108,7 @@ public class MenuManager : MonoBehaviour
 
         textTipText.text = TextMaster.getInstance.GetText(TextMaster.TextCode.ChallengeStage, PlayerInfoManager.getInstance.LangType);
         textTipText2.text = TextMaster.getInstance.GetText(TextMaster.TextCode.ChallengeStage, PlayerInfoManager.getInstance.LangType);
-        string text = textTutoOKButton.text = TextMaster.getInstance.GetText(TextMaster.TextCode.Tutorial32, PlayerInfoManager.getInstance.LangType);
-        textTutoOKButtonTime.text = text;
+        textTutoOKButtonTime.text = textTutoOKButton.text = TextMaster.getInstance.GetText(TextMaster.TextCode.Tutorial32, PlayerInfoManager.getInstance.LangType);
 
         textRewardStep.text = TextMaster.getInstance.GetText(TextMaster.TextCode.RewardStep, PlayerInfoManager.getInstance.LangType);
 
@@ -2981,38 +2980,32 @@ public class MenuManager : MonoBehaviour
 		if(modeType < 0 || modeType > 4)
 			return;
 
-		string rankModeDesc = String.Empty;
 		int grade = -1;
 		switch (modeType)
 		{
 			case 0:
                 PlayerInfoManager.getInstance.InitStageInfo(9901);
-                textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc1, PlayerInfoManager.getInstance.LangType);               
-                textRankModeDesc.text = rankModeDesc;
+                textRankModeDesc.text = textRankModeInfoDesc.text = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc1, PlayerInfoManager.getInstance.LangType);               
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTurnScore.ToString();
 				break;
 			case 1:
                 PlayerInfoManager.getInstance.InitStageInfo(9902);
-				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc2, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDesc;
+				textRankModeDesc.text = textRankModeInfoDesc.text = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc2, PlayerInfoManager.getInstance.LangType);
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTurnLink.ToString();
 				break;
 			case 2:
                 PlayerInfoManager.getInstance.InitStageInfo(9903);
-				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc3, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDesc;
+				textRankModeDesc.text = textRankModeInfoDesc.text = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc3, PlayerInfoManager.getInstance.LangType);
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTimeScore.ToString();
 				break;
 			case 3:
                 PlayerInfoManager.getInstance.InitStageInfo(9904);
-				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc4, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDesc;
+				textRankModeDesc.text = textRankModeInfoDesc.text = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc4, PlayerInfoManager.getInstance.LangType);
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordTimeLink.ToString();
 				break;
 			case 4:
                 PlayerInfoManager.getInstance.InitStageInfo(9905);
-				textRankModeInfoDesc.text = rankModeDesc = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc5, PlayerInfoManager.getInstance.LangType);
-                textRankModeDesc.text = rankModeDesc;
+				textRankModeDesc.text = textRankModeInfoDesc.text = TextMaster.getInstance.GetText(TextMaster.TextCode.RankModeDesc5, PlayerInfoManager.getInstance.LangType);
 				textRankModeScore.text = PlayerInfoManager.getInstance.RankRecordCombo.ToString();
 				break;
 		}
