@@ -2331,7 +2331,7 @@ public class MenuManager : MonoBehaviour
 		{
 			case 0:
 				textDailyReward.text = "x1";
-				imageDailyReward.sprite = ResourceManager.getInstance.itemIcons[0];
+				imageDailyReward.sprite = ResourceManager.getInstance.itemIcons[Convert.ToInt32(DataMaster.ItemType.Hammer)];
 				break;
 			case 1:
 				textDailyReward.text = "200";
@@ -2339,7 +2339,7 @@ public class MenuManager : MonoBehaviour
 				break;
 			case 2:
 				textDailyReward.text = "x1";
-				imageDailyReward.sprite = ResourceManager.getInstance.itemIcons[1];
+				imageDailyReward.sprite = ResourceManager.getInstance.itemIcons[Convert.ToInt32(DataMaster.ItemType.Rainbow)];
 				break;
 			case 3:
 				textDailyReward.text = "300";
@@ -2347,7 +2347,7 @@ public class MenuManager : MonoBehaviour
 				break;
 			case 4:
 				textDailyReward.text = "x1";
-				imageDailyReward.sprite = ResourceManager.getInstance.itemIcons[2];
+				imageDailyReward.sprite = ResourceManager.getInstance.itemIcons[Convert.ToInt32(DataMaster.ItemType.Pallette)];
 				break;
 			case 5:
 				textDailyReward.text = "400";
@@ -2926,7 +2926,7 @@ public class MenuManager : MonoBehaviour
 		objRankSelectPopup.SetActive(true);
 		int grade = -1;
 		// Five rank modes. A grade of -1 means no record and hides that mode's mark.
-		for (int i = 0; i < 5; ++i)
+		for (int i = 0; i < Convert.ToInt32(DataMaster.RankGameType.End); ++i)
 		{
             grade = PlayerInfoManager.getInstance.GetRankGrade((DataMaster.RankGameType)i);
 			if(grade == -1)

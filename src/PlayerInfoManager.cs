@@ -1579,7 +1579,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void SetEnglish()
     {
-        int index = 0;
+        int index = Convert.ToInt32(DataMaster.LanguageType.English);
         PlayerPrefs.SetInt("Language", index);
         PlayerPrefs.Save();
 
@@ -1588,7 +1588,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void SetKorean()
     {
-        int index = 1;
+        int index = Convert.ToInt32(DataMaster.LanguageType.Korean);
         PlayerPrefs.SetInt("Language", index);
         PlayerPrefs.Save();
 

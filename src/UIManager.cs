@@ -117,11 +117,11 @@ public partial class UIManager : MonoBehaviour
     private GameObject objAllStarClearMark;
     // Bomb slots, one per BombType (S, M, L, XL).
     [SerializeField]
-    private GameObject[] objSpecialSlots = new GameObject[4];
+    private GameObject[] objSpecialSlots = new GameObject[(int)BombType.End];
     [SerializeField]
-    private Text[] textSpecialCounts = new Text[4];
+    private Text[] textSpecialCounts = new Text[(int)BombType.End];
     [SerializeField]
-    private GameObject[] objSpecialClearMarks = new GameObject[4];
+    private GameObject[] objSpecialClearMarks = new GameObject[(int)BombType.End];
     [SerializeField]
     private Image imageBossIcon;
     [SerializeField]
@@ -298,9 +298,9 @@ public partial class UIManager : MonoBehaviour
     #region Items
     // Item buttons 0..4 in ItemType order (Hammer, Rainbow, Pallette, Bomb, BombM).
     [SerializeField]
-    private GameObject[] objItemLocks = new GameObject[5];
+    private GameObject[] objItemLocks = new GameObject[(int)ItemType.End];
     [SerializeField]
-    private GameObject[] objItemButtonEffects = new GameObject[5];
+    private GameObject[] objItemButtonEffects = new GameObject[(int)ItemType.End];
     // Counts in ItemType order; the sixth (ItemType.End) is the shuffle item's count.
     [SerializeField]
     private Text[] textItemCounts = new Text[6];
@@ -400,8 +400,8 @@ public partial class UIManager : MonoBehaviour
     private bool[] isStarGoals = new bool[5];
     private bool[] isStarClearGoals = new bool[5];
     private bool[] isStarAllCleared = new bool[5];
-    private int[] specialLefts = new int[4];
-    private bool[] isSpecialGoals = new bool[4];
+    private int[] specialLefts = new int[(int)BombType.End];
+    private bool[] isSpecialGoals = new bool[(int)BombType.End];
 
     private int releaseIndex;
     private Coroutine[] releaseRoutines = new Coroutine[30];
