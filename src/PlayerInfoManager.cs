@@ -224,63 +224,63 @@ public class PlayerInfoManager : MonoBehaviour
 
     private void Awake()
     {
-        int tempLangType = PlayerPrefs.GetInt("Language", -1);
-        if (tempLangType == -1)
+        int langIndex = PlayerPrefs.GetInt("Language", -1);
+        if (langIndex == -1)
         {
             switch (Application.systemLanguage)
             {
                 case SystemLanguage.English:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.English);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.English);
                     break;
                 case SystemLanguage.Korean:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Korean);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Korean);
                     break;
                 case SystemLanguage.Arabic:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Arabic);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Arabic);
                     break;
                 case SystemLanguage.ChineseSimplified:
                 case SystemLanguage.Chinese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.ChineseSm);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.ChineseSm);
                     break;
                 case SystemLanguage.ChineseTraditional:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.ChineseTr);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.ChineseTr);
                     break;
                 case SystemLanguage.French:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.French);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.French);
                     break;
                 case SystemLanguage.German:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.German);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.German);
                     break;
                 case SystemLanguage.Indonesian:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Indonesian);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Indonesian);
                     break;
                 case SystemLanguage.Italian:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Italian);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Italian);
                     break;
                 case SystemLanguage.Japanese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Japanese);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Japanese);
                     break;
                 case SystemLanguage.Portuguese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Portuguese);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Portuguese);
                     break;
                 case SystemLanguage.Russian:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Russian);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Russian);
                     break;
                 case SystemLanguage.Spanish:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Spanish);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Spanish);
                     break;
                 case SystemLanguage.Thai:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Thai);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Thai);
                     break;
                 case SystemLanguage.Vietnamese:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.Vietnamese);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.Vietnamese);
                     break;
                 default:
-                    tempLangType = Convert.ToInt32(DataMaster.LanguageType.English);
+                    langIndex = Convert.ToInt32(DataMaster.LanguageType.English);
                     break;
             }
         }
-        SetLanguage(tempLangType);
+        SetLanguage(langIndex);
 
         this.isClickDelay = false;
         this.isGaming = false;
@@ -675,14 +675,14 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["uid"] = MenuManager.getInstance.UserId;
         reqData["data"] = data;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
         if (!isAutoSave)
         {
             StartCoroutine(SaveLoadDelay());
         }
 
-        RequestSaveUserData("userDataBackup", tempjson);
+        RequestSaveUserData("userDataBackup", json);
     }
 
     public void CallLoadUserData(bool isAutoSave = false)
@@ -693,14 +693,14 @@ public class PlayerInfoManager : MonoBehaviour
 
         reqData["uid"] = MenuManager.getInstance.UserId;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
         if (!isAutoSave)
         {
             StartCoroutine(SaveLoadDelay());
         }
 
-        RequestLoadUserData("userDataRestore", tempjson);
+        RequestLoadUserData("userDataRestore", json);
     }
 
     public void CallConfirmCoupon(string couponText)
@@ -710,9 +710,9 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["coupon"] = couponText;
         reqData["userId"] = MenuManager.getInstance.UserId;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
-        RequestConfirmCoupon("confirmCoupon", tempjson);
+        RequestConfirmCoupon("confirmCoupon", json);
     }
 
     public void CallItemMailPost()
@@ -723,9 +723,9 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["listCount"] = 100;
         reqData["page"] = 1;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
-        RequestItemMailPost("getMailList", tempjson);
+        RequestItemMailPost("getMailList", json);
     }
 
     public void CallItemMailConfirm(string[] mailId)
@@ -735,9 +735,9 @@ public class PlayerInfoManager : MonoBehaviour
         reqData["mailId"] = mailId;
         reqData["isDel"] = true;
 
-        string tempjson = MadUtil.instance.jsonStrToJsonObj(reqData);
+        string json = MadUtil.instance.jsonStrToJsonObj(reqData);
 
-        RequestItemMailConfirm("confirmMail", tempjson);
+        RequestItemMailConfirm("confirmMail", json);
     }
 
     // One id per kind of request, so a reply is dropped only for a newer request of its own kind.
@@ -834,21 +834,21 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsSaveUserDataRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsSaveUserDataRequestId);
             _dsSaveUserDataRequestId = -1;
             MenuManager.getInstance.OnSavedData(string.Empty, string.Empty, false, this.isAutoSave);
         }
         else
         {
             _dsSaveUserDataRequestId = -1;
-            PlayerInfoManager.ResponseUserData tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseUserData response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
+            if (response != null)
             {
-                if (tempResult.success)
+                if (response.success)
                 {
                     MenuManager.getInstance.OnSavedData(System.String.Format("{0:d4}-{1:d2}-{2:d2}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day),
                         System.String.Format("{0:d2}:{1:d2}", DateTime.Now.Hour, DateTime.Now.Minute),
-                        tempResult.success,
+                        response.success,
                         this.isAutoSave);
                 }
             }
@@ -864,19 +864,19 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsLoadUserDataRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsLoadUserDataRequestId);
             _dsLoadUserDataRequestId = -1;
             MenuManager.getInstance.OnLoadedStringData(null, false, this.isAutoSave);
         }
         else
         {
             _dsLoadUserDataRequestId = -1;
-            PlayerInfoManager.ResponseUserData tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseUserData response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseUserData>(resJson);
+            if (response != null)
             {
-                string data = Base64Decode(tempResult.detail);
+                string data = Base64Decode(response.detail);
 
-                MenuManager.getInstance.OnLoadedStringData(data, tempResult.success, this.isAutoSave);
+                MenuManager.getInstance.OnLoadedStringData(data, response.success, this.isAutoSave);
             }
         }
     }
@@ -889,75 +889,75 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsConfirmCouponRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsConfirmCouponRequestId);
             _dsConfirmCouponRequestId = -1;
         }
         else
         {
             _dsConfirmCouponRequestId = -1;
-            PlayerInfoManager.ResponseConfirmCoupon tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseConfirmCoupon>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseConfirmCoupon response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseConfirmCoupon>(resJson);
+            if (response != null)
             {
-                string tempItem = tempResult.item;
+                string items = response.item;
 
-                if (tempResult.success)
+                if (response.success)
                 {
-                    if (null == tempItem || tempItem.Length <= 0)
+                    if (null == items || items.Length <= 0)
                     {
                         MenuManager.getInstance.ShowCouponResultPopup(false, string.Empty);
                     }
                     else
                     {
-                        string[] tempItemSplitMain = tempItem.Split('!');
+                        string[] itemEntries = items.Split('!');
 
-                        if (tempItemSplitMain.Length > 0)
+                        if (itemEntries.Length > 0)
                         {
                             bool isGive = false;
-                            string tempString = string.Empty;
-                            int tempCountA = 0;
-                            int tempCountB = 0;
-                            int tempCountC = 0;
-                            int tempCountD = 0;
-                            int tempCountE = 0;
-                            int tempCountG = 0;
+                            string resultText = string.Empty;
+                            int hammerCount = 0;
+                            int rainbowCount = 0;
+                            int palletteCount = 0;
+                            int bombCount = 0;
+                            int bombMCount = 0;
+                            int goldCount = 0;
 
-                            for (int iCount = 0; iCount < tempItemSplitMain.Length; iCount++)
+                            for (int iCount = 0; iCount < itemEntries.Length; iCount++)
                             {
-                                string[] tempItemSplitSub = tempItemSplitMain[iCount].Split('?');
+                                string[] nameAndCount = itemEntries[iCount].Split('?');
 
-                                if (tempItemSplitSub.Length >= 2 && Convert.ToInt32(tempItemSplitSub[1]) > 0)
+                                if (nameAndCount.Length >= 2 && Convert.ToInt32(nameAndCount[1]) > 0)
                                 {
-                                    switch (tempItemSplitSub[0])
+                                    switch (nameAndCount[0])
                                     {
                                         case "item1":
-                                            AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountA += Convert.ToInt32(tempItemSplitSub[1]);
+                                            hammerCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item2":
-                                            AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountB += Convert.ToInt32(tempItemSplitSub[1]);
+                                            rainbowCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item3":
-                                            AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountC += Convert.ToInt32(tempItemSplitSub[1]);
+                                            palletteCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item4":
-                                            AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountD += Convert.ToInt32(tempItemSplitSub[1]);
+                                            bombCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "item5":
-                                            AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountE += Convert.ToInt32(tempItemSplitSub[1]);
+                                            bombMCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         case "gold":
-                                            AddGold(Convert.ToInt32(tempItemSplitSub[1]));
+                                            AddGold(Convert.ToInt32(nameAndCount[1]));
                                             isGive = true;
-                                            tempCountG += Convert.ToInt32(tempItemSplitSub[1]);
+                                            goldCount += Convert.ToInt32(nameAndCount[1]);
                                             break;
                                         default:
                                             break;
@@ -967,51 +967,51 @@ public class PlayerInfoManager : MonoBehaviour
 
                             if (isGive)
                             {
-                                if (tempCountA > 0)
+                                if (hammerCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), tempCountA);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), hammerCount);
                                 }
-                                if (tempCountB > 0)
+                                if (rainbowCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), tempCountB);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), rainbowCount);
                                 }
-                                if (tempCountC > 0)
+                                if (palletteCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), tempCountC);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), palletteCount);
                                 }
-                                if (tempCountD > 0)
+                                if (bombCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountD);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), bombCount);
                                 }
-                                if (tempCountE > 0)
+                                if (bombMCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountE);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), bombMCount);
                                 }
-                                if (tempCountG > 0)
+                                if (goldCount > 0)
                                 {
-                                    if (!tempString.Equals(string.Empty))
-                                        tempString = string.Format("{0}, ", tempString);
+                                    if (!resultText.Equals(string.Empty))
+                                        resultText = string.Format("{0}, ", resultText);
 
-                                    tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), tempCountG);
+                                    resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), goldCount);
                                 }
                             }
 
-                            MenuManager.getInstance.ShowCouponResultPopup(isGive, tempString);
+                            MenuManager.getInstance.ShowCouponResultPopup(isGive, resultText);
                         }
                         else
                         {
@@ -1022,7 +1022,7 @@ public class PlayerInfoManager : MonoBehaviour
                 }
                 else
                 {
-                    MenuManager.getInstance.ShowCouponResultPopup(false, tempResult.detail.ToString());
+                    MenuManager.getInstance.ShowCouponResultPopup(false, response.detail.ToString());
                 }
             }
             else
@@ -1040,79 +1040,79 @@ public class PlayerInfoManager : MonoBehaviour
         }
         if (null == resJson || resJson.Length <= 0)
         {
-            DsHttpsObject.HttpRequestError tempError = DsHttpsObject.Instance.getError(_dsItemMailPostRequestId);
+            DsHttpsObject.HttpRequestError error = DsHttpsObject.Instance.getError(_dsItemMailPostRequestId);
             _dsItemMailPostRequestId = -1;
         }
         else
         {
             _dsItemMailPostRequestId = -1;
-            PlayerInfoManager.ResponseItemMailPost tempResult = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseItemMailPost>(resJson);
-            if (tempResult != null)
+            PlayerInfoManager.ResponseItemMailPost response = MadUtil.instance.jsonObjToJsonStr<PlayerInfoManager.ResponseItemMailPost>(resJson);
+            if (response != null)
             {
-                if (null != tempResult.result && tempResult.result.Count > 0)
+                if (null != response.result && response.result.Count > 0)
                 {
                     bool isGive = false;
-                    List<string> tempMailIdList = new List<string>();
-                    string tempString = string.Empty;
-                    int tempCountA = 0;
-                    int tempCountB = 0;
-                    int tempCountC = 0;
-                    int tempCountD = 0;
-                    int tempCountE = 0;
-                    int tempCountG = 0;
+                    List<string> mailIds = new List<string>();
+                    string resultText = string.Empty;
+                    int hammerCount = 0;
+                    int rainbowCount = 0;
+                    int palletteCount = 0;
+                    int bombCount = 0;
+                    int bombMCount = 0;
+                    int goldCount = 0;
 
-                    for (int iCount = 0; iCount < tempResult.result.Count; iCount++)
+                    for (int iCount = 0; iCount < response.result.Count; iCount++)
                     {
-                        PlayerInfoManager.ResponseMailResult tempMain = tempResult.result[iCount];
+                        PlayerInfoManager.ResponseMailResult mail = response.result[iCount];
 
-                        if (null != tempMain)
+                        if (null != mail)
                         {
-                            if (!tempString.Equals(string.Empty))
-                                tempString = string.Format("{0}, ", tempString);
+                            if (!resultText.Equals(string.Empty))
+                                resultText = string.Format("{0}, ", resultText);
 
-                            tempString = string.Format("{0}{1}", tempString, tempMain.message);
+                            resultText = string.Format("{0}{1}", resultText, mail.message);
 
-                            string[] tempItemSplitMain = tempMain.item.Split('!');
+                            string[] itemEntries = mail.item.Split('!');
 
-                            if (tempItemSplitMain.Length > 0)
+                            if (itemEntries.Length > 0)
                             {
-                                for (int jCount = 0; jCount < tempItemSplitMain.Length; jCount++)
+                                for (int jCount = 0; jCount < itemEntries.Length; jCount++)
                                 {
-                                    string[] tempItemSplitSub = tempItemSplitMain[jCount].Split('?');
+                                    string[] nameAndCount = itemEntries[jCount].Split('?');
 
-                                    if (tempItemSplitSub.Length >= 2 && Convert.ToInt32(tempItemSplitSub[1]) > 0)
+                                    if (nameAndCount.Length >= 2 && Convert.ToInt32(nameAndCount[1]) > 0)
                                     {
-                                        switch (tempItemSplitSub[0])
+                                        switch (nameAndCount[0])
                                         {
                                             case "item1":
-                                                AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Hammer, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountA += Convert.ToInt32(tempItemSplitSub[1]);
+                                                hammerCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item2":
-                                                AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Rainbow, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountB += Convert.ToInt32(tempItemSplitSub[1]);
+                                                rainbowCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item3":
-                                                AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Pallette, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountC += Convert.ToInt32(tempItemSplitSub[1]);
+                                                palletteCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item4":
-                                                AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.Bomb, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountD += Convert.ToInt32(tempItemSplitSub[1]);
+                                                bombCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "item5":
-                                                AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddItemCount(DataMaster.ItemType.BombM, Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountE += Convert.ToInt32(tempItemSplitSub[1]);
+                                                bombMCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             case "gold":
-                                                AddGold(Convert.ToInt32(tempItemSplitSub[1]));
+                                                AddGold(Convert.ToInt32(nameAndCount[1]));
                                                 isGive = true;
-                                                tempCountG += Convert.ToInt32(tempItemSplitSub[1]);
+                                                goldCount += Convert.ToInt32(nameAndCount[1]);
                                                 break;
                                             default:
                                                 break;
@@ -1121,75 +1121,75 @@ public class PlayerInfoManager : MonoBehaviour
                                 }
                             }
 
-                            tempMailIdList.Add(tempMain.mailId);
+                            mailIds.Add(mail.mailId);
                         }
                     }
 
                     bool isFirst = true;
                     if (isGive)
                     {
-                        tempString = string.Format("{0}\n\n", tempString);
-                        if (tempCountA > 0)
+                        resultText = string.Format("{0}\n\n", resultText);
+                        if (hammerCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), tempCountA);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemHammer, this.LangType), hammerCount);
                         }
-                        if (tempCountB > 0)
+                        if (rainbowCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), tempCountB);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemRainbow, this.LangType), rainbowCount);
                         }
-                        if (tempCountC > 0)
+                        if (palletteCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), tempCountC);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemColorLight, this.LangType), palletteCount);
                         }
-                        if (tempCountD > 0)
+                        if (bombCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), tempCountD);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBomb, this.LangType), bombCount);
                         }
-                        if (tempCountE > 0)
+                        if (bombMCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), tempCountE);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.ItemBombM, this.LangType), bombMCount);
                         }
-                        if (tempCountG > 0)
+                        if (goldCount > 0)
                         {
                             if (!isFirst)
-                                tempString = string.Format("{0}, ", tempString);
+                                resultText = string.Format("{0}, ", resultText);
                             else
                                 isFirst = false;
 
-                            tempString = string.Format("{0}{1} x{2}", tempString, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), tempCountG);
+                            resultText = string.Format("{0}{1} x{2}", resultText, TextMaster.getInstance.GetText(TextMaster.TextCode.Coin, this.LangType), goldCount);
                         }
 
-                        MenuManager.getInstance.ShowPostResultPopup(tempString);
+                        MenuManager.getInstance.ShowPostResultPopup(resultText);
                     }
 
-                    if (tempMailIdList.Count > 0)
+                    if (mailIds.Count > 0)
                     {
-                        CallItemMailConfirm(tempMailIdList.ToArray());
+                        CallItemMailConfirm(mailIds.ToArray());
                     }
                 }
             }
@@ -1579,7 +1579,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void SetEnglish()
     {
-        int index = 0;
+        int index = Convert.ToInt32(DataMaster.LanguageType.English);
         PlayerPrefs.SetInt("Language", index);
         PlayerPrefs.Save();
 
@@ -1588,7 +1588,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void SetKorean()
     {
-        int index = 1;
+        int index = Convert.ToInt32(DataMaster.LanguageType.Korean);
         PlayerPrefs.SetInt("Language", index);
         PlayerPrefs.Save();
 
@@ -1967,16 +1967,16 @@ public class PlayerInfoManager : MonoBehaviour
         SetStarReward(this.starRewardCount - needCount);
 
         int[] rewardIndex = new int[2];
-        int tempRand = UnityEngine.Random.Range(0, 3700);
-        if (tempRand < 200)
+        int roll = UnityEngine.Random.Range(0, 3700);
+        if (roll < 200)
         {
             rewardIndex[0] = 0;
         }
-        else if (tempRand >= 200 && tempRand < 700)
+        else if (roll >= 200 && roll < 700)
         {
             rewardIndex[0] = 1;
         }
-        else if (tempRand >= 700 && tempRand < 1700)
+        else if (roll >= 700 && roll < 1700)
         {
             rewardIndex[0] = 2;
         }
@@ -1985,20 +1985,20 @@ public class PlayerInfoManager : MonoBehaviour
             rewardIndex[0] = 3;
         }
 
-        tempRand = UnityEngine.Random.Range(0, 6700);
-        if (tempRand < 200)
+        roll = UnityEngine.Random.Range(0, 6700);
+        if (roll < 200)
         {
             rewardIndex[1] = 0;
         }
-        else if (tempRand >= 200 && tempRand < 700)
+        else if (roll >= 200 && roll < 700)
         {
             rewardIndex[1] = 1;
         }
-        else if (tempRand >= 700 && tempRand < 1700)
+        else if (roll >= 700 && roll < 1700)
         {
             rewardIndex[1] = 2;
         }
-        else if (tempRand >= 1700 && tempRand < 3700)
+        else if (roll >= 1700 && roll < 3700)
         {
             rewardIndex[1] = 3;
         }
@@ -2101,7 +2101,7 @@ public class PlayerInfoManager : MonoBehaviour
 
     }
 
-    IEnumerator PlayOpenStarRewardPopup(int item1 = 3, int item2 = 4)
+    IEnumerator PlayOpenStarRewardPopup(int firstRewardIndex = 3, int secondRewardIndex = 4)
     {
         yield return new WaitForSecondsRealtime(0.7f);
         AudioManager.getInstance.PlayGiftBoxOpenSE();
@@ -2111,8 +2111,8 @@ public class PlayerInfoManager : MonoBehaviour
 
         for (int iCount = 0; iCount < imageStarRewardCards.Length; iCount++)
         {
-            int tempRewardIndex = iCount == 0 ? item1 : item2;
-            switch(tempRewardIndex)
+            int rewardIndex = iCount == 0 ? firstRewardIndex : secondRewardIndex;
+            switch(rewardIndex)
             {
                 case 0:
                     imageStarRewardCards[iCount].sprite = ResourceManager.getInstance.starRewardCardSprites[0];
@@ -2467,22 +2467,22 @@ public class PlayerInfoManager : MonoBehaviour
 
     public void ShowPackageRecommandPopup()
     {
-        int tempNext = 0;
+        int nextPackage = 0;
         for (int iCount = 0; iCount < this.isPurchasedPackages.Length; iCount++)
         {
             if(!this.isPurchasedPackages[iCount])
             {
-                tempNext = iCount + 1;
+                nextPackage = iCount + 1;
                 break;
             }
         }
 
-        if (tempNext == 0)
+        if (nextPackage == 0)
             return;
 
         objPackageRecommandPopup.SetActive(true);
         
-        switch(tempNext)
+        switch(nextPackage)
         {
             case 1:
                 textRecommandPackages[0].text = string.Empty;
@@ -2584,7 +2584,7 @@ public class PlayerInfoManager : MonoBehaviour
         tweenPositionPopupItemAdd.ResetToBeginning();
         tweenPositionPopupItemAdd.PlayForward();
         selectedItem = type;
-        int iCount = (int)type;
+        int itemIndex = (int)type;
 
         switch (type)
         {
@@ -2616,12 +2616,12 @@ public class PlayerInfoManager : MonoBehaviour
 
         for (int jCount = 0; jCount < textItemName.Length; jCount++)
         {
-            textItemName[jCount].gameObject.SetActive(iCount == jCount);
-            textItemText[jCount].gameObject.SetActive(iCount == jCount);
+            textItemName[jCount].gameObject.SetActive(itemIndex == jCount);
+            textItemText[jCount].gameObject.SetActive(itemIndex == jCount);
         }
-        if (iCount < ResourceManager.getInstance.itemIcons.Length)
+        if (itemIndex < ResourceManager.getInstance.itemIcons.Length)
         {
-            imageItemIcon.sprite = ResourceManager.getInstance.itemIcons[iCount];
+            imageItemIcon.sprite = ResourceManager.getInstance.itemIcons[itemIndex];
         }
         imageItemName.SetNativeSize();
         imageItemIcon.SetNativeSize();
